@@ -1,0 +1,8 @@
+namespace BelveNex.Plugins.File.Actions
+{
+	public enum FilenameType
+	{
+		Original,
+		Different
+	}
+}

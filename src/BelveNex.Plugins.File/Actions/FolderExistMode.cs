@@ -1,0 +1,15 @@
+namespace BelveNex.Plugins.File.Actions
+{
+	using System.Xml.Serialization;
+	using BelveNex.Plugins.Util;
+	using BelveNex.Resources.Plugins.File;
+	using FolderExist = global::BelveNex.Resources.Plugins.File.Folder.Exist;
+	
+	public enum FolderExistMode
+	{
+        [EnumMarkup( ResourceClass=typeof(R),LabelResource=R.EnumLabelFolderExist,  Parameter="exist")]
+		Exist,
+        [EnumMarkup( ResourceClass=typeof(R),LabelResource=R.EnumLabelFolderNotExist,  Parameter="not_exist")]
+		NotExist
+	}
+}

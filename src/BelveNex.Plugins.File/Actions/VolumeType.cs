@@ -1,0 +1,8 @@
+namespace BelveNex.Plugins.File.Actions
+{
+    public enum VolumeType
+    {
+        OneVolume,
+        AllVolumes
+    }
+}

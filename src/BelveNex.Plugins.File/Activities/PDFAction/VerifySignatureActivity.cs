@@ -1,0 +1,46 @@
+using System.Text;
+using BelveNex.Core;
+using BelveNex.Plugins.File.Binders.PDFFile;
+
+using Aspose.Pdf;
+using BelveNex.Plugins.File.Actions;
+using BelveNex.Resources.Plugins.File;
+
+namespace BelveNex.Plugins.File.Activities.PDFAction
+{
+    public class VerifySignatureActivity : global::BelveNex.Core.ActivityInfo
+    {
+        #region Methods
+
+        public override void DescribeStep(DescribeStepArgs args)
+        {
+            StringBuilder description = args.Builder;
+            var binder = (VerifySignatureBinder)args.Binder;
+
+            description.AppendFormat(R.ActivitySDVerifySign,binder.SignName);
+            description.AppendFormat(R.ActivitySDPDFSerchTextDataset, binder.Dataset);
+
+            if (binder.UseSession)
+            {
+                description.AppendFormat(R.ActivitySDCreateSession, binder.SessionName);
+            }
+            if (!binder.UseSession)
+            {
+                if (binder.PDFSessionType == PDFSessionType.ExistingFile)
+                {
+                    description.AppendFormat(R.ActivityExistingPDF, binder.ExistingPDF);
+                    if (binder.PDFEndSessionSaveMini == PDFEndSessionSaveMini.SaveAs)
+                    {
+                        description.AppendFormat(R.ActivitySDEndSessionSaveAs, binder.PDFDestination);
+                    }
+                }
+                else
+                {
+                    description.AppendFormat(R.ActivityNewPDF, binder.NewPDF);
+                }
+            }
+        }
+
+        #endregion
+    }
+}

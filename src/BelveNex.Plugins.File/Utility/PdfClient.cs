@@ -1,0 +1,1558 @@
+using Aspose.Pdf;
+using Aspose.Pdf.Annotations;
+using Aspose.Pdf.Devices;
+using Aspose.Pdf.Facades;
+using Aspose.Pdf.Text;
+using BelveNex.Plugins.File.Actions;
+using BelveNex.Plugins.File.Constructs;
+using BelveNex.Plugins.Types;
+using BelveNex.Plugins.Utilities;
+using BelveNex.Resources.Plugins.File;
+using BelveNex.Utilities.v11;
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Threading;
+namespace BelveNex.Plugins.File.Utility
+{
+  public class PdfClient : PdfBase, IDisposable
+  {
+    private Aspose.Pdf.Document PdfDocument;
+    private Aspose.Pdf.Document MergeDocument;
+    private Aspose.Pdf.Document InsertDocument;
+    private Form PdfForm;
+    private PdfFileStamp fileStamp;
+    private PdfFileSignature PdfSign;
+    private PdfFileSecurity fileSecurity;
+    private bool _isDisposed;
+    public PDFConfigContruct Construct { get; private set; }
+
+    public void CreateSession(PDFConfigContruct construct)
+    {
+      Construct = construct;
+      if (Construct.PDFSessionType == PDFSessionType.ExistingFile)
+      {
+        if (!string.IsNullOrEmpty(Construct.Password))
+        {
+          PdfDocument = new Aspose.Pdf.Document(Construct.PDF, Construct.Password);
+        }
+        else
+        {
+          PdfDocument = new Aspose.Pdf.Document(Construct.PDF);
+          if (PdfDocument.IsEncrypted)
+            throw new ActivityException(PDFError.SessionNotValid, R.EncryptedFile);
+        }
+      }
+      else
+      {
+        if (Construct.PDFSessionType != PDFSessionType.NewFile)
+          return;
+        PdfDocument = new Aspose.Pdf.Document();
+        if (!Construct.CreateEmpty)
+          PdfDocument.Pages.Add();
+        PdfDocument.Save(Construct.PDF);
+        PdfDocument?.Dispose();
+        PdfDocument = new Aspose.Pdf.Document(Construct.PDF);
+      }
+    }
+
+    public void AddAttachments(List<string> fileList, string description)
+    {
+      foreach (string file in fileList)
+      {
+        if (System.IO.File.Exists(file))
+        {
+          using (FileStream fileStream = System.IO.File.Open(file, FileMode.Open))
+          {
+            string fileName = Path.GetFileName(file);
+            FileSpecification fileSpecification = new FileSpecification(fileStream, fileName, description);
+            PdfDocument.EmbeddedFiles.Add(fileSpecification);
+          }
+        }
+      }
+    }
+
+    public void DeleteAttachments(AttachmentType attachmentType, string files)
+    {
+      if (attachmentType == AttachmentType.All)
+      {
+        PdfDocument.EmbeddedFiles.Delete();
+        foreach (Page page in PdfDocument.Pages)
+        {
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+            page.Annotations.Delete(annotation);
+        }
+      }
+      else
+      {
+        if (string.IsNullOrWhiteSpace(files))
+          throw new ArgumentNullException("Attachments");
+        List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+        foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles)
+        {
+          string fileName = Path.GetFileName(embeddedFile.UnicodeName);
+          if (stringList.Contains(fileName))
+            PdfDocument.EmbeddedFiles.Delete(embeddedFile.UnicodeName);
+        }
+        foreach (Page page in PdfDocument.Pages)
+        {
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+          {
+            FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
+            if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
+              page.Annotations.Delete(annotation);
+          }
+        }
+      }
+    }
+
+    public void ExtractAttachments(
+      string folder,
+      AttachmentType attachmentType,
+      string files,
+      SaveMode saveMode)
+    {
+      try
+      {
+        foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles)
+        {
+          if (attachmentType == AttachmentType.All)
+          {
+            WriteFileSpecToFolder(embeddedFile, folder, saveMode);
+          }
+          else
+          {
+            List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+            if (stringList.Contains(Path.GetFileName(embeddedFile.UnicodeName ?? embeddedFile.Name)))
+              WriteFileSpecToFolder(embeddedFile, folder, saveMode);
+          }
+        }
+        foreach (Page page in PdfDocument.Pages)
+        {
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+          {
+            FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
+            if (attachmentType == AttachmentType.All)
+            {
+              WriteFileSpecToFolder(attachmentAnnotation.File, folder, saveMode);
+            }
+            else
+            {
+              List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+              if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
+                WriteFileSpecToFolder(attachmentAnnotation.File, folder, saveMode);
+            }
+          }
+        }
+      }
+      catch (Exception ex)
+      {
+        if (ex.Message.Contains("Value cannot be null"))
+          throw new ActivityException(PDFError.SessionNotValid, "Attached File not found.");
+        throw new ActivityException(PDFError.SessionNotValid, ex.Message);
+      }
+    }
+
+    private void WriteFileSpecToFolder(
+      FileSpecification fileSpecification,
+      string folder,
+      SaveMode saveMode)
+    {
+      if (fileSpecification.Contents == null)
+        return;
+      byte[] buffer = new byte[fileSpecification.Contents.Length];
+      fileSpecification.Contents.Read(buffer, 0, buffer.Length);
+      string str = Path.Combine(folder, Path.GetFileName(fileSpecification.UnicodeName ?? fileSpecification.Name));
+      if (saveMode == SaveMode.DoNotSave && System.IO.File.Exists(str))
+        return;
+      if (saveMode == SaveMode.Unique)
+        str = FileHelper.GetUniqueFileName(str);
+      using (FileStream fileStream = new FileStream(str, FileMode.Create))
+        fileStream.Write(buffer, 0, buffer.Length);
+    }
+
+    public void DeltePages(List<int> pageNo) => PdfDocument.Pages.Delete(pageNo.ToArray());
+
+    public void Merge(string file, string password)
+    {
+      if (!string.IsNullOrEmpty(password))
+        MergeDocument = new Aspose.Pdf.Document(file, password);
+      else
+        MergeDocument = new Aspose.Pdf.Document(file);
+      PdfDocument.Pages.Add(MergeDocument.Pages);
+    }
+
+    public void Stamp(StampContruct stampConstruct)
+    {
+      fileStamp = new PdfFileStamp(PdfDocument);
+      Aspose.Pdf.Facades.Stamp stamp = new Aspose.Pdf.Facades.Stamp();
+      if (stampConstruct.StampType == StampType.Text)
+      {
+        string stampText = stampConstruct.StampText;
+        System.Drawing.Color foreground = System.Drawing.Color.FromName(stampConstruct.ColorForground);
+        System.Drawing.Color background = System.Drawing.Color.FromName(stampConstruct.ColorBackground);
+        double size = (double) stampConstruct.Size;
+        stamp.BindLogo(new FormattedText(stampText, foreground, background, stampConstruct.Font, EncodingType.Identity_H, true, (float) size));
+      }
+      if (stampConstruct.StampType == StampType.ImageStamp)
+      {
+        float width = (float) stampConstruct.Width;
+        float height = (float) stampConstruct.Height;
+        stamp.BindImage(stampConstruct.ImageFile);
+        stamp.SetImageSize(width, height);
+      }
+      if (stampConstruct.StampType == StampType.TemplatePDF)
+        stamp.BindPdf(stampConstruct.PDFFile, stampConstruct.PageIndex);
+      float num1 = (float) stampConstruct.Left;
+      float num2 = (float) stampConstruct.Top;
+      float rotate = (float) stampConstruct.Rotate;
+      stamp.SetOrigin(num1, num2);
+      stamp.Rotation = rotate;
+      stamp.IsBackground = stampConstruct.Background;
+      if (stampConstruct.PageType == PageType.Custom)
+      {
+        int[] numArray = new int[stampConstruct.pageInt.Count];
+        for (int index = 0; index < stampConstruct.pageInt.Count; ++index)
+          numArray[index] = stampConstruct.pageInt[index];
+        stamp.Pages = numArray;
+      }
+      fileStamp.AddStamp(stamp);
+    }
+
+    public void AddHeaderFooter(HeaderFooterContruct hfConstruct)
+    {
+      switch (hfConstruct.HFType)
+      {
+        case HeaderFooterType.Text:
+          TextStamp textStamp = new TextStamp(hfConstruct.HeaderText);
+          switch (hfConstruct.HeaderFooter)
+          {
+            case BelveNex.Plugins.File.Actions.HeaderFooter.Header:
+              textStamp.TopMargin = (double) hfConstruct.CenterMargin;
+              textStamp.VerticalAlignment = VerticalAlignment.Top;
+              break;
+            case BelveNex.Plugins.File.Actions.HeaderFooter.Footer:
+              textStamp.BottomMargin = (double) hfConstruct.BottomMargin;
+              textStamp.VerticalAlignment = VerticalAlignment.Bottom;
+              break;
+          }
+          switch (hfConstruct.HorizontalAlignment)
+          {
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Center:
+              textStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
+              break;
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Left:
+              textStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Left;
+              break;
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Right:
+              textStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Right;
+              break;
+          }
+          textStamp.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(hfConstruct.Font);
+          textStamp.TextState.FontSize = (float) hfConstruct.Size;
+          System.Drawing.Color color1 = System.Drawing.Color.FromName(hfConstruct.ColorForground);
+          System.Drawing.Color color2 = System.Drawing.Color.FromName(hfConstruct.ColorBackground);
+          textStamp.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
+          textStamp.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
+          foreach (Page page in PdfDocument.Pages)
+            page.AddStamp((Aspose.Pdf.Stamp) textStamp);
+          break;
+        case HeaderFooterType.Image:
+          ImageStamp imageStamp = new ImageStamp(hfConstruct.ImageFile);
+          imageStamp.Width = (double) hfConstruct.Width;
+          imageStamp.Height = (double) hfConstruct.Height;
+          switch (hfConstruct.HeaderFooter)
+          {
+            case BelveNex.Plugins.File.Actions.HeaderFooter.Header:
+              imageStamp.TopMargin = (double) hfConstruct.CenterMargin;
+              imageStamp.VerticalAlignment = VerticalAlignment.Top;
+              break;
+            case BelveNex.Plugins.File.Actions.HeaderFooter.Footer:
+              imageStamp.BottomMargin = (double) hfConstruct.BottomMargin;
+              imageStamp.VerticalAlignment = VerticalAlignment.Bottom;
+              break;
+          }
+          switch (hfConstruct.HorizontalAlignment)
+          {
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Center:
+              imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
+              break;
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Left:
+              imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Left;
+              break;
+            case BelveNex.Plugins.File.Actions.HorizontalAlignment.Right:
+              imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Right;
+              break;
+          }
+          foreach (Page page in PdfDocument.Pages)
+            page.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+          break;
+      }
+    }
+
+    public void Extract(ExtractConstruct extractConstruct, string filePath)
+    {
+      if (extractConstruct.ExtractPDF == ExtractPDF.TextFile)
+      {
+        string destinationExtract = extractConstruct.PDFDestinationExtract;
+        string empty = string.Empty;
+        switch (extractConstruct.PageType)
+        {
+          case PageType.All:
+            TextAbsorber textAbsorber1 = new TextAbsorber();
+            textAbsorber1.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
+            PdfDocument.Pages.Accept(textAbsorber1);
+            empty = textAbsorber1.Text;
+            break;
+          case PageType.Custom:
+            TextAbsorber textAbsorber2 = new TextAbsorber();
+            textAbsorber2.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
+            foreach (int num in extractConstruct.pageInt)
+            {
+              try
+              {
+                PdfDocument.Pages[num].Accept(textAbsorber2);
+              }
+              catch (Exception)
+              {
+                Thread.Sleep(200);
+                PdfDocument.Pages[num].Accept(textAbsorber2);
+              }
+            }
+            empty = textAbsorber2.Text;
+            break;
+        }
+        System.IO.File.WriteAllText(destinationExtract, empty);
+      }
+      else if (extractConstruct.ExtractPDF == ExtractPDF.Page)
+      {
+        EmbeddedFileCollection embeddedFiles = PdfDocument.EmbeddedFiles;
+        Console.WriteLine("Total files : {0}", (object) embeddedFiles.Count);
+        foreach (FileSpecification fileSpecification in embeddedFiles)
+        {
+          Console.WriteLine("Name: {0}", (object) fileSpecification.Name);
+          Console.WriteLine("Description: {0}", (object) fileSpecification.Description);
+          Console.WriteLine("Mime Type: {0}", (object) fileSpecification.MIMEType);
+          if (fileSpecification.Params != null)
+          {
+            Console.WriteLine("CheckSum: {0}", (object) fileSpecification.Params.CheckSum);
+            Console.WriteLine("Creation Date: {0}", (object) fileSpecification.Params.CreationDate);
+            Console.WriteLine("Modification Date: {0}", (object) fileSpecification.Params.ModDate);
+            Console.WriteLine("Size: {0}", (object) fileSpecification.Params.Size);
+          }
+          byte[] buffer = new byte[fileSpecification.Contents.Length];
+          fileSpecification.Contents.Read(buffer, 0, buffer.Length);
+          FileStream fileStream = new FileStream(Path.GetFileName(fileSpecification.Name), FileMode.Create);
+          fileStream.Write(buffer, 0, buffer.Length);
+          fileStream.Close();
+        }
+        Aspose.Pdf.Document document = new Aspose.Pdf.Document();
+        switch (extractConstruct.PageType)
+        {
+          case PageType.All:
+            foreach (Page page in PdfDocument.Pages)
+              document.Pages.Add(page);
+            break;
+          case PageType.Custom:
+            foreach (int num in extractConstruct.pageInt)
+            {
+              Page page = PdfDocument.Pages[num];
+              document.Pages.Add(page);
+            }
+            break;
+        }
+        document.Save(extractConstruct.PDFDestinationExtract);
+        document.Dispose();
+      }
+      else if (extractConstruct.ExtractPDF == ExtractPDF.Image)
+      {
+        int num1 = 1;
+        string str1 = ".jpg";
+        ImageFormat imageFormat = ImageFormat.Jpeg;
+        string path = extractConstruct.PDFDestinationExtract;
+        switch (extractConstruct.ImageFormate)
+        {
+          case ImageFormate.JPEG:
+            str1 = ".jpg";
+            imageFormat = ImageFormat.Jpeg;
+            break;
+          case ImageFormate.BMP:
+            str1 = ".bmp";
+            imageFormat = ImageFormat.Bmp;
+            break;
+          case ImageFormate.GIF:
+            str1 = ".gif";
+            imageFormat = ImageFormat.Gif;
+            break;
+          case ImageFormate.TIFF:
+            str1 = ".tiff";
+            imageFormat = ImageFormat.Tiff;
+            break;
+          case ImageFormate.PNG:
+            str1 = ".png";
+            imageFormat = ImageFormat.Png;
+            break;
+        }
+        string[] strArray = new FileInfo(filePath).Name.Split('.');
+        string str2 = "\\" + strArray[0];
+        switch (extractConstruct.PageType)
+        {
+          case PageType.All:
+            for (int number = 1; number <= PdfDocument.Pages.Count; ++number)
+            {
+              XImageCollection images = PdfDocument.Pages[number].Resources.Images;
+              using (IEnumerator<XImage> enumerator = images.GetEnumerator())
+              {
+                while (enumerator.MoveNext())
+                {
+                  XImage image = PdfDocument.Pages[number].Resources.Images[num1];
+                  FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
+                  image.Save((Stream) outputStream, imageFormat);
+                  outputStream.Close();
+                  ++num1;
+                }
+              }
+              if (((IEnumerable<XForm>) PdfDocument.Pages[number].Resources.Forms).Any<XForm>((Func<XForm, bool>) (x => x.Resources.Images.Count > 0)))
+              {
+                foreach (XForm form in PdfDocument.Pages[number].Resources.Forms)
+                {
+                  for (int index = 1; index <= form.Resources.Images.Count; ++index)
+                  {
+                    XImage ximage1 = form.Resources.Images[index];
+                    FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
+                    ximage1.Save((Stream) outputStream, imageFormat);
+                    outputStream.Close();
+                    ++num1;
+                  }
+                }
+              }
+              num1 = 1;
+            }
+            break;
+          case PageType.Custom:
+            foreach (int num2 in extractConstruct.pageInt)
+            {
+              XImageCollection images = PdfDocument.Pages[num2].Resources.Images;
+              using (IEnumerator<XImage> enumerator = images.GetEnumerator())
+              {
+                while (enumerator.MoveNext())
+                {
+                  XImage image = PdfDocument.Pages[num2].Resources.Images[num1];
+                  FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
+                  image.Save((Stream) outputStream, imageFormat);
+                  outputStream.Close();
+                  ++num1;
+                }
+              }
+              if (((IEnumerable<XForm>) PdfDocument.Pages[num2].Resources.Forms).Any<XForm>((Func<XForm, bool>) (x => x.Resources.Images.Count > 0)))
+              {
+                foreach (XForm form in PdfDocument.Pages[num2].Resources.Forms)
+                {
+                  for (int index = 1; index <= form.Resources.Images.Count; ++index)
+                  {
+                    XImage ximage1 = form.Resources.Images[index];
+                    FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
+                    ximage1.Save((Stream) outputStream, imageFormat);
+                    outputStream.Close();
+                    ++num1;
+                  }
+                }
+              }
+              num1 = 1;
+            }
+            break;
+        }
+      }
+      else
+      {
+        if (extractConstruct.ExtractPDF != ExtractPDF.MultipageTiff)
+          return;
+        string destinationExtract = extractConstruct.PDFDestinationExtract;
+        Resolution resolution = new Resolution(300);
+        using (FileStream fileStream1 = new FileStream(destinationExtract, FileMode.Create))
+        {
+          switch (extractConstruct.PageType)
+          {
+            case PageType.All:
+              TiffSettings tiffSettings = new TiffSettings();
+              tiffSettings.Compression = CompressionType.None;
+              tiffSettings.Depth = ColorDepth.Default;
+              tiffSettings.SkipBlankPages = false;
+              new TiffDevice(resolution, tiffSettings).Process(PdfDocument, (Stream) fileStream1);
+              break;
+            case PageType.Custom:
+              Bitmap bitmap = (Bitmap) null;
+              EncoderParameters encoderParams;
+              EncoderParameter encoderParameter;
+              for (int index = 0; index < extractConstruct.pageInt.Count; ++index)
+              {
+                JpegDevice jpegDevice = new JpegDevice(resolution, 100);
+                using (MemoryStream memoryStream = new MemoryStream())
+                {
+                  ((Aspose.Pdf.Devices.PageDevice) jpegDevice).Process(PdfDocument.Pages[extractConstruct.pageInt[index]], (Stream) memoryStream);
+                  if (index == 0)
+                  {
+                    Bitmap firstPage = (Bitmap) System.Drawing.Image.FromStream((Stream) memoryStream);
+                    firstPage.Save((Stream) fileStream1, ImageFormat.Tiff);
+                    bitmap = (Bitmap) System.Drawing.Image.FromStream((Stream) fileStream1);
+                    ImageCodecInfo encoder = ((IEnumerable<ImageCodecInfo>) ImageCodecInfo.GetImageEncoders()).First<ImageCodecInfo>((Func<ImageCodecInfo, bool>) (ec => ec.MimeType == "image/tiff"));
+                    encoderParams = new EncoderParameters(2);
+                    encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, 6L);
+                    encoderParams.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.MultiFrame);
+                    bitmap.Save((Stream) fileStream1, encoder, encoderParams);
+                  }
+                  else
+                  {
+                    Bitmap fromStream = (Bitmap) System.Drawing.Image.FromStream((Stream) memoryStream);
+                    encoderParams = new EncoderParameters(2);
+                    encoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.FrameDimensionPage);
+                    EncoderParameter encoderParameter2 = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, 6L);
+                    encoderParams.Param[0] = encoderParameter2;
+                    encoderParams.Param[1] = encoderParameter;
+                    bitmap.SaveAdd(fromStream, encoderParams);
+                  }
+                }
+              }
+              encoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.Flush);
+              encoderParams = new EncoderParameters(1);
+              encoderParams.Param[0] = encoderParameter;
+              bitmap.SaveAdd(encoderParams);
+              break;
+          }
+        }
+      }
+    }
+
+    private IEnumerator<XImageCollection> GetInnerImages(Page page)
+    {
+      foreach (XForm form in page.Resources.Forms)
+        yield return form.Resources.Images;
+    }
+
+    public string ExtractString(ExtractConstruct extractConstruct)
+    {
+      string empty = string.Empty;
+      if (extractConstruct.PageType == PageType.All)
+      {
+        TextAbsorber textAbsorber1 = new TextAbsorber();
+        textAbsorber1.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
+        PdfDocument.Pages.Accept(textAbsorber1);
+        empty = textAbsorber1.Text;
+      }
+      if (extractConstruct.PageType == PageType.Custom)
+      {
+        TextAbsorber textAbsorber2 = new TextAbsorber();
+        textAbsorber2.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
+        foreach (int num in extractConstruct.pageInt)
+        {
+          try
+          {
+            PdfDocument.Pages[num].Accept(textAbsorber2);
+          }
+          catch (Exception)
+          {
+            Thread.Sleep(200);
+            PdfDocument.Pages[num].Accept(textAbsorber2);
+          }
+        }
+        empty = textAbsorber2.Text;
+      }
+      return empty;
+    }
+
+    public string GetFieldValue(string fieldName)
+    {
+      return new Form(PdfDocument).GetField(fieldName);
+    }
+
+    public DataSet SearchText(
+      string searchText,
+      bool regex,
+      List<int> pageNums,
+      bool allPage)
+    {
+      DataSet dataSet = new DataSet(new string[10]
+      {
+        "Text",
+        "Page",
+        "XIndent",
+        "YIndent",
+        "FontName",
+        "FontIsAccessible",
+        "FontIsEmbedded",
+        "FontIsSubset",
+        "FontSize",
+        "ForegroundColor"
+      });
+      if (allPage)
+      {
+        for (int number = 1; number <= PdfDocument.Pages.Count; ++number)
+        {
+          Aspose.Pdf.Text.TextFragmentAbsorber absorber = new Aspose.Pdf.Text.TextFragmentAbsorber(searchText);
+          if (regex)
+          {
+            Aspose.Pdf.Text.TextSearchOptions textSearchOptions = new Aspose.Pdf.Text.TextSearchOptions(true);
+            absorber.TextSearchOptions = textSearchOptions;
+          }
+          ((TextAbsorber) absorber).Visit(PdfDocument.Pages[number]);
+          Aspose.Pdf.Text.TextFragmentCollection fragmentCollection = absorber.TextFragments;
+          foreach (Aspose.Pdf.Text.TextFragment textFragment in fragmentCollection)
+          {
+            string str1 = textFragment.Text.ToString();
+            string str2 = number.ToString();
+            string str3 = textFragment.Position.XIndent.ToString("n2");
+            string str4 = textFragment.Position.YIndent.ToString("n2");
+            string str5 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.FontName.ToString();
+            string str6 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsAccessible.ToString();
+            string str7 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsEmbedded.ToString();
+            string str8 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsSubset.ToString();
+            string str9 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize.ToString();
+            System.Drawing.Color rgb = ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor.ToRgb();
+            string str10 = rgb.Name.ToString();
+            dataSet.Rows.Add(dataSet.CreateRow(new object[] { str1, str2, str3, str4, str5, str6, str7, str8, str9, str10 }));
+          }
+        }
+      }
+      else
+      {
+        foreach (int pageNum in pageNums)
+        {
+          Aspose.Pdf.Text.TextFragmentAbsorber absorber = new Aspose.Pdf.Text.TextFragmentAbsorber(searchText);
+          if (regex)
+          {
+            Aspose.Pdf.Text.TextSearchOptions textSearchOptions = new Aspose.Pdf.Text.TextSearchOptions(true);
+            absorber.TextSearchOptions = textSearchOptions;
+          }
+          PdfDocument.Pages[pageNum].Accept(absorber);
+          Aspose.Pdf.Text.TextFragmentCollection fragmentCollection = absorber.TextFragments;
+          foreach (Aspose.Pdf.Text.TextFragment textFragment in fragmentCollection)
+          {
+            string text = textFragment.Text;
+            string str1 = textFragment.Position.XIndent.ToString("n2");
+            string str2 = textFragment.Position.YIndent.ToString("n2");
+            string fontName = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.FontName;
+            string str3 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsAccessible.ToString();
+            string str4 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsEmbedded.ToString();
+            string str5 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsSubset.ToString();
+            string str6 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize.ToString();
+            System.Drawing.Color rgb = ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor.ToRgb();
+            string str7 = rgb.Name.ToString();
+            dataSet.Rows.Add(dataSet.CreateRow(new object[] { text, pageNum.ToString(), str1, str2, fontName, str3, str4, str5, str6, str7 }));
+          }
+        }
+      }
+      return dataSet;
+    }
+
+    public void ReplaceText(ReplaceTextConstruct replaceTextConstruct)
+    {
+      int num1 = 0;
+      bool regex = replaceTextConstruct.Regex;
+      Aspose.Pdf.Text.TextSearchOptions textSearchOptions = new Aspose.Pdf.Text.TextSearchOptions(regex);
+      Aspose.Pdf.Text.TextFragmentAbsorber fragmentAbsorber = new Aspose.Pdf.Text.TextFragmentAbsorber(replaceTextConstruct.SearchText, textSearchOptions);
+      if (replaceTextConstruct.PageType == PageType.Custom)
+      {
+        if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
+        {
+          num1 = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
+          foreach (int num3 in replaceTextConstruct.pageInt)
+          {
+            PdfDocument.Pages[num3].Accept(fragmentAbsorber);
+            Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
+            if (fragments.Count == 0)
+              throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
+            for (int index = 1; index <= num1; ++index)
+            {
+              Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
+              textFragment.Text = replaceTextConstruct.ReplaceText;
+              if (replaceTextConstruct.IsSetFont)
+              {
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+                System.Drawing.Color color1 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+                System.Drawing.Color color2 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
+              }
+            }
+          }
+        }
+        else
+        {
+          foreach (int num4 in replaceTextConstruct.pageInt)
+          {
+            PdfDocument.Pages[num4].Accept(fragmentAbsorber);
+            Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
+            if (fragments.Count == 0)
+              throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
+            foreach (Aspose.Pdf.Text.TextFragment textFragment in fragments)
+            {
+              textFragment.Text = replaceTextConstruct.ReplaceText;
+              if (replaceTextConstruct.IsSetFont)
+              {
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+                System.Drawing.Color color3 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+                System.Drawing.Color color4 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color3);
+                ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color4);
+              }
+            }
+          }
+        }
+      }
+      else
+      {
+        if (replaceTextConstruct.PageType != PageType.All)
+          return;
+        PdfDocument.Pages.Accept(fragmentAbsorber);
+        Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
+        if (fragments.Count == 0)
+          throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
+        if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
+        {
+          num1 = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
+          for (int index = 1; index <= num1; ++index)
+          {
+            Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
+            textFragment.Text = replaceTextConstruct.ReplaceText;
+            if (replaceTextConstruct.IsSetFont)
+            {
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+              System.Drawing.Color color5 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+              System.Drawing.Color color6 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color5);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color6);
+            }
+          }
+        }
+        else
+        {
+          foreach (Aspose.Pdf.Text.TextFragment textFragment in fragments)
+          {
+            textFragment.Text = replaceTextConstruct.ReplaceText;
+            if (replaceTextConstruct.IsSetFont)
+            {
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+              System.Drawing.Color color7 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+              System.Drawing.Color color8 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color7);
+              ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color8);
+            }
+          }
+        }
+      }
+    }
+
+    public void Split(SplitContruct splitConstruct)
+    {
+      string[] strArray = new FileInfo(Construct.PDF).Name.Split('.');
+      string str1 = "\\" + strArray[0];
+      if (splitConstruct.SplitType == SplitType.Half)
+      {
+        if (PdfDocument.Pages.Count < 2)
+          throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
+        int num = PdfDocument.Pages.Count / 2;
+        Aspose.Pdf.Document document1 = new Aspose.Pdf.Document();
+        for (int index = 1; index <= num; ++index)
+          document1.Pages.Add(PdfDocument.Pages[index]);
+        string str2 = " (1-" + num.ToString() + ").pdf";
+        document1.Save(splitConstruct.Destination + str1 + str2);
+        document1.Dispose();
+        int num1 = num + 1;
+        Aspose.Pdf.Document document2 = new Aspose.Pdf.Document();
+        for (int index = num1; index <= PdfDocument.Pages.Count; ++index)
+          document2.Pages.Add(PdfDocument.Pages[index]);
+        string str3 = " (" + num1.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
+        document2.Save(splitConstruct.Destination + str1 + str3);
+        document2.Dispose();
+      }
+      if (splitConstruct.SplitType == SplitType.EvenOdd)
+      {
+        if (PdfDocument.Pages.Count < 2)
+          throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
+        Aspose.Pdf.Document document3 = new Aspose.Pdf.Document();
+        Aspose.Pdf.Document document4 = new Aspose.Pdf.Document();
+        for (int index = 1; index <= PdfDocument.Pages.Count; ++index)
+        {
+          if (index % 2 == 0)
+            document3.Pages.Add(PdfDocument.Pages[index]);
+          else
+            document4.Pages.Add(PdfDocument.Pages[index]);
+        }
+        document3.Save(splitConstruct.Destination + str1 + "_Even_Pages.pdf");
+        document3.Dispose();
+        document4.Save(splitConstruct.Destination + str1 + "_Odd_Pages.pdf");
+        document4.Dispose();
+      }
+      if (splitConstruct.SplitType == SplitType.Individual)
+      {
+        int num = 1;
+        foreach (Page page in PdfDocument.Pages)
+        {
+          Aspose.Pdf.Document document = new Aspose.Pdf.Document();
+          document.Pages.Add(page);
+          document.Save(splitConstruct.Destination + str1 + "_Page " + num.ToString() + ".pdf");
+          ++num;
+        }
+      }
+      if (splitConstruct.SplitType != SplitType.Custom)
+        return;
+      if (PdfDocument.Pages.Count < 2)
+        throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
+      int page1 = splitConstruct.Page;
+      Aspose.Pdf.Document document5 = new Aspose.Pdf.Document();
+      for (int index = 1; index <= page1; ++index)
+        document5.Pages.Add(PdfDocument.Pages[index]);
+      string str4 = " (1-" + page1.ToString() + ").pdf";
+      document5.Save(splitConstruct.Destination + str1 + str4);
+      document5.Dispose();
+      int num2 = page1 + 1;
+      Aspose.Pdf.Document document6 = new Aspose.Pdf.Document();
+      for (int index = num2; index <= PdfDocument.Pages.Count; ++index)
+        document6.Pages.Add(PdfDocument.Pages[index]);
+      string str5 = " (" + num2.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
+      document6.Save(splitConstruct.Destination + str1 + str5);
+      document6.Dispose();
+    }
+
+    public void Insert(InsertConstruct insertConstruct)
+    {
+      switch (insertConstruct.SourceType)
+      {
+        case SourceType.PDF:
+          InsertDocument = string.IsNullOrWhiteSpace(insertConstruct.Password) ? new Aspose.Pdf.Document(insertConstruct.Source) : new Aspose.Pdf.Document(insertConstruct.Source, insertConstruct.Password);
+          if (insertConstruct.PageType == PageType.All)
+          {
+            try
+            {
+              PdfDocument.Pages.Insert(insertConstruct.Page, InsertDocument.Pages);
+            }
+            catch (Exception)
+            {
+              throw new ActivityException(PDFError.InsertPDFError, R.ErrorInsertPDFPage);
+            }
+          }
+          else if (insertConstruct.PageType == PageType.Custom)
+          {
+            Page[] pages = new Page[insertConstruct.PageNo.Count];
+            for (int index = 0; index < insertConstruct.PageNo.Count; ++index)
+              pages[index] = InsertDocument.Pages[insertConstruct.PageNo[index]];
+            try
+            {
+              PdfDocument.Pages.Insert(insertConstruct.Page, pages);
+            }
+            catch (Exception)
+            {
+              throw new ActivityException(PDFError.InsertPDFError, R.ErrorInsertPDFPage);
+            }
+          }
+          break;
+        case SourceType.Image:
+          Page page1;
+          try
+          {
+            page1 = PdfDocument.Pages.Insert(insertConstruct.Page);
+          }
+          catch (Exception)
+          {
+            throw new ActivityException(PDFError.InsertPDFError, R.ErrorInsertPDFPage);
+          }
+          float num1 = (float) page1.PageInfo.Width;
+          float num2 = (float) page1.PageInfo.Height;
+          using (System.Drawing.Image image = System.Drawing.Image.FromFile(insertConstruct.ImageFile))
+          {
+            ImageFormat rawFormat = image.RawFormat;
+            ImageManager.OrientImage(image);
+            using (Bitmap bitmap = (Bitmap) image)
+            {
+              int width = bitmap.Width;
+              int height = bitmap.Height;
+              if (insertConstruct.IsFitIntoPage)
+              {
+                if (width > page1.PageInfo.Width || height > page1.PageInfo.Height)
+                {
+                  float val1_1 = (float) width / num1;
+                  float val1_2 = (float) height / num2;
+                  float num3 = (double) val1_1 > (double) val1_2 ? val1_1 : val1_2;
+                  int num4 = (int) ((double) width / (double) num3);
+                  int num5 = (int) ((double) height / (double) num3);
+                  using (Bitmap bitmap1 = new Bitmap(width, height))
+                  {
+                    using (Graphics graphics = Graphics.FromImage(bitmap1))
+                    {
+                      System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(0, 0, num4, num5);
+                      graphics.DrawImage(bitmap, destRect, 0, 0, width, height, GraphicsUnit.Pixel);
+                      using (MemoryStream memoryStream = new MemoryStream())
+                      {
+                        image.Save((Stream) memoryStream, rawFormat);
+                        ImageStamp imageStamp = new ImageStamp((Stream) memoryStream)
+                        {
+                          Width = (double) num4,
+                          Height = (double) num5
+                        };
+                        imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
+                        imageStamp.VerticalAlignment = VerticalAlignment.Center;
+                        page1.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+                      }
+                    }
+                  }
+                }
+                else
+                {
+                  using (MemoryStream memoryStream = new MemoryStream())
+                  {
+                    image.Save((Stream) memoryStream, rawFormat);
+                    ImageStamp imageStamp = new ImageStamp((Stream) memoryStream)
+                    {
+                      Width = (double) width,
+                      Height = (double) height
+                    };
+                    imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
+                    imageStamp.VerticalAlignment = VerticalAlignment.Center;
+                    page1.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+                  }
+                }
+              }
+              else
+              {
+                using (MemoryStream memoryStream = new MemoryStream())
+                {
+                  image.Save((Stream) memoryStream, rawFormat);
+                  page1.SetPageSize((double) width, (double) height);
+                  Aspose.Pdf.Rectangle imageRectangle = new Aspose.Pdf.Rectangle(0.0, 0.0, (double) width, (double) height);
+                  page1.AddImage((Stream) memoryStream, imageRectangle);
+                }
+              }
+            }
+          }
+          break;
+      }
+    }
+
+    public DataSet GetAcroFormFieldInfo(AcroFormContruct acroConstruct)
+    {
+      DataSet resultDataset = new DataSet(new string[8]
+      {
+        "FieldName",
+        "FieldValue",
+        "FieldType",
+        "X",
+        "Y",
+        "Width",
+        "Height",
+        "PageNumber"
+      });
+      Form form = new Form(PdfDocument);
+      if (acroConstruct.AcroFormFileds == AcroFormFileds.All)
+      {
+        foreach (string fieldName in form.FieldNames)
+          FillFieldInfoDataset(fieldName, form, acroConstruct, resultDataset);
+      }
+      else if (acroConstruct.AcroFormFileds == AcroFormFileds.FieldName)
+      {
+        if (acroConstruct.FieldName.Contains(","))
+        {
+          string[] strArray = acroConstruct.FieldName.Split(',');
+          foreach (string fieldName in strArray)
+            FillFieldInfoDataset(fieldName, form, acroConstruct, resultDataset);
+        }
+        else
+          FillFieldInfoDataset(acroConstruct.FieldName, form, acroConstruct, resultDataset);
+      }
+      return resultDataset;
+    }
+
+    private void FillFieldInfoDataset(
+      string fieldName,
+      Form form,
+      AcroFormContruct acroConstruct,
+      DataSet resultDataset)
+    {
+      FormFieldFacade fieldFacade = form.GetFieldFacade(fieldName);
+      string field = form.GetField(fieldName);
+      string str1 = form.GetFieldType(fieldName).ToString();
+      string str2 = fieldFacade.Box.X.ToString();
+      string str3 = fieldFacade.Box.Y.ToString();
+      string str4 = fieldFacade.Box.Width.ToString();
+      string str5 = fieldFacade.Box.Height.ToString();
+      string str6 = fieldFacade.PageNumber.ToString();
+      if (acroConstruct.PageType == PageType.All)
+        resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, field, str1, str2, str3, str4, str5, str6 }));
+      else
+      {
+        if (acroConstruct.PageType != PageType.Custom)
+          return;
+        foreach (int num in acroConstruct.PageNo)
+        {
+          if (fieldFacade.PageNumber == num)
+            resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, field, str1, str2, str3, str4, str5, str6 }));
+        }
+      }
+    }
+
+    public void FillAcroFormField(AcroFormContruct acroConstruct)
+    {
+      PdfForm = new Form(PdfDocument);
+      for (int index = 0; index < acroConstruct.FieldNames.Count; ++index)
+      {
+        string fieldName = acroConstruct.FieldNames[index];
+        PdfForm.FillField(fieldName, acroConstruct.FieldValues[index]);
+      }
+    }
+
+    public void FlattenAcroFormFieldInfo(AcroFormContruct acroConstruct)
+    {
+      PdfForm = new Form(PdfDocument);
+      if (acroConstruct.AcroFormFileds == AcroFormFileds.All)
+      {
+        PdfForm.FlattenAllFields();
+      }
+      else
+      {
+        if (acroConstruct.AcroFormFileds != AcroFormFileds.FieldName)
+          return;
+        if (acroConstruct.FieldName.Contains(","))
+        {
+          string[] strArray = acroConstruct.FieldName.Split(',');
+          foreach (string fieldName in strArray)
+            PdfForm.FlattenField(fieldName);
+        }
+        else
+          PdfForm.FlattenField(acroConstruct.FieldName);
+      }
+    }
+
+    public void Sign(SignatureConstruct signConstruct)
+    {
+      if (signConstruct.SignatureType == SignatureType.PKCS1)
+      {
+        bool visible = signConstruct.Visible;
+        System.Drawing.Rectangle rect = new System.Drawing.Rectangle(signConstruct.X, signConstruct.Y, signConstruct.Width, signConstruct.Height);
+        Aspose.Pdf.Forms.PKCS1 signature = new Aspose.Pdf.Forms.PKCS1(signConstruct.SignFile, signConstruct.Password);
+        PdfSign = new PdfFileSignature(PdfDocument);
+        if (signConstruct.ISSignImage)
+          PdfSign.SignatureAppearance = signConstruct.SignImage;
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+      }
+      else if (signConstruct.SignatureType == SignatureType.PKCS7)
+      {
+        bool visible = signConstruct.Visible;
+        System.Drawing.Rectangle rect = new System.Drawing.Rectangle(signConstruct.X, signConstruct.Y, signConstruct.Width, signConstruct.Height);
+        Aspose.Pdf.Forms.PKCS7 signature = new Aspose.Pdf.Forms.PKCS7(signConstruct.SignFile, signConstruct.Password);
+        PdfSign = new PdfFileSignature(PdfDocument);
+        if (signConstruct.ISSignImage)
+          PdfSign.SignatureAppearance = signConstruct.SignImage;
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+      }
+      else
+      {
+        if (signConstruct.SignatureType != SignatureType.PKCS7Detached)
+          return;
+        bool visible = signConstruct.Visible;
+        System.Drawing.Rectangle rect = new System.Drawing.Rectangle(signConstruct.X, signConstruct.Y, signConstruct.Width, signConstruct.Height);
+        Aspose.Pdf.Forms.PKCS7Detached signature = new Aspose.Pdf.Forms.PKCS7Detached(signConstruct.SignFile, signConstruct.Password);
+        PdfSign = new PdfFileSignature(PdfDocument);
+        if (signConstruct.ISSignImage)
+          PdfSign.SignatureAppearance = signConstruct.SignImage;
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+      }
+    }
+
+    public DataSet Verify(string signatureName)
+    {
+      DataSet dataSet = new DataSet(new string[10]
+      {
+        "FileName",
+        "SignatureName",
+        "Verify",
+        "SignatureReason",
+        "SignatureLocation",
+        "SignatureDateTime",
+        "SignerName",
+        "ContectInfo",
+        "CoversWholeDocument",
+        "Revision"
+      });
+      PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
+      string str1 = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
+      string str2 = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
+      string reason = pdfFileSignature.GetReason(signatureName);
+      string location = pdfFileSignature.GetLocation(signatureName);
+      DateTime dateTime = pdfFileSignature.GetDateTime(signatureName);
+      string signerName = pdfFileSignature.GetSignerName(signatureName);
+      string contactInfo = pdfFileSignature.GetContactInfo(signatureName);
+      int revision = pdfFileSignature.GetRevision(signatureName);
+      string str3 = revision.ToString();
+      dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, str1, reason, location, dateTime.ToString(), signerName, contactInfo, str2, str3 }));
+      return dataSet;
+    }
+
+    public DataSet GetSignature()
+    {
+      DataSet dataSet = new DataSet(new string[10]
+      {
+        "FileName",
+        "SignatureName",
+        "Verify",
+        "SignatureReason",
+        "SignatureLocation",
+        "SignatureDateTime",
+        "SignerName",
+        "ContectInfo",
+        "CoversWholeDocument",
+        "Revision"
+      });
+      PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
+      foreach (string signatureName in pdfFileSignature.GetSignNames())
+      {
+        string str1 = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
+        string str2 = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
+        string reason = pdfFileSignature.GetReason(signatureName);
+        string location = pdfFileSignature.GetLocation(signatureName);
+        DateTime dateTime = pdfFileSignature.GetDateTime(signatureName);
+        string signerName = pdfFileSignature.GetSignerName(signatureName);
+        string contactInfo = pdfFileSignature.GetContactInfo(signatureName);
+        int revision = pdfFileSignature.GetRevision(signatureName);
+        dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, str1, reason, location, dateTime.ToString(), signerName, contactInfo, str2, revision.ToString() }));
+      }
+      return dataSet;
+    }
+
+    public DataSet GetAttachmentsInfo()
+    {
+      DataSet dataSet = new DataSet(new string[2]
+      {
+        "File",
+        "Description"
+      });
+      foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles)
+      {
+        string fileName = Path.GetFileName(embeddedFile.UnicodeName);
+        dataSet.Rows.Add(dataSet.CreateRow(new object[] { fileName, embeddedFile.Description }));
+      }
+      foreach (Page page in PdfDocument.Pages)
+      {
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+        {
+          FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
+          dataSet.Rows.Add(dataSet.CreateRow(new object[] { attachmentAnnotation.File.UnicodeName, attachmentAnnotation.File.Description }));
+        }
+      }
+      return dataSet;
+    }
+
+    public DataSet GetAnnotationsInfo(ListAnnotationsConstruct annotConstruct)
+    {
+      DataSet dataSet = new DataSet(new string[4]
+      {
+        "Title",
+        "Content",
+        "Type",
+        "PageNumber"
+      });
+      IEnumerable<Page> pages = PdfDocument.Pages.AsEnumerable<Page>();
+      if (annotConstruct.PageType == PageType.Custom)
+        pages = PdfDocument.Pages.Where<Page>((Func<Page, bool>) (p => annotConstruct.PageNumbers.Contains(p.Number)));
+      Aspose.Pdf.Annotations.AnnotationType[] annotationTypes = new Aspose.Pdf.Annotations.AnnotationType[3]
+      {
+        Aspose.Pdf.Annotations.AnnotationType.Text,
+        Aspose.Pdf.Annotations.AnnotationType.FreeText,
+        Aspose.Pdf.Annotations.AnnotationType.Watermark
+      };
+      foreach (Page page in pages)
+      {
+        IEnumerable<Aspose.Pdf.Annotations.Annotation> annotations = page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => ((IEnumerable<Aspose.Pdf.Annotations.AnnotationType>) annotationTypes).Contains<Aspose.Pdf.Annotations.AnnotationType>(a.AnnotationType)));
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in annotations)
+        {
+          switch (annotation.AnnotationType)
+          {
+            case Aspose.Pdf.Annotations.AnnotationType.Text:
+              Aspose.Pdf.Annotations.TextAnnotation textAnnotation = annotation as Aspose.Pdf.Annotations.TextAnnotation;
+              dataSet.AddRow(new object[] { textAnnotation.Title, textAnnotation.Contents, textAnnotation.AnnotationType, textAnnotation.PageIndex });
+              continue;
+            case Aspose.Pdf.Annotations.AnnotationType.FreeText:
+              dataSet.AddRow(new object[] { annotation.Name, annotation.Contents, annotation.AnnotationType, annotation.PageIndex });
+              continue;
+            case Aspose.Pdf.Annotations.AnnotationType.Watermark:
+              dataSet.AddRow(new object[] { string.Empty, annotation.Contents, annotation.AnnotationType, annotation.PageIndex });
+              continue;
+            default:
+              continue;
+          }
+        }
+        IEnumerable<Artifact> artifacts = page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark && a.Image == null));
+        foreach (Artifact artifact in artifacts)
+          dataSet.AddRow(new object[] { string.Empty, artifact.Text, artifact.Subtype, page.Number });
+      }
+      return dataSet;
+    }
+
+    public void DeleteAnnotations(
+      BelveNex.Plugins.File.Actions.AnnotationType annotationType,
+      List<string> annotByTitles,
+      List<int> pages)
+    {
+      foreach (Page page in PdfDocument.Pages)
+      {
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (c => ((BelveNex.Plugins.File.Actions.AnnotationType) c.AnnotationType).Equals((object) annotationType))))
+        {
+          if (!annotByTitles.Any<string>())
+          {
+            if (!pages.Any<int>())
+              page.Annotations.Delete(annotation);
+            else if (pages.Contains(annotation.PageIndex))
+              page.Annotations.Delete(annotation);
+          }
+          else if (!pages.Any<int>())
+          {
+            switch ((BelveNex.Plugins.File.Actions.AnnotationType) annotation.AnnotationType)
+            {
+              case BelveNex.Plugins.File.Actions.AnnotationType.Text:
+              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
+                if (annotByTitles.Contains(((MarkupAnnotation) annotation).Title))
+                {
+                  page.Annotations.Delete(annotation);
+                  continue;
+                }
+                continue;
+              case BelveNex.Plugins.File.Actions.AnnotationType.Watermark:
+                if (annotByTitles.Contains(annotation.Name))
+                {
+                  page.Annotations.Delete(annotation);
+                  continue;
+                }
+                continue;
+              default:
+                continue;
+            }
+          }
+          else if (pages.Contains(annotation.PageIndex))
+          {
+            switch ((BelveNex.Plugins.File.Actions.AnnotationType) annotation.AnnotationType)
+            {
+              case BelveNex.Plugins.File.Actions.AnnotationType.Text:
+              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
+                if (annotByTitles.Contains(((MarkupAnnotation) annotation).Title))
+                {
+                  page.Annotations.Delete(annotation);
+                  continue;
+                }
+                continue;
+              case BelveNex.Plugins.File.Actions.AnnotationType.Watermark:
+                if (annotByTitles.Contains(annotation.Name))
+                {
+                  page.Annotations.Delete(annotation);
+                  continue;
+                }
+                continue;
+              default:
+                continue;
+            }
+          }
+        }
+        if (annotationType.Equals((object) BelveNex.Plugins.File.Actions.AnnotationType.Watermark))
+        {
+          foreach (Artifact artifact in page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark)))
+          {
+            if (!annotByTitles.Any<string>())
+            {
+              if (!pages.Any<int>())
+                page.Artifacts.Delete(artifact);
+              else if (pages.Contains(page.Number))
+                page.Artifacts.Delete(artifact);
+            }
+            else if (!pages.Any<int>())
+            {
+              if (annotByTitles.Contains(artifact.Text))
+                page.Artifacts.Delete(artifact);
+            }
+            else if (pages.Contains(page.Number) && annotByTitles.Contains(artifact.Text))
+              page.Artifacts.Delete(artifact);
+          }
+        }
+      }
+    }
+
+    public void AddAnnotation(AnnotationConstruct construct)
+    {
+      Page page = PdfDocument.Pages[construct.PageNo];
+      if (construct.AnnotationType == BelveNex.Plugins.File.Actions.AnnotationType.Text)
+      {
+        TextAnnotation textAnnotation = new TextAnnotation(page, new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) construct.Left, (double) construct.Bottom));
+        ((MarkupAnnotation) textAnnotation).Title = construct.Title;
+        ((Aspose.Pdf.Annotations.Annotation) textAnnotation).Contents = construct.Content;
+        textAnnotation.Open = false;
+        textAnnotation.Icon = TextIcon.Comment;
+        ((Aspose.Pdf.Annotations.Annotation) textAnnotation).Color = Aspose.Pdf.Color.Yellow;
+        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) textAnnotation);
+      }
+      else if (construct.AnnotationType == BelveNex.Plugins.File.Actions.AnnotationType.FreeText)
+      {
+        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) (construct.Left + construct.Width), (double) (construct.Bottom + construct.Height));
+        DefaultAppearance appearance = new DefaultAppearance(construct.Font, (double) construct.Size, System.Drawing.Color.FromName(construct.ForegroundColor));
+        FreeTextAnnotation freeTextAnnotation = new FreeTextAnnotation(page, rect, appearance);
+        ((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation).Name = construct.Title;
+        ((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation).Contents = construct.Content;
+        ((MarkupAnnotation) freeTextAnnotation).Opacity = (double) construct.Opacity;
+        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation);
+      }
+      else
+      {
+        if (construct.AnnotationType != BelveNex.Plugins.File.Actions.AnnotationType.Watermark)
+          return;
+        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) (construct.Left + construct.Width), (double) (construct.Bottom + construct.Height));
+        WatermarkAnnotation watermarkAnnotation = new WatermarkAnnotation(page, rect);
+        watermarkAnnotation.Opacity = (double) construct.Opacity;
+        try
+        {
+          ((Aspose.Pdf.Annotations.Annotation) watermarkAnnotation).Contents = construct.Content;
+        }
+        catch
+        {
+        }
+        Aspose.Pdf.Text.TextState textState = new Aspose.Pdf.Text.TextState(construct.Font)
+        {
+          FontSize = (float) construct.Size,
+          ForegroundColor = Aspose.Pdf.Color.FromRgb(System.Drawing.Color.FromName(construct.ForegroundColor))
+        };
+        watermarkAnnotation.SetTextAndState(construct.Content.Split(new string[1]
+        {
+          Environment.NewLine
+        }, StringSplitOptions.RemoveEmptyEntries), textState);
+        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) watermarkAnnotation);
+      }
+    }
+
+    public DataSet GetPDFInfo()
+    {
+      PdfFileInfo pdfFileInfo = new PdfFileInfo(PdfDocument);
+      string pdf = Construct.PDF;
+      string title = pdfFileInfo.Title;
+      string author = pdfFileInfo.Author;
+      string subject = pdfFileInfo.Subject;
+      string keywords = pdfFileInfo.Keywords;
+      string creationDate = pdfFileInfo.CreationDate;
+      string modDate = pdfFileInfo.ModDate;
+      string creator = pdfFileInfo.Creator;
+      string str1 = pdfFileInfo.NumberOfPages.ToString();
+      string producer = pdfFileInfo.Producer;
+      string str2 = pdfFileInfo.GetPdfVersion();
+      string pdfFile = pdfFileInfo.IsPdfFile ? "YES" : "No";
+      string str3 = pdfFileInfo.IsEncrypted ? "YES" : "No";
+      string dateFormatted1 = GetDateFormatted(creationDate);
+      string dateFormatted2 = GetDateFormatted(modDate);
+      PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
+      string str4 = pdfFileSignature.GetSignNames().Count > 0 ? "YES" : "No";
+      DataSet dataSet = new DataSet(new string[14]
+      {
+        "File",
+        "Title",
+        "Author",
+        "Subject",
+        "Keywords",
+        "CreationDate",
+        "ModificationDate",
+        "Application",
+        "NumberOfPages",
+        "Producer",
+        "PdfVersion",
+        "IsValidPDF",
+        "IsEncrypted",
+        "IsSign"
+      });
+      dataSet.Rows.Add(dataSet.CreateRow(new object[] { pdf, title, author, subject, keywords, dateFormatted1, dateFormatted2, creator, str1, producer, str2, pdfFile, str3, str4 }));
+      return dataSet;
+    }
+
+    public int GetPDFLastpageNumber()
+    {
+      PdfFileInfo pdfFileInfo = new PdfFileInfo(PdfDocument);
+      return pdfFileInfo.NumberOfPages;
+    }
+
+    private string GetDateFormatted(string date)
+    {
+      string dateFormatted = string.Empty;
+      try
+      {
+        string str1 = date.Substring(2, 4);
+        string str2 = date.Substring(6, 2);
+        string str3 = date.Substring(8, 2);
+        string str4 = date.Substring(10, 2);
+        string str5 = date.Substring(12, 2);
+        string str6 = date.Substring(14, 2);
+        string str7 = Convert.ToInt32(str4) < 12 ? "AM" : "PM";
+        dateFormatted = string.Format("{0}/{1}/{2} {3}:{4}:{5} {6}", (object) str2, (object) str3, (object) str1, (object) str4, (object) str5, (object) str6, (object) str7);
+      }
+      catch (Exception)
+      {
+      }
+      return dateFormatted;
+    }
+
+    public void RemoveSignature(string signatureName)
+    {
+      PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
+      if (string.IsNullOrEmpty(signatureName))
+      {
+        foreach (string signatureName1 in pdfFileSignature.GetSignNames())
+          pdfFileSignature.RemoveSignature(signatureName1);
+      }
+      else
+        pdfFileSignature.RemoveSignature(signatureName);
+      pdfFileSignature.Save(Construct.PDF);
+    }
+
+    public void Encrypt(EncryptionConstruct encryptConstruct)
+    {
+      DocumentPrivilege documentPrivilege = DocumentPrivilege.ForbidAll;
+      string openPassword = encryptConstruct.OpenPassword;
+      string permissionPassword = string.Empty;
+      if (encryptConstruct.IsSetPermission)
+      {
+        permissionPassword = encryptConstruct.PermissionPassword;
+        switch (encryptConstruct.PrintAllow)
+        {
+          case PrintAllow.None:
+            documentPrivilege.PrintAllowLevel = 0;
+            break;
+          case PrintAllow.Low:
+            documentPrivilege.PrintAllowLevel = 1;
+            break;
+          case PrintAllow.High:
+            documentPrivilege.PrintAllowLevel = 2;
+            break;
+        }
+        switch (encryptConstruct.ChangeAllow)
+        {
+          case ChangeAllow.None:
+            documentPrivilege.ChangeAllowLevel = 0;
+            break;
+          case ChangeAllow.IDR:
+            documentPrivilege.ChangeAllowLevel = 1;
+            break;
+          case ChangeAllow.FillForm:
+            documentPrivilege.ChangeAllowLevel = 2;
+            break;
+          case ChangeAllow.Comment:
+            documentPrivilege.ChangeAllowLevel = 3;
+            break;
+          case ChangeAllow.Extract:
+            documentPrivilege.ChangeAllowLevel = 4;
+            break;
+        }
+        switch (encryptConstruct.CopyAllow)
+        {
+          case CopyAllow.Text:
+            documentPrivilege.CopyAllowLevel = 1;
+            break;
+          case CopyAllow.Copy:
+            documentPrivilege.CopyAllowLevel = 2;
+            break;
+        }
+      }
+      fileSecurity = new PdfFileSecurity(PdfDocument);
+      switch (encryptConstruct.EncryptionLevel)
+      {
+        case EncryptionLevel.AES256:
+          fileSecurity.EncryptFile(openPassword, permissionPassword, documentPrivilege, KeySize.x256, Algorithm.AES);
+          break;
+        case EncryptionLevel.AES128:
+          fileSecurity.EncryptFile(openPassword, permissionPassword, documentPrivilege, KeySize.x128, Algorithm.AES);
+          break;
+        case EncryptionLevel.RC40:
+          fileSecurity.EncryptFile(openPassword, permissionPassword, documentPrivilege, KeySize.x40, Algorithm.RC4);
+          break;
+        case EncryptionLevel.RC128:
+          fileSecurity.EncryptFile(openPassword, permissionPassword, documentPrivilege, KeySize.x128, Algorithm.RC4);
+          break;
+      }
+    }
+
+    public void Decrypt() => PdfDocument.Decrypt();
+
+    public void Save(PDFClosingContruct pdfClosingContruct)
+    {
+      if (Construct.PDFSessionType == PDFSessionType.ExistingFile)
+      {
+        if (pdfClosingContruct.PDFEndSessionSave == PDFEndSessionSave.Save)
+        {
+          if (PdfForm != null)
+            PdfForm.Save(Construct.PDF);
+          if (PdfSign != null)
+            PdfSign.Save(Construct.PDF);
+          if (fileSecurity != null)
+            fileSecurity.Save(Construct.PDF);
+          if (PdfForm == null && PdfSign == null && fileSecurity == null)
+            PdfDocument.Save(Construct.PDF);
+        }
+        else
+        {
+          if (pdfClosingContruct.PDFEndSessionSave != PDFEndSessionSave.SaveAs)
+            return;
+          if (PdfForm != null)
+            PdfForm.Save(pdfClosingContruct.PDF);
+          if (PdfSign != null)
+            PdfSign.Save(pdfClosingContruct.PDF);
+          if (fileSecurity != null)
+            fileSecurity.Save(pdfClosingContruct.PDF);
+          if (PdfForm != null || PdfSign != null || fileSecurity != null)
+            return;
+          string extension = Path.GetExtension(pdfClosingContruct.PDF);
+          if (string.Equals(extension, ".pdf", StringComparison.InvariantCultureIgnoreCase))
+            PdfDocument.Save(pdfClosingContruct.PDF);
+          else if (string.Equals(extension, ".doc", StringComparison.InvariantCultureIgnoreCase))
+          {
+            PdfDocument.Save(pdfClosingContruct.PDF, SaveFormat.Doc);
+          }
+          else
+          {
+            if (!string.Equals(extension, ".html", StringComparison.InvariantCultureIgnoreCase))
+              return;
+            PdfDocument.Save(pdfClosingContruct.PDF, SaveFormat.Html);
+          }
+        }
+      }
+      else
+      {
+        if (Construct.PDFSessionType != PDFSessionType.NewFile)
+          return;
+        if (PdfForm != null)
+          PdfForm.Save(Construct.PDF);
+        if (PdfSign != null)
+          PdfSign.Save(Construct.PDF);
+        if (fileSecurity != null)
+          fileSecurity.Save(Construct.PDF);
+        if (PdfForm != null || PdfSign != null || fileSecurity != null)
+          return;
+        PdfDocument.Save(Construct.PDF);
+      }
+    }
+
+    public void EndSession(PDFClosingContruct pdfClosingContruct)
+    {
+      Save(pdfClosingContruct);
+      Dispose();
+    }
+
+    public void Dispose()
+    {
+      if (_isDisposed)
+        return;
+      PdfForm?.Dispose();
+      InsertDocument?.Dispose();
+      MergeDocument?.Dispose();
+      PdfSign?.Close();
+      fileSecurity?.Dispose();
+      fileStamp?.Dispose();
+      PdfDocument?.Dispose();
+      _isDisposed = true;
+    }
+  }
+}

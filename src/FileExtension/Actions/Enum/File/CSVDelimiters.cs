@@ -1,0 +1,14 @@
+using BelveNex.Resources.Plugins.File;
+using EnumMarkupAttribute = BelveNex.Plugins.EnumMarkupAttribute;
+
+namespace BelveNex.Plugins.File.Actions
+{
+    public enum CSVDelimiters
+    {
+        [EnumMarkup(Parameter = "comma", ResourceClass = typeof(R))]Comma,
+        [EnumMarkup(Parameter = "semi_colon", ResourceClass = typeof(R))]SemiColon,
+        [EnumMarkup(Parameter = "tabulation", ResourceClass = typeof(R))]Tab,
+        [EnumMarkup(Parameter =  "space", ResourceClass = typeof(R))]Space,
+        [EnumMarkup(Parameter = "custom", ResourceClass = typeof(R))]Custom,
+    }
+}
