@@ -17,7 +17,6 @@ using AMX;
 
 
 using BelveNex.Core.AMX;
-using BelveNex.Plugins.File.Utilities.Definitions;
 using BelveNex.Utilities;
 
 

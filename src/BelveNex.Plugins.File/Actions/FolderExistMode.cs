@@ -3,7 +3,6 @@ namespace BelveNex.Plugins.File.Actions
 	using System.Xml.Serialization;
 	using BelveNex.Plugins.Util;
 	using BelveNex.Resources.Plugins.File;
-	using FolderExist = global::BelveNex.Resources.Plugins.File.Folder.Exist;
 	
 	public enum FolderExistMode
 	{

@@ -4,7 +4,6 @@ using BelveNex.Common.ComponentModel;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Binders.File;
 using BelveNex.Resources.Plugins.File;
-using BelveNex.Plugins.File.ParametersSet;
 
 namespace BelveNex.Plugins.File.Activities.File
 {

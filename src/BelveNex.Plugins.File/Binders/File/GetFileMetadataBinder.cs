@@ -1,7 +1,6 @@
 using System;
 using BelveNex.Plugins.File.Actions;
 
-using BelveNex.Plugins.File.Properties;
 using BelveNex.Plugins.Utilities;
 
 namespace BelveNex.Plugins.File.Binders.File
@@ -175,7 +174,7 @@ namespace BelveNex.Plugins.File.Binders.File
 
         #region Public Methods
 
-        public override void Load(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Load(AmlParam p, IContext context)
         {
             base.Load(p, context);
 
@@ -197,7 +196,7 @@ namespace BelveNex.Plugins.File.Binders.File
             AttributesBinder.AttributeFilter = p.GetString(PAttributeFilter);
         }
 
-        public override void Save(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Save(AmlParam p, IContext context)
         {
             base.Save(p, context);
 

@@ -1,6 +1,5 @@
 using BelveNex.Plugins.File.Actions;
 
-using BelveNex.Plugins.File.Properties;
 
 
 namespace BelveNex.Plugins.File.Binders.File
@@ -99,7 +98,7 @@ namespace BelveNex.Plugins.File.Binders.File
 
         #region Public Methods
 
-        public override void Load(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Load(AmlParam p, IContext context)
         {
             base.Load(p, context);
 
@@ -110,7 +109,7 @@ namespace BelveNex.Plugins.File.Binders.File
             CompareType = p.GetEnum(PCompareType, FileCompareType.Size);
       
         }
-        public override void Save(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Save(AmlParam p, IContext context)
         {
             base.Save(p, context);
 

@@ -7,7 +7,7 @@ using CommonR = BelveNex.Resources.Plugins.Common.R;
 namespace BelveNex.Plugins.File.Activities.File
 {
     [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelFileGet", TitleResource = "ActivityTitleFileGet", KeywordsResource = "KeywordsFileSystemGetInfo", HelpId = 1002811)]
-    [Plugins.File.LegacyActivity(ActionTag = "AMGETFILEINFO")]
+    [LegacyActivity(ActionTag = "AMGETFILEINFO")]
     [Activity(Id = "get", BelongsTo = typeof(FileAction), BinderType = typeof(GetBinder))]
     public class GetActivity : ActivityInfo
     {

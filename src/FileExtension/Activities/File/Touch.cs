@@ -8,7 +8,7 @@ namespace BelveNex.Plugins.File.Activities.File
 {
     [Activity(Id = "touch", BelongsTo = typeof(FileAction), BinderType = typeof(TouchBinder))]
     [ActivityMetadata(ResourceClass = typeof(R), LabelResource = "ActivityLabelFileTouch", TitleResource = "ActivityTitleFileTouch", KeywordsResource = "KeywordsFileSystemTouchFiles", HelpId = 1002819)]
-    [Plugins.File.LegacyActivity(ActionTag = "AMTOUCHFILE")]
+    [LegacyActivity(ActionTag = "AMTOUCHFILE")]
     public class TouchActivity : ActivityInfo
     {
         public override void DescribeStep(DescribeStepArgs args)

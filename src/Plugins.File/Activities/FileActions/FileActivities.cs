@@ -2,12 +2,12 @@ using BelveNex.Plugins.File.Activities.File;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Binders.File;
 using BelveNex.Resources.Plugins.File;
-using Common = BelveNex.Resources.Plugins.Common;
 using System.Text;
 using R = BelveNex.Resources.Plugins.File.R;
 
 namespace BelveNex.Plugins.File.Activities.File
 {
+    using Common = BelveNex.Resources.Plugins.Common;
     /// <summary>
     /// Copies the file Action
     /// </summary>

@@ -365,7 +365,7 @@ namespace BelveNex.Plugins.File.Binders.File
             string dl = p.GetString("DELIMITER");
             if (!string.IsNullOrEmpty(dl))
             {
-                if (Delimiter == Delimiters.None && dl.Equals("comma", StringComparison.InvariantCultureIgnoreCase) == false)
+                if (Delimiter == Delimiters.Comma && dl.Equals("comma", StringComparison.InvariantCultureIgnoreCase) == false)
                 {
                     Delimiter = Delimiters.Custom;
                     CustomDelimiter = dl;

@@ -127,7 +127,7 @@ namespace BelveNex.Plugins.File.Binders.File
             
             string customDelimiter = p.GetString(PDelimiter);
 
-            if ((Delimiter == CSVDelimiters.None || Delimiter == CSVDelimiters.Custom) && !string.IsNullOrEmpty(customDelimiter))
+            if ((Delimiter == CSVDelimiters.Comma || Delimiter == CSVDelimiters.Custom) && !string.IsNullOrEmpty(customDelimiter))
             {
                 Delimiter = CSVDelimiters.Custom;
                 CustomDelimiter = customDelimiter;

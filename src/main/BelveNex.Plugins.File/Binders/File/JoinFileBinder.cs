@@ -1,6 +1,5 @@
 using BelveNex.Plugins.File.Actions;
 
-using BelveNex.Plugins.File.Properties;
 
 
 namespace BelveNex.Plugins.File.Binders.File
@@ -132,7 +131,7 @@ namespace BelveNex.Plugins.File.Binders.File
         #endregion
 
         #region Public Methods
-        public override void Load(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Load(AmlParam p, IContext context)
         {
             base.Load(p, context);
 
@@ -154,7 +153,7 @@ namespace BelveNex.Plugins.File.Binders.File
         }
 
 
-        public override void Save(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Save(AmlParam p, IContext context)
         {
             base.Save(p, context);
 

@@ -3,7 +3,6 @@ using System.IO;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.Utilities;
 
-using BelveNex.Plugins.File.Properties;
 
 
 namespace BelveNex.Plugins.File.Binders.File
@@ -310,7 +309,7 @@ namespace BelveNex.Plugins.File.Binders.File
 
         #region Public Methods
 
-        public override void Load(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Load(AmlParam p, IContext context)
         {
             base.Load(p, context);
 
@@ -353,7 +352,7 @@ namespace BelveNex.Plugins.File.Binders.File
 
             AttributesBinder.AttributeFilter = p.GetString(PAttributeFilter);
         }
-        public override void Save(AMLParam.AmlParam p, Plugins.IContext context)
+        public override void Save(AmlParam p, IContext context)
         {
             base.Save(p, context);
 

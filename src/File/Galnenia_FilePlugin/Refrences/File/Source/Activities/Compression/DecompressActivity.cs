@@ -1,4 +1,3 @@
-using BelveNex.Plugins.Common.Extensions;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Binders.Compression;
 using BelveNex.Resources.Plugins.File;

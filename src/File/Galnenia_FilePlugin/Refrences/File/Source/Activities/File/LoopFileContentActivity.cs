@@ -1,5 +1,4 @@
 using System.Text;
-using BelveNex.Plugins.Common.Extensions;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Binders.File;
 using BelveNex.Resources.Plugins.File;
