@@ -27,7 +27,7 @@ namespace BelveNex.Plugins
 
         public string GetString(string name)
         {
-            return GetString(name, string.Empty);
+            return GetString(name, null);
         }
 
         public string GetString(string name, string defaultValue)

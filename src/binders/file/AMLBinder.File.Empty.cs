@@ -36,11 +36,11 @@ namespace BelveNex.Plugins.File.Binders.File
         {
             base.Load(p, context);
 
-            if (p.Has(ParamShowConfirmation))
+            if (p.GetBoolean(ParamShowConfirmation))
             {
                 Confirmation = true;
             }
-            if (p.Has(ParamShowProgressUI))
+            if (p.GetBoolean(ParamShowProgressUI))
             {
                 Progress = true;
             }

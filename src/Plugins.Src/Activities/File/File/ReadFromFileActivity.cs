@@ -27,7 +27,7 @@ namespace BelveNex.Plugins.File.Activities.File
 
         	System.Text.StringBuilder builder = args.Builder;
 			
-			if(!string.IsNullOrEmpty(buffer.ReadFromPosition))
+			if(buffer.bReadPartialFile)
 			{
                 if (!string.IsNullOrEmpty(buffer.MaxBytes))
 				    builder.Append(string.Format(R.ActivitySDReadFromFilePartially, buffer.File,buffer.ReadFromPosition, buffer.MaxBytes));

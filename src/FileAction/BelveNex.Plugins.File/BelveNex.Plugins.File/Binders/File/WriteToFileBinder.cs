@@ -118,7 +118,7 @@ namespace BelveNex.Plugins.File.Binders.File {
             EncodingType = p.GetEnum<FileEncodingType>(PEncoding, FileEncodingType.ANSI, false);
             this.File = p.GetString(PFile);
             DataToWrite = p.GetString(PDataToWrite);
-            if (p.Has(PAppend))
+            if (p.Has(PAppend) && !p.GetBoolean(PAppend))
             {
                 FileModify = FileModifyType.Overwrite;
             }
