@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using BelveNex.Plugins;
 using BelveNex.Plugins.File;
+using BelveNex.Plugins.File.Binders.Compression;
+using BelveNex.Plugins.File.Core;
 
 namespace RunTask
 {
@@ -27,6 +29,11 @@ namespace RunTask
                     PluginHost.Step step = host.Load(line);
                     Console.WriteLine("step:  " + step.Describe().Trim());
                     Console.WriteLine("saved: " + step.Save());
+                    if (step.Binder is CompressBinder || step.Binder is DecompressBinder)
+                    {
+                        CompressionRuntime.Run((GenericBinder)step.Binder, runtime);
+                        Console.WriteLine("ran:   " + step.Id);
+                    }
                 }
                 catch (Exception ex)
                 {

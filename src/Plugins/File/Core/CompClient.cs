@@ -226,7 +226,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    cur = cur.Replace(args.relativePath, null);
+                    cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                     stripeddirectoryNames.Add(cur);
                 }
             }
@@ -235,7 +235,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    string[] subdir = cur.Split(new char[] { '\\' });
+                    string[] subdir = cur.Split(new char[] { '\\', '/' });
                     stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                 }
             }
@@ -404,7 +404,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    cur = cur.Replace(args.relativePath, null);
+                    cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                     stripeddirectoryNames.Add(cur);
                 }
             }
@@ -413,7 +413,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    string[] subdir = cur.Split(new char[] { '\\' });
+                    string[] subdir = cur.Split(new char[] { '\\', '/' });
                     stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                 }
             }
@@ -578,7 +578,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    cur = cur.Replace(args.relativePath, null);
+                    cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                     stripeddirectoryNames.Add(cur);
                 }
             }
@@ -587,7 +587,7 @@ namespace BelveNex.Plugins.File.Core
                 for (int i = 0; i < args.fileList.Count; i++)
                 {
                     string cur = args.fileList[i];
-                    string[] subdir = cur.Split(new char[] { '\\' });
+                    string[] subdir = cur.Split(new char[] { '\\', '/' });
                     stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                 }
             }
@@ -750,7 +750,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        cur = cur.Replace(args.relativePath, null);
+                        cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                         stripeddirectoryNames.Add(cur);
                     }
                 }
@@ -759,7 +759,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        string[] subdir = cur.Split(new char[] { '\\' });
+                        string[] subdir = cur.Split(new char[] { '\\', '/' });
                         stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                     }
                 }
@@ -861,7 +861,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        cur = cur.Replace(args.relativePath, null);
+                        cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                         stripeddirectoryNames.Add(cur);
                     }
                 }
@@ -870,7 +870,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        string[] subdir = cur.Split(new char[] { '\\' });
+                        string[] subdir = cur.Split(new char[] { '\\', '/' });
                         stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                     }
                 }
@@ -901,7 +901,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        cur = cur.Replace(args.relativePath, null);
+                        cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                         stripeddirectoryNames.Add(cur);
                     }
                 }
@@ -910,7 +910,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        string[] subdir = cur.Split(new char[] { '\\' });
+                        string[] subdir = cur.Split(new char[] { '\\', '/' });
                         stripeddirectoryNames.Add(subdir[subdir.GetUpperBound(0)]);
                     }
 
@@ -957,7 +957,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        cur = cur.Replace(args.relativePath, null);
+                        cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
                         direList.Add(i,cur);
                     }
                 }
@@ -966,7 +966,7 @@ namespace BelveNex.Plugins.File.Core
                     for (int i = 0; i < args.fileList.Count; i++)
                     {
                         string cur = args.fileList[i];
-                        string[] subdir = cur.Split(new char[] { '\\' });
+                        string[] subdir = cur.Split(new char[] { '\\', '/' });
                         direList.Add(i, subdir[subdir.GetUpperBound(0)]);
                     }
                 }
@@ -1695,6 +1695,8 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.InvalidPassword, R.ErrorInvalidPassword);
                 case 27081:
                     throw new ActivityException(CompErrors.NoFileDecompressed, R.ErrorNoFileDecompressed);
+                case 27083:
+                    throw new ActivityException(CompErrors.FileAlreadyExists, R.ErrorFileAlreadyExist);//thrown for a file at the destination that may not be overwritten
 
 
             }
