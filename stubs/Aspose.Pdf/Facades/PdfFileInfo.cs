@@ -1,31 +1,86 @@
-// Stand-in for Aspose.Pdf (not served): only the members that the plug-in calls, written from its callers.
-#pragma warning disable CS0067
+// Stand-in for Aspose.Pdf (not served): document information and encryption, written from the callers on PDFsharp.
 using System;
-using System.Collections;
-using System.Collections.Generic;
-using System.IO;
+using PdfSharp.Pdf;
+
 namespace Aspose.Pdf.Facades
 {
     public sealed class PdfFileInfo
     {
-        public PdfFileInfo(Aspose.Pdf.Document document) => throw null;
-        public string Title => throw null; public string Author => throw null; public string Subject => throw null; public string Keywords => throw null;
-        public string CreationDate => throw null; public string ModDate => throw null; public string Creator => throw null; public string Producer => throw null;
-        public int NumberOfPages => throw null; public bool IsPdfFile => throw null; public bool IsEncrypted => throw null;
-        public string GetPdfVersion() => throw null;
+        private readonly Aspose.Pdf.Document _document;
+        public PdfFileInfo(Aspose.Pdf.Document document) { _document = document; }
+        private string Info(string key)
+        {
+            PdfItem item = _document.Raw.Info.Elements[key];
+            if (item is PdfSharp.Pdf.Advanced.PdfReference r)
+                item = r.Value;
+            return item is PdfString s ? s.Value : item?.ToString();
+        }
+        public string Title => Info("/Title");
+        public string Author => Info("/Author");
+        public string Subject => Info("/Subject");
+        public string Keywords => Info("/Keywords");
+        /// <summary>The raw PDF date strings ("D:YYYYMMDDHHmmSS…").</summary>
+        public string CreationDate => Info("/CreationDate");
+        public string ModDate => Info("/ModDate");
+        public string Creator => Info("/Creator");
+        public string Producer => Info("/Producer");
+        public int NumberOfPages => _document.Raw.PageCount;
+        public bool IsPdfFile => true;
+        public bool IsEncrypted => _document.IsEncrypted;
+        public string GetPdfVersion() { int v = _document.Raw.Version; return (v / 10) + "." + (v % 10); }
     }
+
     public sealed class DocumentPrivilege
     {
-        public static DocumentPrivilege ForbidAll => throw null;
+        public static DocumentPrivilege ForbidAll => new DocumentPrivilege();
         public int PrintAllowLevel { get; set; } public int ChangeAllowLevel { get; set; } public int CopyAllowLevel { get; set; }
     }
     public enum KeySize { x40, x128, x256 }
     public enum Algorithm { RC4, AES }
+
     public sealed class PdfFileSecurity : IDisposable
     {
-        public PdfFileSecurity(Aspose.Pdf.Document document) => throw null;
-        public bool EncryptFile(string userPassword, string ownerPassword, DocumentPrivilege privilege, KeySize keySize, Algorithm cipher) => throw null;
-        public void Save(string destFile) => throw null;
-        public void Dispose() => throw null;
+        private readonly Aspose.Pdf.Document _document;
+        public PdfFileSecurity(Aspose.Pdf.Document document) { _document = document; }
+
+        /// <summary>Keeps the encryption on the document; it is applied whenever the document is saved.</summary>
+        public bool EncryptFile(string userPassword, string ownerPassword, DocumentPrivilege privilege, KeySize keySize, Algorithm cipher)
+        {
+            _document.Security = new Settings { User = userPassword ?? "", Owner = ownerPassword, Privilege = privilege, KeySize = keySize, Algorithm = cipher };
+            return true;
+        }
+        public void Save(string destFile) { _document.Save(destFile); }
+        public void Dispose() { }
+
+        internal sealed class Settings
+        {
+            public string User, Owner;
+            public DocumentPrivilege Privilege;
+            public KeySize KeySize;
+            public Algorithm Algorithm;
+
+            internal void Apply(PdfSharp.Pdf.PdfDocument doc)
+            {
+                var s = doc.SecuritySettings;
+                s.UserPassword = User;
+                // No owner password given: a random one, so that the permissions hold.
+                s.OwnerPassword = string.IsNullOrEmpty(Owner) ? Guid.NewGuid().ToString("N") : Owner;
+                if (Algorithm == Algorithm.AES)
+                {
+                    if (KeySize == KeySize.x256) doc.SecurityHandler.SetEncryptionToV5();
+                    else doc.SecurityHandler.SetEncryptionToV4UsingAES();
+                }
+                else if (KeySize == KeySize.x40) doc.SecurityHandler.SetEncryptionToV1();
+                else doc.SecurityHandler.SetEncryptionToV2With128Bits();
+                DocumentPrivilege p = Privilege ?? new DocumentPrivilege();
+                s.PermitPrint = p.PrintAllowLevel >= 1;
+                s.PermitFullQualityPrint = p.PrintAllowLevel >= 2;
+                s.PermitAssembleDocument = p.ChangeAllowLevel == 1;
+                s.PermitFormsFill = p.ChangeAllowLevel >= 2;
+                s.PermitAnnotations = p.ChangeAllowLevel >= 3;
+                s.PermitModifyDocument = p.ChangeAllowLevel >= 4;
+                s.PermitExtractContent = p.CopyAllowLevel >= 2;
+            }
+        }
     }
 }
