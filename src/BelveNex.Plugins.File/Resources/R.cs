@@ -398,6 +398,7 @@ namespace BelveNex.Resources.Plugins.File
         public const string EnumLabelTemplatePDFEnumb = "Template PDF enumb";
         public const string EnumLabelTextExtract = "Text extract";
         public const string EnumLabelTextFile = "Text file";
+        public const string EnumLabelMultipageTiff = "Multipage TIFF";
         public const string EnumLabelTextStamp = "Text stamp";
         public const string EnumLabelTotalAvailableSpace = "Total available space";
         public const string EnumLabelTotalCapacity = "Total capacity";

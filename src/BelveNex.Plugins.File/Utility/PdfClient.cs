@@ -195,7 +195,7 @@ namespace BelveNex.Plugins.File.Utility
         System.Drawing.Color foreground = System.Drawing.Color.FromName(stampConstruct.ColorForground);
         System.Drawing.Color background = System.Drawing.Color.FromName(stampConstruct.ColorBackground);
         double size = (double) stampConstruct.Size;
-        stamp.BindLogo(new FormattedText(stampText, foreground, background, stampConstruct.Font, EncodingType.Identity_H, true, (float) size));
+        stamp.BindLogo(new FormattedText(stampText, foreground, background, stampConstruct.Font, Aspose.Pdf.Facades.EncodingType.Identity_H, true, (float) size));
       }
       if (stampConstruct.StampType == StampType.ImageStamp)
       {
@@ -397,7 +397,7 @@ namespace BelveNex.Plugins.File.Utility
             break;
         }
         string[] strArray = new FileInfo(filePath).Name.Split('.');
-        string str2 = "\\" + strArray[0];
+        string str2 = Path.DirectorySeparatorChar + strArray[0];
         switch (extractConstruct.PageType)
         {
           case PageType.All:
@@ -752,7 +752,7 @@ namespace BelveNex.Plugins.File.Utility
     public void Split(SplitContruct splitConstruct)
     {
       string[] strArray = new FileInfo(Construct.PDF).Name.Split('.');
-      string str1 = "\\" + strArray[0];
+      string str1 = Path.DirectorySeparatorChar + strArray[0];
       if (splitConstruct.SplitType == SplitType.Half)
       {
         if (PdfDocument.Pages.Count < 2)

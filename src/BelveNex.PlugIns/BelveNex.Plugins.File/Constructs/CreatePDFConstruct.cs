@@ -25,6 +25,8 @@ namespace BelveNex.Plugins.File.Constructs
         private int _right;
         private int _bottom;
 
+        public bool IsLandscape { get; set; }
+
         public string Source
         {
             get { return _source; }

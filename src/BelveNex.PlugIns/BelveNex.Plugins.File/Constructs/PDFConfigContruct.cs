@@ -27,6 +27,11 @@ namespace BelveNex.Plugins.File.Constructs
             set { _password = value; }
         }
 
+        /// <summary>
+        /// A new file is made without a first page.
+        /// </summary>
+        public bool CreateEmpty { get; set; }
+
         public void Dispose()
         {
             

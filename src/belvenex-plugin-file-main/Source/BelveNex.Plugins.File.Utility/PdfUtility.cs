@@ -89,7 +89,7 @@ namespace BelveNex.Plugins.File.Utility
 
                 case ConvertFrom.HTMLFile:
                     // Load HTML file
-                    var baseFolder = Path.GetDirectoryName(cConstruct.Source) + "\\";
+                    var baseFolder = Path.GetDirectoryName(cConstruct.Source) + Path.DirectorySeparatorChar;
                     var loadOptions = new HtmlLoadOptions(baseFolder)
                         {
                             PageInfo = { Margin = margin }

@@ -8,6 +8,7 @@ namespace BelveNex.Plugins.File.Actions
         [EnumMarkup(LabelResource = "EnumLabelTextExtract", Parameter = "text", ResourceClass = typeof(R))]Text,
         [EnumMarkup(LabelResource = "EnumLabelPageExtract", Parameter = "page", ResourceClass = typeof(R))]Page,
         [EnumMarkup(LabelResource = "EnumLabelImageExtract", Parameter = "image", ResourceClass = typeof(R))]Image,
-        [EnumMarkup(LabelResource = "EnumLabelTextFile", Parameter = "text_file", ResourceClass = typeof(R))]TextFile
+        [EnumMarkup(LabelResource = "EnumLabelTextFile", Parameter = "text_file", ResourceClass = typeof(R))]TextFile,
+        [EnumMarkup(LabelResource = "EnumLabelMultipageTiff", Parameter = "multipage_tiff", ResourceClass = typeof(R))]MultipageTiff
     }
 }
