@@ -7,7 +7,22 @@ namespace BelveNex.Plugins.File
     /// </summary>
     public class GenericBinder : INotifyPropertyChanged
     {
+        private string _SessionName;
+
         public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Name of the session that the step opens or uses (PDF steps).
+        /// </summary>
+        public string SessionName
+        {
+            get { return _SessionName; }
+            set
+            {
+                _SessionName = value;
+                RaisePropertyChanged("SessionName");
+            }
+        }
 
         protected void RaisePropertyChanged(string propertyName)
         {

@@ -47,6 +47,7 @@ namespace BelveNex.Resources.Plugins.File
         public const string ActivityLabelPDFAddHeader = "PDF add header";
         public const string ActivityLabelPDFAddSignature = "PDF add signature";
         public const string ActivityLabelPDFClearSignature = "PDF clear signature";
+        public const string ActivityLabelPDFConvert = "PDF convert";
         public const string ActivityLabelPDFCreate = "PDF create";
         public const string ActivityLabelPDFCreateSession = "PDF create session";
         public const string ActivityLabelPDFDecrypt = "PDF decrypt";
@@ -60,10 +61,13 @@ namespace BelveNex.Resources.Plugins.File
         public const string ActivityLabelPDFGetInfo = "PDF get info";
         public const string ActivityLabelPDFGetSignature = "PDF get signature";
         public const string ActivityLabelPDFInsert = "PDF insert";
+        public const string ActivityLabelPDFMerge = "PDF merge";
         public const string ActivityLabelPDFReplaceText = "PDF replace text";
+        public const string ActivityLabelPDFSave = "PDF save";
         public const string ActivityLabelPDFSearchText = "PDF search text";
         public const string ActivityLabelPDFSplit = "PDF split";
         public const string ActivityLabelPDFStamp = "PDF stamp";
+        public const string ActivityLabelPDFVerifySignature = "PDF verify signature";
         public const string ActivityLabelReadFromFile = "Read from file";
         public const string ActivityLabelSetAttributes = "Set attributes";
         public const string ActivityLabelSplitFile = "Split file";
@@ -284,6 +288,7 @@ namespace BelveNex.Resources.Plugins.File
         public const string ActivityTitlePDFAddAttachments = "PDF add attachments";
         public const string ActivityTitlePDFAddSignature = "PDF add signature";
         public const string ActivityTitlePDFClearSignature = "PDF clear signature";
+        public const string ActivityTitlePDFConvert = "PDF convert";
         public const string ActivityTitlePDFCreate = "PDF create";
         public const string ActivityTitlePDFDecrypt = "PDF decrypt";
         public const string ActivityTitlePDFDelete = "PDF delete";
@@ -294,8 +299,11 @@ namespace BelveNex.Resources.Plugins.File
         public const string ActivityTitlePDFGetInfo = "PDF get info";
         public const string ActivityTitlePDFGetSignature = "PDF get signature";
         public const string ActivityTitlePDFInsert = "PDF insert";
+        public const string ActivityTitlePDFMerge = "PDF merge";
         public const string ActivityTitlePDFReplaceText = "PDF replace text";
+        public const string ActivityTitlePDFSave = "PDF save";
         public const string ActivityTitlePDFSearchText = "PDF search text";
+        public const string ActivityTitlePDFVerifySignature = "PDF verify signature";
         public const string ActivityTitleReadFromFile = "Read from file";
         public const string ActivityTitleSetAttributes = "Set attributes";
         public const string ActivityTitleSplit = "Split";
@@ -537,6 +545,7 @@ namespace BelveNex.Resources.Plugins.File
         public const string KeywordsPDFAnnotations = "PDF, annotations";
         public const string KeywordsPDFAttachments = "PDF, attachments";
         public const string KeywordsPDFClearSignature = "PDF, clear, signature";
+        public const string KeywordsPDFConvert = "PDF, convert";
         public const string KeywordsPDFCreate = "PDF, create";
         public const string KeywordsPDFCreateSession = "PDF, create, session";
         public const string KeywordsPDFDecrypt = "PDF, decrypt";
@@ -547,10 +556,13 @@ namespace BelveNex.Resources.Plugins.File
         public const string KeywordsPDFGetInfo = "PDF, get, info";
         public const string KeywordsPDFGetSignature = "PDF, get, signature";
         public const string KeywordsPDFInsert = "PDF, insert";
+        public const string KeywordsPDFMerge = "PDF, merge";
         public const string KeywordsPDFReplaceText = "PDF, replace, text";
+        public const string KeywordsPDFSave = "PDF, save";
         public const string KeywordsPDFSearchText = "PDF, search, text";
         public const string KeywordsPDFSplit = "PDF, split";
         public const string KeywordsPDFStamp = "PDF, stamp";
+        public const string KeywordsPDFVerifySignature = "PDF, verify, signature";
         public const string Original = "Original";
         public const string PageMergeNotValid = "Page merge not valid";
         public const string PageNoNotValid = "Page no not valid";

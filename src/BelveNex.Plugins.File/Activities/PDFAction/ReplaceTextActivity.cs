@@ -1,7 +1,6 @@
 using System.Text;
 using BelveNex.Core;
 using BelveNex.Plugins.File.Binders.PDFFile;
-using Aspose.Pdf;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Resources.Plugins.File;
 

@@ -1,12 +1,13 @@
 using System.Text;
 using BelveNex.Core;
 using BelveNex.Plugins.File.Binders.PDFFile;
-using Aspose.Pdf;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Resources.Plugins.File;
 
 namespace BelveNex.Plugins.File.Activities.PDFAction
 {
+    [ActivityMetadata(ResourceClass = typeof(BelveNex.Resources.Plugins.File.R), LabelResource = "ActivityLabelPDFSave", TitleResource = "ActivityTitlePDFSave", CategoryResource = "CategoryPDFSession", KeywordsResource = "KeywordsPDFSave", HelpId = 1004229)]
+    [Activity(Id = "save", BelongsTo = typeof(global::BelveNex.Plugins.File.Actions.PDFFile), BinderType = typeof(SaveBinder))]
     public class SaveActivity : global::BelveNex.Core.ActivityInfo
     {
         #region Methods

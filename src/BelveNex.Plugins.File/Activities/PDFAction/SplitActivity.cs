@@ -2,7 +2,6 @@ using System.Text;
 using BelveNex.Core;
 using BelveNex.Plugins.File.Binders.PDFFile;
 using System;
-using Aspose.Pdf;
 using BelveNex.Plugins.File.Actions;
 using System.IO.Compression;
 using BelveNex.Resources.Plugins.File;
@@ -36,7 +35,7 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
                 description.AppendFormat(R.ActivitySDPDFSplitCustomOrder,binder.Page);
             }
 
-            description.AppendFormat(R.ActivitySDPDFSplitFolder, binder.RPDFDestinationSplitFolder);
+            description.AppendFormat(R.ActivitySDPDFSplitFolder, binder.PDFDestinationSplitFolder);
             if (binder.UseSession)
             {
                 description.AppendFormat(R.ActivitySDCreateSession, binder.SessionName); 

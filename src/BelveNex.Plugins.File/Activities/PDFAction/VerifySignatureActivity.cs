@@ -2,12 +2,13 @@ using System.Text;
 using BelveNex.Core;
 using BelveNex.Plugins.File.Binders.PDFFile;
 
-using Aspose.Pdf;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Resources.Plugins.File;
 
 namespace BelveNex.Plugins.File.Activities.PDFAction
 {
+    [Activity(Id = "verify_signature", BelongsTo = typeof(global::BelveNex.Plugins.File.Actions.PDFFile), BinderType = typeof(VerifySignatureBinder))]
+    [ActivityMetadata(ResourceClass = typeof(BelveNex.Resources.Plugins.File.R), LabelResource = "ActivityLabelPDFVerifySignature", TitleResource = "ActivityTitlePDFVerifySignature", CategoryResource = "CategoryCryptoSignature", KeywordsResource = "KeywordsPDFVerifySignature", HelpId = 1004231)]
     public class VerifySignatureActivity : global::BelveNex.Core.ActivityInfo
     {
         #region Methods

@@ -8,7 +8,6 @@ using BelveNex.Interfaces;
 using BelveNex.Plugins.Model;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.Base;
-using BelveNex.Plugins.File.Actions.PDFFile;
 
 
 namespace BelveNex.Plugins.File.Binders.PDFFile

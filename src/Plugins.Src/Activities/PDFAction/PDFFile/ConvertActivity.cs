@@ -8,6 +8,11 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
     /// <summary>
     /// Defines the activity properties for the ConvertActivity activity.
     /// </summary>
+    [ActivityAttribute(Id = "convert", BelongsTo = typeof(PDFFile), BinderType = typeof(ConvertBinder))]
+    [Plugins.ActivityMetadata(
+        ResourceClass = typeof(BelveNex.Resources.Plugins.File.R), LabelResource = "ActivityLabelPDFConvert",
+        TitleResource = "ActivityTitlePDFConvert", HelpId = 1004230,
+        KeywordsResource = "KeywordsPDFConvert", CategoryResource = "CategoryPDFManipulation")]
     public class ConvertActivity : ActivityInfo
     {
         /// <summary>

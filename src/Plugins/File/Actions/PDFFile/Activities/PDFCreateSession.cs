@@ -2,7 +2,6 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
 {
     using BelveNex.Plugins.File.Actions;
     using BelveNex.Plugins.File.Binders.PDFFile;
-    using BelveNex.Plugins.File.Resources;
     using BelveNex.Resources.Plugins.File;
 
     using System;
@@ -14,10 +13,9 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
         , TitleResource = "ActivityTitleCreateSession"//Index to the string for the ActivityTitle
         , CategoryResource = "CategoryPDFSession"//Index to the string for the category to place the activity in the ribbon
         , KeywordsResource = "KeywordsPDFCreateSession"
-        , CreatesSession = true
         , HelpId = 1004204
         )]
-    [Activity(Id = "create_session", BelongsTo = typeof(PDFFile), BinderType = typeof(CreateSessionBinder))]
+    [Activity(Id = "create_session", BelongsTo = typeof(PDFFile), BinderType = typeof(CreateSessionBinder), CreatesSession = true)]
     public class CreateSessionActivity : ActivityInfo
     {
         #region Methods

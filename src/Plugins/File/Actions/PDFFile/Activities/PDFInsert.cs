@@ -2,7 +2,6 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
 {
     using BelveNex.Plugins.File.Actions;
     using BelveNex.Plugins.File.Binders.PDFFile;
-    using BelveNex.Plugins.File.Resources;
     using BelveNex.Resources.Plugins.File;
 
     using System;

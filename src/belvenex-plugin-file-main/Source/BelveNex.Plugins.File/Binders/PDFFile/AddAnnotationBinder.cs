@@ -1,7 +1,7 @@
 using BelveNex.Common.Constants;
 using BelveNex.Common.Converters;
 using BelveNex.Plugins.File.Actions;
-using BelveNex.Plugins.File.Resources;
+using static BelveNex.Plugins.File.Utility.PageNumber;
 using System;
 using System.Globalization;
 using System.Linq;

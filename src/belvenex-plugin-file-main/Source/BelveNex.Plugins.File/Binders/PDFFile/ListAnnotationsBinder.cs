@@ -1,7 +1,6 @@
 using BelveNex.Common.Constants;
 using BelveNex.Common.Converters;
 using BelveNex.Plugins.File.Actions;
-using BelveNex.Plugins.File.Resources;
 using System;
 
 namespace BelveNex.Plugins.File.Binders.PDFFile

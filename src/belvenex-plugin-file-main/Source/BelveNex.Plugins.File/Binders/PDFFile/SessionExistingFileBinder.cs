@@ -1,7 +1,6 @@
 using BelveNex.Common.Constants;
 using BelveNex.Common.Utilities;
 using BelveNex.Plugins.File.Actions;
-using BelveNex.Plugins.File.Resources;
 
 
 namespace BelveNex.Plugins.File.Binders.PDFFile
