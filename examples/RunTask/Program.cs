@@ -4,6 +4,7 @@ using BelveNex.Plugins;
 using BelveNex.Plugins.File;
 using BelveNex.Plugins.File.Binders.Compression;
 using BelveNex.Plugins.File.Core;
+using BelveNex.Plugins.File.Utility;
 
 namespace RunTask
 {
@@ -32,6 +33,11 @@ namespace RunTask
                     if (step.Binder is CompressBinder || step.Binder is DecompressBinder)
                     {
                         CompressionRuntime.Run((GenericBinder)step.Binder, runtime);
+                        Console.WriteLine("ran:   " + step.Id);
+                    }
+                    else if (step.Binder.GetType().Namespace == "BelveNex.Plugins.File.Binders.PDFFile")
+                    {
+                        PdfRuntime.Run((GenericBinder)step.Binder, runtime);
                         Console.WriteLine("ran:   " + step.Id);
                     }
                 }

@@ -327,7 +327,7 @@ namespace Aspose.Pdf
         }
         public void Accept(Aspose.Pdf.Text.TextAbsorber visitor) { visitor.VisitAll(this); }
         public void Accept(Aspose.Pdf.Text.TextFragmentAbsorber visitor) { visitor.VisitAll(this); }
-        public IEnumerator<Page> GetEnumerator() { return Raw.Cast<PdfPage>().ToList().Select(p => _owner.Wrap(p)).GetEnumerator(); }
+        public IEnumerator<Page> GetEnumerator() { return Raw.Cast<PdfPage>().Select(p => _owner.Wrap(p)).ToList().GetEnumerator(); }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 

@@ -1,0 +1,127 @@
+using System;
+using System.IO;
+using System.Linq;
+using BelveNex.Plugins;
+using BelveNex.Plugins.File.Actions;
+using BelveNex.Plugins.File.Utility;
+using UglyToad.PdfPig;
+using Xunit;
+
+namespace BelveNex.Plugins.File.Tests
+{
+    /// <summary>PDF steps run from their AML through PdfRuntime and PdfClient, results read back with PdfPig.</summary>
+    public class PdfRuntimeTests : IDisposable
+    {
+        private static readonly PluginHost Host = new PluginHost(typeof(FilePlugin).Assembly);
+        private readonly string _dir = Directory.CreateTempSubdirectory("pdf").FullName;
+        private readonly RuntimeContext _runtime = new RuntimeContext();
+
+        public void Dispose()
+        {
+            Directory.Delete(_dir, true);
+        }
+
+        private string P(string path)
+        {
+            return Path.Combine(_dir, path);
+        }
+
+        private void Run(string aml)
+        {
+            PdfRuntime.Run((GenericBinder)Host.Load(aml).Binder, _runtime);
+        }
+
+        private static string Encrypted(string password)
+        {
+            return new Context(new PDFFile()).Encrypt(password);
+        }
+
+        private int Pages(string file, string password = null)
+        {
+            using (PdfDocument pdf = PdfDocument.Open(P(file), new ParsingOptions { Password = password }))
+                return pdf.NumberOfPages;
+        }
+
+        /// <summary>A new file of the given pages, made through a new-file session; page n reads "page n".</summary>
+        private void NewPdf(string file, int pages)
+        {
+            Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"{file}\" PDFDOCUMENTFROM=\"new_file\" NEWPDF=\"{P(file)}\" />");
+            Run($"<AMPDF ACTIVITY=\"end_session\" SESSION=\"{file}\" SAVETYPE=\"save\" />");
+            string pdf = P(file);
+            System.IO.File.Copy(pdf, pdf + ".one", true);
+            for (int n = 2; n <= pages; n++)
+                Run($"<AMPDF ACTIVITY=\"merge\" SOURCE=\"{pdf}\" MERGE=\"{pdf}.one\" />");
+        }
+
+        [Fact]
+        public void SessionMergeDeleteAndInsertChangeThePages()
+        {
+            NewPdf("a.pdf", 3);
+            NewPdf("b.pdf", 2);
+            Assert.Equal(3, Pages("a.pdf"));
+            Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />");
+            Run($"<AMPDF ACTIVITY=\"merge\" SESSION=\"s\" MERGE=\"{P("b.pdf")}\" />");
+            Run("<AMPDF ACTIVITY=\"delete\" SESSION=\"s\" PAGE=\"1,2\" />");
+            Run($"<AMPDF ACTIVITY=\"end_session\" SESSION=\"s\" SAVETYPE=\"save_as\" DESTINATION=\"{P("c.pdf")}\" />");
+            Assert.Equal(3, Pages("c.pdf"));
+            Assert.Equal(3, Pages("a.pdf"));
+            Run($"<AMPDF ACTIVITY=\"insert\" SOURCE=\"{P("c.pdf")}\" EXTRACTPDF=\"{P("b.pdf")}\" LOCATION=\"1\" />");
+            Assert.Equal(5, Pages("c.pdf"));
+        }
+
+        [Fact]
+        public void SplitAndExtractPagesWriteFiles()
+        {
+            NewPdf("a.pdf", 4);
+            Directory.CreateDirectory(P("split"));
+            Run($"<AMPDF ACTIVITY=\"split\" SOURCE=\"{P("a.pdf")}\" SPLIT=\"half\" SPLITFOLDER=\"{P("split")}\" />");
+            Assert.Equal(new[] { 2, 2 }, Directory.GetFiles(P("split")).OrderBy(f => f).Select(f => Pages(f)));
+            Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{P("a.pdf")}\" EXTRACT=\"page\" PAGE=\"2-3\" DESTINATIONFILE=\"{P("part.pdf")}\" />");
+            Assert.Equal(2, Pages("part.pdf"));
+        }
+
+        [Fact]
+        public void EncryptedFileNeedsItsPassword()
+        {
+            NewPdf("a.pdf", 1);
+            Run($"<AMPDF ACTIVITY=\"encrypt\" SOURCE=\"{P("a.pdf")}\" OPENPASSWORD=\"{Encrypted("open")}\" ENCRYPTIONLEVEL=\"AES_128\" />");
+            Assert.ThrowsAny<Exception>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />"));
+            Assert.ThrowsAny<Exception>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("wrong")}\" />"));
+            Assert.Equal(1, Pages("a.pdf", "open"));
+            Run($"<AMPDF ACTIVITY=\"decrypt\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("open")}\" />");
+            Assert.Equal(1, Pages("a.pdf"));
+        }
+
+        [Fact]
+        public void AttachmentsAreAddedListedExtractedAndDeleted()
+        {
+            NewPdf("a.pdf", 1);
+            System.IO.File.WriteAllText(P("note.txt"), "attached");
+            Run($"<AMPDF ACTIVITY=\"add_attachment\" SOURCE=\"{P("a.pdf")}\" FILE=\"{P("note.txt")}\" DESCRIPTION=\"a note\" />");
+            Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
+            Assert.Equal("note.txt", _runtime.Datasets["files"].Rows.Single()[0]);
+            Directory.CreateDirectory(P("out"));
+            Run($"<AMPDF ACTIVITY=\"extract_attachment\" SOURCE=\"{P("a.pdf")}\" DESTINATIONFOLDER=\"{P("out")}\" />");
+            Assert.Equal("attached", System.IO.File.ReadAllText(P("out/note.txt")));
+            Run($"<AMPDF ACTIVITY=\"delete_attachment\" SOURCE=\"{P("a.pdf")}\" />");
+            Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
+            Assert.Empty(_runtime.Datasets["files"].Rows);
+        }
+
+        [Fact]
+        public void InfoGivesThePageCount()
+        {
+            NewPdf("a.pdf", 2);
+            Run($"<AMPDF ACTIVITY=\"get_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"info\" />");
+            Assert.Contains("2", _runtime.Datasets["info"].Rows.Single().Select(v => Convert.ToString(v)));
+        }
+
+        [Fact]
+        public void SessionUsedBeforeItIsMadeAndPageOutOfRangeRaise()
+        {
+            Assert.Throws<SessionNotFoundException>(() => Run("<AMPDF ACTIVITY=\"delete\" SESSION=\"none\" PAGE=\"1\" />"));
+            NewPdf("a.pdf", 1);
+            Assert.ThrowsAny<Exception>(() => Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{P("a.pdf")}\" EXTRACT=\"page\" PAGE=\"5\" DESTINATIONFILE=\"{P("p.pdf")}\" />"));
+        }
+    }
+}
