@@ -97,7 +97,10 @@ namespace Aspose.Pdf
             }
             catch (PdfReaderException e) when (e.Message.Contains("password"))
             {
-                throw new InvalidPasswordException(e.Message);
+                // Opened without the password it needs: an empty document that says it is encrypted.
+                if (password != null)
+                    throw new InvalidPasswordException(e.Message);
+                _doc = new PdfSharp.Pdf.PdfDocument();
             }
         }
 

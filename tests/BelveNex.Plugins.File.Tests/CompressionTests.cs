@@ -110,6 +110,16 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void AppendRenamesAClashBeforeItsLastExtension()
+        {
+            Write("in/r.v1.txt", "one");
+            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in/r.v1.txt")}\" ARCHIVEFILE=\"{P("r.tar")}\" TYPE=\"tar\" />");
+            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in/r.v1.txt")}\" ARCHIVEFILE=\"{P("r.tar")}\" TYPE=\"tar\" APPEND=\"YES\" />");
+            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P("r.tar")}\" DESTINATION=\"{P("out")}\" TYPE=\"tar\" />");
+            Assert.Equal(new[] { "r.v1.txt", "r.v11.txt" }, Files("out"));
+        }
+
+        [Fact]
         public void MaskAndFolderStructureChooseTheEntries()
         {
             Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in")}\" ARCHIVEFILE=\"{P("flat.zip")}\" TYPE=\"zip\" SUBFOLDERS=\"YES\" EXCLUDE=\"*.log\" />");

@@ -41,7 +41,7 @@ namespace BelveNex.Plugins.File.Tests
         [InlineData("change_folder", "<AMFILESYSTEM ACTIVITY=\"change_folder\" FOLDER=\"dir\" />")]
         [InlineData("synchronize_folders", "<AMFILESYSTEM ACTIVITY=\"synchronize_folders\" FOLDER1=\"a\" FOLDER2=\"b\" />")]
         [InlineData("File_Encryption_Base64", "<AMFILESYSTEM ACTIVITY=\"File_Encryption_Base64\" SOURCE=\"a.txt\" DEST=\"b.txt\" />")]
-        [InlineData("compress", "<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"in\" ARCHIVEFILE=\"a.tar\" TYPE=\"tar\" SUBFOLDERS=\"YES\" />")]
+        [InlineData("compress", "<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"in\" ARCHIVEFILE=\"a.tar\" TYPE=\"tar\" SUBFOLDERS=\"YES\" EXCLUDE=\"{old}*\" />")]
         [InlineData("decompress", "<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"a.7z\" DESTINATION=\"out\" TYPE=\"7zip\" />")]
         [InlineData("verify_compression", "<AMCOMPRESSION ACTIVITY=\"verify_compression\" ARCHIVEFILE=\"a.zip\" RESULTVARIABLE=\"ok\" />")]
         public void StepLoadsDescribesAndSavesBack(string id, string aml)

@@ -85,8 +85,9 @@ namespace BelveNex.Plugins.File.Tests
         {
             NewPdf("a.pdf", 1);
             Run($"<AMPDF ACTIVITY=\"encrypt\" SOURCE=\"{P("a.pdf")}\" OPENPASSWORD=\"{Encrypted("open")}\" ENCRYPTIONLEVEL=\"AES_128\" />");
-            Assert.ThrowsAny<Exception>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />"));
-            Assert.ThrowsAny<Exception>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("wrong")}\" />"));
+            ActivityException ex = Assert.Throws<ActivityException>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />"));
+            Assert.Equal(PDFError.SessionNotValid, ex.Code);
+            Assert.Throws<Aspose.Pdf.InvalidPasswordException>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("wrong")}\" />"));
             Assert.Equal(1, Pages("a.pdf", "open"));
             Run($"<AMPDF ACTIVITY=\"decrypt\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("open")}\" />");
             Assert.Equal(1, Pages("a.pdf"));

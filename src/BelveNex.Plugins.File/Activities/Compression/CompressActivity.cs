@@ -70,8 +70,8 @@ namespace BelveNex.Plugins.File.Activities.Compression
                     sb.Append(str);
                 }
             }
-            sb.AppendFormat(GetFileOptionsVisualDescription(b));
-            sb.AppendFormat(b.AttributesBinder.GetVisualDescription());
+            sb.Append(GetFileOptionsVisualDescription(b));
+            sb.Append(b.AttributesBinder.GetVisualDescription());
         }
         private string GetFileOptionsVisualDescription(CompressBinder binder)
         {

@@ -316,7 +316,7 @@ namespace BelveNex.Plugins.File.Core
                                 int x = 1;//our counter to get the lastest version of parsed file
                                 if (stripeddirectoryNames[i].Contains('.'))
                                 {
-                                    string[] x2 = stripeddirectoryNames[i].Split(new char[] { '.' });
+                                    string[] x2 = { Path.GetFileNameWithoutExtension(stripeddirectoryNames[i]), Path.GetExtension(stripeddirectoryNames[i]).TrimStart('.') };
                                    
                                     string temp = x2[0] + x.ToString()+ "."+ x2[1];
                                     while (dir.ContainsKey(temp))
@@ -490,7 +490,7 @@ namespace BelveNex.Plugins.File.Core
                                 int x = 1;//our counter to get the lastest version of parsed file
                                 if (stripeddirectoryNames[i].Contains('.'))
                                 {
-                                    string[] x2 = stripeddirectoryNames[i].Split(new char[] { '.' });
+                                    string[] x2 = { Path.GetFileNameWithoutExtension(stripeddirectoryNames[i]), Path.GetExtension(stripeddirectoryNames[i]).TrimStart('.') };
 
                                     string temp = x2[0] + x.ToString() + "." + x2[1];
                                     while (dir.ContainsKey(temp))
@@ -664,7 +664,7 @@ namespace BelveNex.Plugins.File.Core
                                 int x = 1;//our counter to get the lastest version of parsed file
                                 if (stripeddirectoryNames[i].Contains('.'))
                                 {
-                                    string[] x2 = stripeddirectoryNames[i].Split(new char[] { '.' });
+                                    string[] x2 = { Path.GetFileNameWithoutExtension(stripeddirectoryNames[i]), Path.GetExtension(stripeddirectoryNames[i]).TrimStart('.') };
 
                                     string temp = x2[0] + x.ToString() + "." + x2[1];
                                     while (dir.ContainsKey(temp))
@@ -776,6 +776,7 @@ namespace BelveNex.Plugins.File.Core
                 else
                 {
                     gzip.FileDecompressedName = args.fileList[0];
+                    gzip.FileCompressedName = stripeddirectoryNames[0];
                     gzip.Compress();
                     for (int i = 1; i < args.fileList.Count; i++)
                     {
@@ -930,7 +931,7 @@ namespace BelveNex.Plugins.File.Core
                     args.complvl = 0;
                 }
 
-                cab.PackFiles(args.archivefile, pass1, pass2, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
+                cab.PackFiles(null, pass1, pass2, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
                 CheckArchiveAttribute(args.archivefile, args.bArchiveAttributeOff);
             }
             catch

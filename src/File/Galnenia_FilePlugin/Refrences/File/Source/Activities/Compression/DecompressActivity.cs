@@ -54,7 +54,7 @@ namespace BelveNex.Plugins.File.Activities.Compression
 
             sb.AppendFormat(R.ActivitySDCompressionDecompress, binder.ArchiveFile, binder.Destination);
 
-            sb.AppendFormat(GetFileOptionsVisualDescription(binder));
+            sb.Append(GetFileOptionsVisualDescription(binder));
 
         }
 
