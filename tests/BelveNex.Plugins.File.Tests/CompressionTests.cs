@@ -9,11 +9,8 @@ using Xunit;
 namespace BelveNex.Plugins.File.Tests
 {
     /// <summary>Compression steps run from their AML through CompressionRuntime and CompClient.</summary>
-    public class CompressionTests : IDisposable
+    public class CompressionTests : TaskFolder
     {
-        private static readonly PluginHost Host = new PluginHost(typeof(FilePlugin).Assembly);
-        private readonly string _dir = Directory.CreateTempSubdirectory("comp").FullName;
-
         public CompressionTests()
         {
             Write("in/a.txt", "alpha");
@@ -21,25 +18,10 @@ namespace BelveNex.Plugins.File.Tests
             Write("in/sub/c.txt", "charlie");
         }
 
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
-        private string P(string path)
-        {
-            return Path.Combine(_dir, path);
-        }
-
         private void Write(string path, string text)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(P(path)));
             System.IO.File.WriteAllText(P(path), text);
-        }
-
-        private void Run(string aml)
-        {
-            CompressionRuntime.Run((GenericBinder)Host.Load(aml).Binder, new RuntimeContext());
         }
 
         private string[] Files(string folder)

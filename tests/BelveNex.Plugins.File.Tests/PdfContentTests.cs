@@ -9,11 +9,8 @@ using Xunit;
 namespace BelveNex.Plugins.File.Tests
 {
     /// <summary>Text, stamps, header/footer, extract and convert steps run through PdfRuntime on a PDF the steps made.</summary>
-    public class PdfContentTests : IDisposable
+    public class PdfContentTests : TaskFolder
     {
-        private static readonly PluginHost Host = new PluginHost(typeof(FilePlugin).Assembly);
-        private readonly string _dir = Directory.CreateTempSubdirectory("pdftext").FullName;
-        private readonly RuntimeContext _runtime = new RuntimeContext();
         private readonly string _pdf;
 
         public PdfContentTests()
@@ -22,21 +19,6 @@ namespace BelveNex.Plugins.File.Tests
             Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"text\" TEXT=\"Invoice 42 for Alice\" DESTINATION=\"{_pdf}\" />");
             Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"text\" TEXT=\"Second page total 17\" DESTINATION=\"{P("b.pdf")}\" />");
             Run($"<AMPDF ACTIVITY=\"merge\" SOURCE=\"{_pdf}\" MERGE=\"{P("b.pdf")}\" />");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
-        private string P(string path)
-        {
-            return Path.Combine(_dir, path);
-        }
-
-        private void Run(string aml)
-        {
-            PdfRuntime.Run((GenericBinder)Host.Load(aml).Binder, _runtime);
         }
 
         private string[] PageTexts(string file)
@@ -49,8 +31,8 @@ namespace BelveNex.Plugins.File.Tests
         public void ExtractTextGoesToTheVariableAndToAFile()
         {
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text\" RESULTVARIABLE=\"text\" />");
-            Assert.Contains("Invoice 42 for Alice", _runtime.Variables["text"]);
-            Assert.Contains("Second page total 17", _runtime.Variables["text"]);
+            Assert.Contains("Invoice 42 for Alice", Runtime.Variables["text"]);
+            Assert.Contains("Second page total 17", Runtime.Variables["text"]);
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text_file\" DESTINATIONFILE=\"{P("a.txt")}\" />");
             Assert.Contains("Invoice 42", System.IO.File.ReadAllText(P("a.txt")));
         }
@@ -59,13 +41,13 @@ namespace BelveNex.Plugins.File.Tests
         public void SearchFindsPlainAndRegularTextOnTheChosenPages()
         {
             Run($"<AMPDF ACTIVITY=\"search\" SOURCE=\"{_pdf}\" FIND=\"total\" RESULTDATASET=\"plain\" />");
-            Assert.Equal("2", _runtime.Datasets["plain"].Rows.Single()[1]);
+            Assert.Equal("2", Runtime.Datasets["plain"].Rows.Single()[1]);
             Run($"<AMPDF ACTIVITY=\"search\" SOURCE=\"{_pdf}\" FIND=\"[0-9]+\" REGEX=\"YES\" RESULTDATASET=\"regex\" />");
-            Assert.Equal(new[] { "42", "17" }, _runtime.Datasets["regex"].Rows.Select(r => (string)r[0]));
+            Assert.Equal(new[] { "42", "17" }, Runtime.Datasets["regex"].Rows.Select(r => (string)r[0]));
             Run($"<AMPDF ACTIVITY=\"search\" SOURCE=\"{_pdf}\" FIND=\"[0-9]+\" REGEX=\"YES\" PAGE=\"2\" RESULTDATASET=\"page\" />");
-            Assert.Equal("17", _runtime.Datasets["page"].Rows.Single()[0]);
+            Assert.Equal("17", Runtime.Datasets["page"].Rows.Single()[0]);
             Run($"<AMPDF ACTIVITY=\"search\" SOURCE=\"{_pdf}\" FIND=\"Bob\" RESULTDATASET=\"none\" />");
-            Assert.Empty(_runtime.Datasets["none"].Rows);
+            Assert.Empty(Runtime.Datasets["none"].Rows);
         }
 
         [Fact]
@@ -73,8 +55,8 @@ namespace BelveNex.Plugins.File.Tests
         {
             Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" REPLACE=\"Carol\" />");
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text\" RESULTVARIABLE=\"text\" />");
-            Assert.Contains("Carol", _runtime.Variables["text"]);
-            Assert.DoesNotContain("Alice", _runtime.Variables["text"]);
+            Assert.Contains("Carol", Runtime.Variables["text"]);
+            Assert.DoesNotContain("Alice", Runtime.Variables["text"]);
         }
 
         [Fact]

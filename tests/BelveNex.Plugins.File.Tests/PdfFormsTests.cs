@@ -13,37 +13,14 @@ using Xunit;
 namespace BelveNex.Plugins.File.Tests
 {
     /// <summary>Create, form field, signature and annotation steps run through PdfRuntime on files the tests made.</summary>
-    public class PdfFormsTests : IDisposable
+    public class PdfFormsTests : TaskFolder
     {
-        private static readonly PluginHost Host = new PluginHost(typeof(FilePlugin).Assembly);
-        private readonly string _dir = Directory.CreateTempSubdirectory("pdfform").FullName;
-        private readonly RuntimeContext _runtime = new RuntimeContext();
         private readonly string _pdf;
 
         public PdfFormsTests()
         {
             _pdf = P("a.pdf");
             Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"text\" TEXT=\"Order form\" DESTINATION=\"{_pdf}\" />");
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
-        private string P(string path)
-        {
-            return Path.Combine(_dir, path);
-        }
-
-        private void Run(string aml)
-        {
-            PdfRuntime.Run((GenericBinder)Host.Load(aml).Binder, _runtime);
-        }
-
-        private static string Encrypted(string password)
-        {
-            return new Context(new PDFFile()).Encrypt(password);
         }
 
         private string Text(string file)
@@ -102,13 +79,13 @@ namespace BelveNex.Plugins.File.Tests
         {
             AddTextField();
             Run($"<AMPDF ACTIVITY=\"get_value\" SOURCE=\"{_pdf}\" FIELDNAME=\"name\" RESULTVARIABLE=\"v\" />");
-            Assert.Equal("Ann", _runtime.Variables["v"]);
+            Assert.Equal("Ann", Runtime.Variables["v"]);
             Run($"<AMPDF ACTIVITY=\"set\" SOURCE=\"{_pdf}\" FIELDNAMES=\"name\" FIELDVALUES=\"Bob\" />");
             Run($"<AMPDF ACTIVITY=\"get\" SOURCE=\"{_pdf}\" RESULTDATASET=\"fields\" />");
-            Assert.Equal(new object[] { "name", "Bob" }, _runtime.Datasets["fields"].Rows.Single().Take(2));
+            Assert.Equal(new object[] { "name", "Bob" }, Runtime.Datasets["fields"].Rows.Single().Take(2));
             Run($"<AMPDF ACTIVITY=\"disable\" SOURCE=\"{_pdf}\" FIELDNAME=\"name\" />");
             Run($"<AMPDF ACTIVITY=\"get\" SOURCE=\"{_pdf}\" RESULTDATASET=\"fields\" />");
-            Assert.Empty(_runtime.Datasets["fields"].Rows);
+            Assert.Empty(Runtime.Datasets["fields"].Rows);
             Assert.Contains("Bob", Text(_pdf));
         }
 
@@ -117,7 +94,7 @@ namespace BelveNex.Plugins.File.Tests
         {
             AddTextField();
             Run($"<AMPDF ACTIVITY=\"get\" SOURCE=\"{_pdf}\" FIELDNAME=\"missing\" RESULTDATASET=\"fields\" />");
-            Assert.All(_runtime.Datasets["fields"].Rows, row => Assert.True(string.IsNullOrEmpty(Convert.ToString(row[1]))));
+            Assert.All(Runtime.Datasets["fields"].Rows, row => Assert.True(string.IsNullOrEmpty(Convert.ToString(row[1]))));
         }
 
         [Fact]
@@ -126,22 +103,22 @@ namespace BelveNex.Plugins.File.Tests
             string pfx = MakeCertificate();
             Run($"<AMPDF ACTIVITY=\"sign\" SOURCE=\"{_pdf}\" CERTIFICATE=\"{pfx}\" CERTIFICATEPASSWORD=\"{Encrypted("pw")}\" REASON=\"approved\" VISIBLE=\"YES\" />");
             Run($"<AMPDF ACTIVITY=\"get_signature\" SOURCE=\"{_pdf}\" RESULTDATASET=\"signs\" />");
-            object[] row = _runtime.Datasets["signs"].Rows.Single();
+            object[] row = Runtime.Datasets["signs"].Rows.Single();
             Assert.Equal("approved", row[3]);
             string name = (string)row[1];
             Run($"<AMPDF ACTIVITY=\"verify_signature\" SOURCE=\"{_pdf}\" SAVETYPE=\"do_not_save\" SIGNATURENAME=\"{name}\" RESULTDATASET=\"check\" />");
-            Assert.Equal("YES", Convert.ToString(_runtime.Datasets["check"].Rows.Single()[2]));
+            Assert.Equal("YES", Convert.ToString(Runtime.Datasets["check"].Rows.Single()[2]));
 
             byte[] bytes = System.IO.File.ReadAllBytes(_pdf);
             int at = System.Text.Encoding.Latin1.GetString(bytes).IndexOf("/MediaBox");
             bytes[at + 1] = (byte)'m';
             System.IO.File.WriteAllBytes(P("changed.pdf"), bytes);
             Run($"<AMPDF ACTIVITY=\"verify_signature\" SOURCE=\"{P("changed.pdf")}\" SAVETYPE=\"do_not_save\" SIGNATURENAME=\"{name}\" RESULTDATASET=\"check\" />");
-            Assert.Equal("No", Convert.ToString(_runtime.Datasets["check"].Rows.Single()[2]));
+            Assert.Equal("No", Convert.ToString(Runtime.Datasets["check"].Rows.Single()[2]));
 
             Run($"<AMPDF ACTIVITY=\"clear\" SOURCE=\"{_pdf}\" />");
             Run($"<AMPDF ACTIVITY=\"get_signature\" SOURCE=\"{_pdf}\" RESULTDATASET=\"signs\" />");
-            Assert.Empty(_runtime.Datasets["signs"].Rows);
+            Assert.Empty(Runtime.Datasets["signs"].Rows);
         }
 
         [Fact]
@@ -157,10 +134,10 @@ namespace BelveNex.Plugins.File.Tests
             Run($"<AMPDF ACTIVITY=\"add_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"Text\" TITLE=\"note\" CONTENT=\"check this\" PAGE=\"1\" X=\"50\" Y=\"50\" />");
             Run($"<AMPDF ACTIVITY=\"add_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"FreeText\" TITLE=\"box\" CONTENT=\"free text\" PAGE=\"1\" X=\"50\" Y=\"200\" />");
             Run($"<AMPDF ACTIVITY=\"list_annotations\" SOURCE=\"{_pdf}\" RESULTDATASET=\"notes\" />");
-            Assert.Equal(new[] { "check this", "free text" }, _runtime.Datasets["notes"].Rows.Select(r => Convert.ToString(r[1])).OrderBy(c => c));
+            Assert.Equal(new[] { "check this", "free text" }, Runtime.Datasets["notes"].Rows.Select(r => Convert.ToString(r[1])).OrderBy(c => c));
             Run($"<AMPDF ACTIVITY=\"delete_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"Text\" />");
             Run($"<AMPDF ACTIVITY=\"list_annotations\" SOURCE=\"{_pdf}\" RESULTDATASET=\"notes\" />");
-            Assert.Equal("free text", Convert.ToString(_runtime.Datasets["notes"].Rows.Single()[1]));
+            Assert.Equal("free text", Convert.ToString(Runtime.Datasets["notes"].Rows.Single()[1]));
         }
     }
 }

@@ -10,31 +10,8 @@ using Xunit;
 namespace BelveNex.Plugins.File.Tests
 {
     /// <summary>PDF steps run from their AML through PdfRuntime and PdfClient, results read back with PdfPig.</summary>
-    public class PdfRuntimeTests : IDisposable
+    public class PdfRuntimeTests : TaskFolder
     {
-        private static readonly PluginHost Host = new PluginHost(typeof(FilePlugin).Assembly);
-        private readonly string _dir = Directory.CreateTempSubdirectory("pdf").FullName;
-        private readonly RuntimeContext _runtime = new RuntimeContext();
-
-        public void Dispose()
-        {
-            Directory.Delete(_dir, true);
-        }
-
-        private string P(string path)
-        {
-            return Path.Combine(_dir, path);
-        }
-
-        private void Run(string aml)
-        {
-            PdfRuntime.Run((GenericBinder)Host.Load(aml).Binder, _runtime);
-        }
-
-        private static string Encrypted(string password)
-        {
-            return new Context(new PDFFile()).Encrypt(password);
-        }
 
         private int Pages(string file, string password = null)
         {
@@ -100,13 +77,13 @@ namespace BelveNex.Plugins.File.Tests
             System.IO.File.WriteAllText(P("note.txt"), "attached");
             Run($"<AMPDF ACTIVITY=\"add_attachment\" SOURCE=\"{P("a.pdf")}\" FILE=\"{P("note.txt")}\" DESCRIPTION=\"a note\" />");
             Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
-            Assert.Equal("note.txt", _runtime.Datasets["files"].Rows.Single()[0]);
+            Assert.Equal("note.txt", Runtime.Datasets["files"].Rows.Single()[0]);
             Directory.CreateDirectory(P("out"));
             Run($"<AMPDF ACTIVITY=\"extract_attachment\" SOURCE=\"{P("a.pdf")}\" DESTINATIONFOLDER=\"{P("out")}\" />");
             Assert.Equal("attached", System.IO.File.ReadAllText(P("out/note.txt")));
             Run($"<AMPDF ACTIVITY=\"delete_attachment\" SOURCE=\"{P("a.pdf")}\" />");
             Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
-            Assert.Empty(_runtime.Datasets["files"].Rows);
+            Assert.Empty(Runtime.Datasets["files"].Rows);
         }
 
         [Fact]
@@ -114,7 +91,7 @@ namespace BelveNex.Plugins.File.Tests
         {
             NewPdf("a.pdf", 2);
             Run($"<AMPDF ACTIVITY=\"get_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"info\" />");
-            Assert.Contains("2", _runtime.Datasets["info"].Rows.Single().Select(v => Convert.ToString(v)));
+            Assert.Contains("2", Runtime.Datasets["info"].Rows.Single().Select(v => Convert.ToString(v)));
         }
 
         [Fact]
