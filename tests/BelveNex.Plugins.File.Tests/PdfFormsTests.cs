@@ -75,6 +75,24 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void CreateFromHtmlKeepsTheTextWithoutMarkup()
+        {
+            System.IO.File.WriteAllText(P("page.html"), "<html><body><h1>Price list</h1><p>Tea &amp; coffee</p></body></html>");
+            Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"html_file\" SOURCE=\"{P("page.html")}\" DESTINATION=\"{P("html.pdf")}\" />");
+            Assert.Equal("Price list Tea & coffee", Text(P("html.pdf")));
+        }
+
+        [Fact]
+        public void UtilityListsFieldsAndAttachments()
+        {
+            AddTextField();
+            Run($"<AMPDF ACTIVITY=\"add_attachment\" SOURCE=\"{_pdf}\" FILE=\"{_pdf}\" />");
+            PdfUtility utility = new PdfUtility();
+            Assert.Equal(new[] { "name" }, utility.ListAllFields(_pdf));
+            Assert.Equal(new[] { "a.pdf" }, utility.ListAllAttachments(_pdf));
+        }
+
+        [Fact]
         public void FieldIsReadFilledAndFlattened()
         {
             AddTextField();

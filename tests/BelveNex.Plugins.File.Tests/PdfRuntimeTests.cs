@@ -38,8 +38,10 @@ namespace BelveNex.Plugins.File.Tests
             Assert.Equal(3, Pages("a.pdf"));
             Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />");
             Run($"<AMPDF ACTIVITY=\"merge\" SESSION=\"s\" MERGE=\"{P("b.pdf")}\" />");
+            Run($"<AMPDF ACTIVITY=\"save\" SESSION=\"s\" SAVETYPE=\"save_as\" DESTINATION=\"{P("five.pdf")}\" />");
             Run("<AMPDF ACTIVITY=\"delete\" SESSION=\"s\" PAGE=\"1,2\" />");
             Run($"<AMPDF ACTIVITY=\"end_session\" SESSION=\"s\" SAVETYPE=\"save_as\" DESTINATION=\"{P("c.pdf")}\" />");
+            Assert.Equal(5, Pages("five.pdf"));
             Assert.Equal(3, Pages("c.pdf"));
             Assert.Equal(3, Pages("a.pdf"));
             Run($"<AMPDF ACTIVITY=\"insert\" SOURCE=\"{P("c.pdf")}\" EXTRACTPDF=\"{P("b.pdf")}\" LOCATION=\"1\" />");
