@@ -102,7 +102,6 @@ namespace BelveNex.Plugins
         public Type BelongsTo { get; set; }
         public Type BinderType { get; set; }
         public ActivityType Type { get; set; }
-        public bool CreatesSession { get; set; }
         public string DefaultAttribute { get; set; }
     }
 
@@ -114,6 +113,7 @@ namespace BelveNex.Plugins
         public string TitleResource { get; set; }
         public string KeywordsResource { get; set; }
         public string CategoryResource { get; set; }
+        public bool CreatesSession { get; set; }
         public int HelpId { get; set; }
     }
 

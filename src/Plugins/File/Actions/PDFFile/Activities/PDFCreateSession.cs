@@ -13,9 +13,10 @@ namespace BelveNex.Plugins.File.Activities.PDFAction
         , TitleResource = "ActivityTitleCreateSession"//Index to the string for the ActivityTitle
         , CategoryResource = "CategoryPDFSession"//Index to the string for the category to place the activity in the ribbon
         , KeywordsResource = "KeywordsPDFCreateSession"
+        , CreatesSession = true
         , HelpId = 1004204
         )]
-    [Activity(Id = "create_session", BelongsTo = typeof(PDFFile), BinderType = typeof(CreateSessionBinder), CreatesSession = true)]
+    [Activity(Id = "create_session", BelongsTo = typeof(PDFFile), BinderType = typeof(CreateSessionBinder))]
     public class CreateSessionActivity : ActivityInfo
     {
         #region Methods
