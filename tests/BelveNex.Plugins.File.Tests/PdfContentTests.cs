@@ -87,6 +87,9 @@ namespace BelveNex.Plugins.File.Tests
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"multipage_tiff\" DESTINATIONFILE=\"{P("all.tiff")}\" />");
             using (System.Drawing.Image tiff = System.Drawing.Image.FromFile(P("all.tiff")))
                 Assert.Equal(2, tiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
+            Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"multipage_tiff\" PAGE=\"2\" DESTINATIONFILE=\"{P("two.tiff")}\" />");
+            using (System.Drawing.Image tiff = System.Drawing.Image.FromFile(P("two.tiff")))
+                Assert.Equal(1, tiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));
         }
 
         [Fact]

@@ -484,42 +484,12 @@ namespace BelveNex.Plugins.File.Utility
               new TiffDevice(resolution, tiffSettings).Process(PdfDocument, (Stream) fileStream1);
               break;
             case PageType.Custom:
-              Bitmap bitmap = (Bitmap) null;
-              EncoderParameters encoderParams;
-              EncoderParameter encoderParameter;
-              for (int index = 0; index < extractConstruct.pageInt.Count; ++index)
-              {
-                JpegDevice jpegDevice = new JpegDevice(resolution, 100);
-                using (MemoryStream memoryStream = new MemoryStream())
-                {
-                  ((Aspose.Pdf.Devices.PageDevice) jpegDevice).Process(PdfDocument.Pages[extractConstruct.pageInt[index]], (Stream) memoryStream);
-                  if (index == 0)
-                  {
-                    Bitmap firstPage = (Bitmap) System.Drawing.Image.FromStream((Stream) memoryStream);
-                    firstPage.Save((Stream) fileStream1, ImageFormat.Tiff);
-                    bitmap = (Bitmap) System.Drawing.Image.FromStream((Stream) fileStream1);
-                    ImageCodecInfo encoder = ((IEnumerable<ImageCodecInfo>) ImageCodecInfo.GetImageEncoders()).First<ImageCodecInfo>((Func<ImageCodecInfo, bool>) (ec => ec.MimeType == "image/tiff"));
-                    encoderParams = new EncoderParameters(2);
-                    encoderParams.Param[0] = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, 6L);
-                    encoderParams.Param[1] = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.MultiFrame);
-                    bitmap.Save((Stream) fileStream1, encoder, encoderParams);
-                  }
-                  else
-                  {
-                    Bitmap fromStream = (Bitmap) System.Drawing.Image.FromStream((Stream) memoryStream);
-                    encoderParams = new EncoderParameters(2);
-                    encoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.FrameDimensionPage);
-                    EncoderParameter encoderParameter2 = new EncoderParameter(System.Drawing.Imaging.Encoder.Compression, 6L);
-                    encoderParams.Param[0] = encoderParameter2;
-                    encoderParams.Param[1] = encoderParameter;
-                    bitmap.SaveAdd(fromStream, encoderParams);
-                  }
-                }
-              }
-              encoderParameter = new EncoderParameter(System.Drawing.Imaging.Encoder.SaveFlag, (long) EncoderValue.Flush);
-              encoderParams = new EncoderParameters(1);
-              encoderParams.Param[0] = encoderParameter;
-              bitmap.SaveAdd(encoderParams);
+              // libgdiplus adds no frames to a TIFF: the chosen pages go through the TIFF device, as all pages do.
+              Aspose.Pdf.Document chosen = new Aspose.Pdf.Document();
+              foreach (int num in extractConstruct.pageInt)
+                chosen.Pages.Add(PdfDocument.Pages[num]);
+              new TiffDevice(resolution, new TiffSettings()).Process(chosen, (Stream) fileStream1);
+              chosen.Dispose();
               break;
           }
         }
