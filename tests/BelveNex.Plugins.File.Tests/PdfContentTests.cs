@@ -53,6 +53,7 @@ namespace BelveNex.Plugins.File.Tests
         [Fact]
         public void ReplacedTextShowsAndTheOldIsCovered()
         {
+            Assert.Equal("REPLACE", Assert.Throws<MissingRequiredParameterException>(() => Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" />")).Parameter);
             Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" REPLACE=\"Carol\" />");
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text\" RESULTVARIABLE=\"text\" />");
             Assert.Contains("Carol", Runtime.Variables["text"]);
@@ -83,7 +84,7 @@ namespace BelveNex.Plugins.File.Tests
                 logo.Save(P("logo.png"), System.Drawing.Imaging.ImageFormat.Png);
             Run($"<AMPDF ACTIVITY=\"stamp\" SOURCE=\"{_pdf}\" STAMP=\"image\" IMAGE=\"{P("logo.png")}\" WIDTH=\"40\" HEIGHT=\"20\" ANGLE=\"0\" />");
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"image\" IMAGEFORMAT=\"png\" DESTINATIONFILE=\"{P("img")}\" />");
-            Assert.Equal(2, Directory.GetFiles(P("img"), "*.png").Length);
+            Assert.Equal(new[] { "a_Page 1_Image 1.png", "a_Page 2_Image 1.png" }, Directory.GetFiles(P("img")).Select(Path.GetFileName).OrderBy(f => f));
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"multipage_tiff\" DESTINATIONFILE=\"{P("all.tiff")}\" />");
             using (System.Drawing.Image tiff = System.Drawing.Image.FromFile(P("all.tiff")))
                 Assert.Equal(2, tiff.GetFrameCount(System.Drawing.Imaging.FrameDimension.Page));

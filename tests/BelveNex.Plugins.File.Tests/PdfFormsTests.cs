@@ -83,6 +83,30 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void CreateFromHtmlFileByABareNameFindsItInTheCurrentFolder()
+        {
+            string name = "page" + Guid.NewGuid().ToString("N") + ".html";
+            System.IO.File.WriteAllText(name, "<p>Opening hours</p>");
+            try
+            {
+                Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"html_file\" SOURCE=\"{name}\" DESTINATION=\"{P("bare.pdf")}\" />");
+            }
+            finally
+            {
+                System.IO.File.Delete(name);
+            }
+            Assert.Equal("Opening hours", Text(P("bare.pdf")));
+        }
+
+        [Fact]
+        public void CreateFromATextFileOfAnotherTypeKeepsItsLines()
+        {
+            System.IO.File.WriteAllText(P("letter.log"), "Dear Ann\nSee you soon\n");
+            Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"text_file\" SOURCE=\"{P("letter.log")}\" DESTINATION=\"{P("log.pdf")}\" />");
+            Assert.Equal("Dear Ann See you soon", Text(P("log.pdf")));
+        }
+
+        [Fact]
         public void UtilityListsFieldsAndAttachments()
         {
             AddTextField();
@@ -156,6 +180,16 @@ namespace BelveNex.Plugins.File.Tests
             Run($"<AMPDF ACTIVITY=\"delete_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"Text\" />");
             Run($"<AMPDF ACTIVITY=\"list_annotations\" SOURCE=\"{_pdf}\" RESULTDATASET=\"notes\" />");
             Assert.Equal("free text", Convert.ToString(Runtime.Datasets["notes"].Rows.Single()[1]));
+        }
+
+        [Fact]
+        public void FreeTextAnnotationIsDeletedByItsTitle()
+        {
+            Run($"<AMPDF ACTIVITY=\"add_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"FreeText\" TITLE=\"memo\" CONTENT=\"first\" PAGE=\"1\" X=\"50\" Y=\"50\" />");
+            Run($"<AMPDF ACTIVITY=\"add_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"FreeText\" TITLE=\"other\" CONTENT=\"second\" PAGE=\"1\" X=\"50\" Y=\"200\" />");
+            Run($"<AMPDF ACTIVITY=\"delete_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"FreeText\" ANNOTATIONTITLE=\"memo\" />");
+            Run($"<AMPDF ACTIVITY=\"list_annotations\" SOURCE=\"{_pdf}\" RESULTDATASET=\"notes\" />");
+            Assert.Equal("other", Convert.ToString(Runtime.Datasets["notes"].Rows.Single()[0]));
         }
     }
 }

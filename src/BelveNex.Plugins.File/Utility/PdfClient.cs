@@ -1184,13 +1184,13 @@ namespace BelveNex.Plugins.File.Utility
             switch ((BelveNex.Plugins.File.Actions.AnnotationType) annotation.AnnotationType)
             {
               case BelveNex.Plugins.File.Actions.AnnotationType.Text:
-              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
                 if (annotByTitles.Contains(((MarkupAnnotation) annotation).Title))
                 {
                   page.Annotations.Delete(annotation);
                   continue;
                 }
                 continue;
+              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
               case BelveNex.Plugins.File.Actions.AnnotationType.Watermark:
                 if (annotByTitles.Contains(annotation.Name))
                 {
@@ -1207,13 +1207,13 @@ namespace BelveNex.Plugins.File.Utility
             switch ((BelveNex.Plugins.File.Actions.AnnotationType) annotation.AnnotationType)
             {
               case BelveNex.Plugins.File.Actions.AnnotationType.Text:
-              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
                 if (annotByTitles.Contains(((MarkupAnnotation) annotation).Title))
                 {
                   page.Annotations.Delete(annotation);
                   continue;
                 }
                 continue;
+              case BelveNex.Plugins.File.Actions.AnnotationType.FreeText:
               case BelveNex.Plugins.File.Actions.AnnotationType.Watermark:
                 if (annotByTitles.Contains(annotation.Name))
                 {

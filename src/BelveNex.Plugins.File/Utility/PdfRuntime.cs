@@ -116,7 +116,7 @@ namespace BelveNex.Plugins.File.Utility
                 if (extract.ExtractPDF == ExtractPDF.Text)
                     context.SetVariable(extract.RResultVariable, client.ExtractString(construct));
                 else
-                    client.Extract(construct, extract.RPDFDestinationExtract);
+                    client.Extract(construct, client.Construct.PDF);
             }
             else if (binder is StampBinder stamp)
                 client.Stamp(new StampContruct
@@ -162,7 +162,7 @@ namespace BelveNex.Plugins.File.Utility
                 client.ReplaceText(new ReplaceTextConstruct
                 {
                     SearchText = replace.RSearchText,
-                    ReplaceText = replace.ReplaceText,
+                    ReplaceText = replace.RReplaceText,
                     Regex = replace.RegularExpression,
                     Occurance = replace.Occurance,
                     IsSetFont = replace.IsSetFont,

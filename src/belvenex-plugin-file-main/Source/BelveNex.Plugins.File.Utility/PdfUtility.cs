@@ -89,7 +89,7 @@ namespace BelveNex.Plugins.File.Utility
 
                 case ConvertFrom.HTMLFile:
                     // Load HTML file
-                    var baseFolder = Path.GetDirectoryName(cConstruct.Source) + Path.DirectorySeparatorChar;
+                    var baseFolder = Path.GetDirectoryName(Path.GetFullPath(cConstruct.Source)) + Path.DirectorySeparatorChar;
                     var loadOptions = new HtmlLoadOptions(baseFolder)
                         {
                             PageInfo = { Margin = margin }
@@ -211,7 +211,7 @@ namespace BelveNex.Plugins.File.Utility
                     int character;
                     while ((character = reader.Read()) != -1)
                     {
-                        if (char.IsControl((char)character))
+                        if (char.IsControl((char)character) && !char.IsWhiteSpace((char)character))
                         {
                             isBinaryFile = true;
                             break;
