@@ -75,10 +75,10 @@ namespace BelveNex.Plugins
             return GetEnum(name, defaultValue);
         }
 
-        /// <summary>An empty value removes the parameter.</summary>
+        /// <summary>A null value removes the parameter; an empty one is kept.</summary>
         public void Set(string name, string value)
         {
-            _element.SetAttributeValue(name, string.IsNullOrEmpty(value) ? null : value);
+            _element.SetAttributeValue(name, value);
         }
 
         public void Set(string name, bool value)

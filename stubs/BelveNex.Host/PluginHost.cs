@@ -44,9 +44,15 @@ namespace BelveNex.Plugins
                 string upgraded = action.UpgradeAML(amlLine.Trim(), 0, 0, 0);
                 if (!string.IsNullOrEmpty(upgraded))
                     p = new AmlParam(upgraded);
-                string id = p.Has("ACTIVITY") ? p.GetString("ACTIVITY") : p.GetString("TYPE");
-                activity = string.IsNullOrEmpty(id) ? actionType.GetCustomAttribute<ActionAttribute>().DefaultActivity
-                    : _types.First(t => string.Equals(t.GetCustomAttribute<ActivityAttribute>()?.Id, id, StringComparison.OrdinalIgnoreCase) && ActionOf(t).GetType() == actionType);
+                // Without ACTIVITY, TYPE names the activity only where its LegacyActivity has Selector = "type" (the loops).
+                string id = p.GetString("ACTIVITY");
+                bool byType = string.IsNullOrEmpty(id);
+                string name = byType ? p.GetString("TYPE") : id;
+                activity = _types.FirstOrDefault(t => string.Equals(t.GetCustomAttribute<ActivityAttribute>()?.Id, name, StringComparison.OrdinalIgnoreCase)
+                        && (!byType || t.GetCustomAttributes<LegacyActivityAttribute>().Any(l => l.Selector == "type")) && ActionOf(t).GetType() == actionType)
+                    ?? (byType ? actionType.GetCustomAttribute<ActionAttribute>().DefaultActivity : null);
+                if (activity == null)
+                    throw new ActionNotSupportedException(id);
             }
             Step step = new Step(action, (ActivityInfo)Activator.CreateInstance(activity), p);
             step.Binder = Activator.CreateInstance(activity.GetCustomAttribute<ActivityAttribute>().BinderType);

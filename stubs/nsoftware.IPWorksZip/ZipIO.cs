@@ -63,7 +63,7 @@ namespace nsoftware.IPWorksZip
             }
         }
 
-        // A wrong or missing password on an encrypted entry gives 105 (checked by the library, then by the CRC).
+        // A wrong or missing password on an encrypted entry gives 105 (checked by the library, by a failed unpacking, then by the CRC).
         internal static void Extract(string archive, string password, List<(string name, string target)> plan, Func<int, string, bool> fail)
         {
             using (ZipFile zf = new ZipFile(archive))
@@ -80,7 +80,7 @@ namespace nsoftware.IPWorksZip
                             s.CopyTo(ms);
                         }
                     }
-                    catch (ZipException) when (e.IsCrypted)
+                    catch (Exception) when (e.IsCrypted)
                     {
                         fail(Work.InvalidPassword, "Invalid password: " + name);
                         continue;

@@ -65,16 +65,18 @@ namespace BelveNex.Plugins.File.Tests
             Assert.Equal("alpha", System.IO.File.ReadAllText(P("out/a.txt")));
         }
 
-        [Fact]
-        public void ExistingFileIsKeptUnlessOverwriteIsOn()
+        [Theory]
+        [InlineData("zip", "a.zip")]
+        [InlineData("cab", "a.cab")]
+        public void ExistingFileIsKeptUnlessOverwriteIsOn(string type, string archive)
         {
-            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in/a.txt")}\" ARCHIVEFILE=\"{P("a.zip")}\" TYPE=\"zip\" />");
-            Write("out/a.txt", "old");
-            ActivityException ex = Assert.Throws<ActivityException>(() => Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P("a.zip")}\" DESTINATION=\"{P("out")}\" />"));
+            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in")}\" ARCHIVEFILE=\"{P(archive)}\" TYPE=\"{type}\" SUBFOLDERS=\"YES\" KEEPFOLDERSTRUCT=\"YES\" />");
+            Write("out/sub/c.txt", "old");
+            ActivityException ex = Assert.Throws<ActivityException>(() => Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P(archive)}\" DESTINATION=\"{P("out")}\" TYPE=\"{type}\" />"));
             Assert.Equal(CompErrors.FileAlreadyExists, ex.Code);
-            Assert.Equal("old", System.IO.File.ReadAllText(P("out/a.txt")));
-            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P("a.zip")}\" DESTINATION=\"{P("out")}\" OVERWRITE=\"YES\" />");
-            Assert.Equal("alpha", System.IO.File.ReadAllText(P("out/a.txt")));
+            Assert.Equal("old", System.IO.File.ReadAllText(P("out/sub/c.txt")));
+            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P(archive)}\" DESTINATION=\"{P("out")}\" TYPE=\"{type}\" OVERWRITE=\"YES\" />");
+            Assert.Equal("charlie", System.IO.File.ReadAllText(P("out/sub/c.txt")));
         }
 
         [Fact]

@@ -20,6 +20,7 @@ namespace BelveNex.Plugins.File.Tests
         [InlineData("rename", "<AMFILESYSTEM ACTIVITY=\"rename\" SOURCE=\"a.txt\" DEST=\"b.txt\" />")]
         [InlineData("get", "<AMFILESYSTEM ACTIVITY=\"get\" SOURCE=\"a.txt\" RESULTVARIABLE=\"v\" FILEPROPERTY=\"size\" />")]
         [InlineData("set_attributes", "<AMFILESYSTEM ACTIVITY=\"set_attributes\" SOURCE=\"a.txt\" ATTRIBUTES=\"+R\" />")]
+        [InlineData("set_attributes", "<AMFILESYSTEM ACTIVITY=\"set_attributes\" SOURCE=\"a.txt\" ATTRIBUTES=\"\" />")]
         [InlineData("touch", "<AMFILESYSTEM ACTIVITY=\"touch\" SOURCE=\"a.txt\" />")]
         [InlineData("empty", "<AMFILESYSTEM ACTIVITY=\"empty\" SHOWCONFIRMATION=\"YES\" />")]
         [InlineData("read_file", "<AMFILESYSTEM ACTIVITY=\"read_file\" File=\"a.txt\" RESULTVARIABLE=\"v\" POSITION=\"5\" MAXBYTES=\"10\" />")]
@@ -27,7 +28,7 @@ namespace BelveNex.Plugins.File.Tests
         [InlineData("get_checksum", "<AMFILESYSTEM ACTIVITY=\"get_checksum\" FILE=\"a.txt\" HASHTYPE=\"md5\" RESULTVARIABLE=\"h\" />")]
         [InlineData("get_metadata", "<AMFILESYSTEM ACTIVITY=\"get_metadata\" FILE=\"a.txt\" RESULTDATASET=\"ds\" />")]
         [InlineData("concatenate_files", "<AMFILESYSTEM ACTIVITY=\"concatenate_files\" FILEA=\"a.txt\" FILEB=\"b.txt\" CONCATENATEDFILE=\"c.txt\" />")]
-        [InlineData("split_file", "<AMFILESYSTEM ACTIVITY=\"split_file\" FILE=\"a.bin\" DEST=\"parts\" SIZETYPE=\"custom\" SIZE=\"2\" BYTETYPE=\"mb\" />")]
+        [InlineData("split_file", "<AMFILESYSTEM ACTIVITY=\"split_file\" FILE=\"a.bin\" DEST=\"parts\" SIZETYPE=\"other\" SIZE=\"2\" BYTETYPE=\"mb\" />")]
         [InlineData("join_files", "<AMFILESYSTEM ACTIVITY=\"join_files\" FILE=\"parts/a.bin.001\" DESTINATION=\"out\" />")]
         [InlineData("wait_for_file", "<AMFILESYSTEM ACTIVITY=\"wait_for_file\" FILE=\"a.txt\" MODE=\"exist\" />")]
         [InlineData("dataset_to_csv", "<AMFILESYSTEM ACTIVITY=\"dataset_to_csv\" DESTINATION=\"a.csv\" RESULTDATASET=\"ds\" DELIMITER=\"tabulation\" />")]
@@ -42,6 +43,7 @@ namespace BelveNex.Plugins.File.Tests
         [InlineData("synchronize_folders", "<AMFILESYSTEM ACTIVITY=\"synchronize_folders\" FOLDER1=\"a\" FOLDER2=\"b\" />")]
         [InlineData("File_Encryption_Base64", "<AMFILESYSTEM ACTIVITY=\"File_Encryption_Base64\" SOURCE=\"a.txt\" DEST=\"b.txt\" />")]
         [InlineData("compress", "<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"in\" ARCHIVEFILE=\"a.tar\" TYPE=\"tar\" SUBFOLDERS=\"YES\" EXCLUDE=\"{old}*\" />")]
+        [InlineData("compress", "<AMCOMPRESSION SOURCE=\"in/*.txt\" ARCHIVEFILE=\"out/a.zip\" TYPE=\"zip\" />")]
         [InlineData("decompress", "<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"a.7z\" DESTINATION=\"out\" TYPE=\"7zip\" />")]
         [InlineData("verify_compression", "<AMCOMPRESSION ACTIVITY=\"verify_compression\" ARCHIVEFILE=\"a.zip\" RESULTVARIABLE=\"ok\" />")]
         public void StepLoadsDescribesAndSavesBack(string id, string aml)
@@ -51,6 +53,7 @@ namespace BelveNex.Plugins.File.Tests
             Assert.False(string.IsNullOrWhiteSpace(step.Describe()));
             string saved = step.Save();
             Assert.Equal(saved, Host.Load(saved).Save());
+            Assert.Equal(step.Describe(), Host.Load(saved).Describe());
         }
 
         [Theory]
@@ -62,6 +65,13 @@ namespace BelveNex.Plugins.File.Tests
             PluginHost.Step step = Host.Load(legacy);
             Assert.Equal(id, step.Id);
             Assert.Contains(expected, step.Save());
+        }
+
+        [Fact]
+        public void UnknownActivityIsRefused()
+        {
+            ActionNotSupportedException ex = Assert.Throws<ActionNotSupportedException>(() => Host.Load("<AMFILESYSTEM ACTIVITY=\"copy_all\" SOURCE=\"a.txt\" DEST=\"b\" />"));
+            Assert.Contains("copy_all", ex.Message);
         }
 
         [Fact]

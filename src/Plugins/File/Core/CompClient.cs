@@ -1440,7 +1440,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for (int i = 0; i < filePath.Count; i++)
                         {
-                            if (!File.Exists(Path.Combine(args.destination, fileName[i])))
+                            if (!File.Exists(Path.Combine(args.destination, fileName[i].Replace('\\', '/'))))
                             {
                                 finalPath.Add(filePath[i]);
                                 finalName.Add(fileName[i]);
@@ -1538,7 +1538,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for (int i = 0; i < filesToUnzip.Count; i++)
                         {
-                            if (!File.Exists(Path.Combine(args.destination, filesToUnzip[i])))
+                            if (!File.Exists(Path.Combine(args.destination, filesToUnzip[i].Replace('\\', '/'))))
                             {
                                 finalFilesToUnzip.Add(filesToUnzip[i]);
                             }
