@@ -51,6 +51,9 @@ namespace Aspose.Pdf
         private Dictionary<PdfPage, Page> _pages = new Dictionary<PdfPage, Page>();
         private PdfSharp.Pdf.PdfDocument _importCopy;
         private bool _encrypted;
+        /// <summary>The file as it was read, and whether the document has been changed since: an unchanged document is saved as these bytes.</summary>
+        private byte[] _source;
+        private bool _changed;
         internal Facades.PdfFileSecurity.Settings Security;
         /// <summary>The file this document was opened from (null for a new one).</summary>
         internal string FileName;
@@ -80,9 +83,14 @@ namespace Aspose.Pdf
         private void Open(byte[] bytes, string password)
         {
             _encrypted = IndexOf(bytes, Encoding.ASCII.GetBytes("/Encrypt")) >= 0;
+            _source = bytes;
             try
             {
                 _doc = Read(bytes, password, PdfDocumentOpenMode.Modify);
+                KeepDate(_doc, Read(bytes, password, PdfDocumentOpenMode.Import));
+                // The file's own encryption is kept; its user password is not known from the owner password (unless it is empty).
+                if (_encrypted && password != null)
+                    Security = Facades.PdfFileSecurity.Settings.Of(_doc, Opens(bytes, "") ? "" : password, password);
             }
             catch (PdfReaderException e) when (e.Message.Contains("owner password"))
             {
@@ -94,6 +102,11 @@ namespace Aspose.Pdf
                 foreach (string key in new[] { "/Title", "/Author", "/Subject", "/Keywords", "/Creator", "/Producer", "/CreationDate", "/ModDate" })
                     if (source.Info.Elements.ContainsKey(key))
                         _doc.Info.Elements[key] = source.Info.Elements[key];
+                foreach (FileSpecification file in new Document { _doc = source }.EmbeddedFiles)
+                    EmbeddedFiles.Add(file);
+                _doc.Version = source.Version;
+                Security = Facades.PdfFileSecurity.Settings.Of(source, password, null);
+                _changed = false;
             }
             catch (PdfReaderException e) when (e.Message.Contains("password"))
             {
@@ -109,11 +122,39 @@ namespace Aspose.Pdf
             return password == null ? PdfReader.Open(new MemoryStream(bytes), mode) : PdfReader.Open(new MemoryStream(bytes), password, mode);
         }
 
+        /// <summary>Whether the file opens with the given password.</summary>
+        private static bool Opens(byte[] bytes, string password)
+        {
+            try
+            {
+                Read(bytes, password, PdfDocumentOpenMode.Import).Dispose();
+                return true;
+            }
+            catch (PdfReaderException)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>PDFsharp sets /ModDate to the time it opens a file for changes: the date of the document it was read from is put back.</summary>
+        private static void KeepDate(PdfSharp.Pdf.PdfDocument doc, PdfSharp.Pdf.PdfDocument from)
+        {
+            PdfItem date = from.Info.Elements["/ModDate"];
+            if (date == null)
+                doc.Info.Elements.Remove("/ModDate");
+            else
+                doc.Info.Elements["/ModDate"] = date;
+        }
+
         public PageCollection Pages => new PageCollection(this);
         public EmbeddedFileCollection EmbeddedFiles => new EmbeddedFileCollection(this);
         public bool IsEncrypted => _encrypted;
 
-        public void Save(string outputFileName) { System.IO.File.WriteAllBytes(outputFileName, Bytes()); }
+        public void Save(string outputFileName)
+        {
+            byte[] bytes = Bytes();
+            System.IO.File.WriteAllBytes(outputFileName, _changed || _source == null ? bytes : _source);
+        }
 
         public void Save(string outputFileName, SaveFormat format)
         {
@@ -176,7 +217,7 @@ namespace Aspose.Pdf
             return result;
         }
 
-        public void Decrypt() { Security = null; _encrypted = false; }
+        public void Decrypt() { _changed |= _encrypted; Security = null; _encrypted = false; }
 
         public void Dispose()
         {
@@ -197,6 +238,7 @@ namespace Aspose.Pdf
             if (Security == null || _doc.PageCount == 0)
                 return bytes;
             PdfSharp.Pdf.PdfDocument copy = PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
+            KeepDate(copy, _doc);
             Security.Apply(copy);
             MemoryStream ms = new MemoryStream();
             copy.Save(ms, false);
@@ -214,6 +256,7 @@ namespace Aspose.Pdf
             _doc.Save(ms, false);
             byte[] bytes = ms.ToArray();
             PdfSharp.Pdf.PdfDocument fresh = PdfReader.Open(new MemoryStream(bytes), PdfDocumentOpenMode.Modify);
+            KeepDate(fresh, _doc);
             Dictionary<PdfPage, Page> map = new Dictionary<PdfPage, Page>();
             for (int i = 0; i < old.Count; i++)
             {
@@ -242,6 +285,7 @@ namespace Aspose.Pdf
 
         internal void Touch()
         {
+            _changed = true;
             _importCopy?.Dispose();
             _importCopy = null;
         }
@@ -353,9 +397,9 @@ namespace Aspose.Pdf
             PageInfo = new PageInfo();
         }
 
-        /// <summary>The document that holds this page, and the PDFsharp page behind it.</summary>
+        /// <summary>The document that holds this page, and the PDFsharp page behind it (taken for changes: the images read are read again).</summary>
         internal Document Owner { get; }
-        internal PdfPage PdfPage { get { Owner.Touch(); return _page; } }
+        internal PdfPage PdfPage { get { Owner.Touch(); _resources = null; return _page; } }
         internal void Rebind(PdfPage page) { _page = page; }
 
         public int Number
@@ -551,8 +595,8 @@ namespace Aspose.Pdf
                 file.Elements.SetName("/Subtype", "/" + MIMEType.Replace("/", "#2F"));
             PdfDictionary p = new PdfDictionary(doc);
             p.Elements.SetInteger("/Size", bytes.Length);
-            p.Elements["/CreationDate"] = new PdfDate(Params?.CreationDate ?? DateTime.Now);
-            p.Elements["/ModDate"] = new PdfDate(Params?.ModDate ?? DateTime.Now);
+            p.Elements["/CreationDate"] = new PdfString(new PdfDate(Params?.CreationDate ?? DateTime.Now).ToString());
+            p.Elements["/ModDate"] = new PdfString(new PdfDate(Params?.ModDate ?? DateTime.Now).ToString());
             p.Elements["/CheckSum"] = new PdfString(Encoding.Latin1.GetString(System.Security.Cryptography.MD5.HashData(bytes)));
             file.Elements["/Params"] = p;
             file.CreateStream(bytes);

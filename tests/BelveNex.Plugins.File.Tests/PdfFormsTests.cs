@@ -140,6 +140,18 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void VerifyThatSavesKeepsTheSignatureValid()
+        {
+            string pfx = MakeCertificate();
+            Run($"<AMPDF ACTIVITY=\"sign\" SOURCE=\"{_pdf}\" CERTIFICATE=\"{pfx}\" CERTIFICATEPASSWORD=\"{Encrypted("pw")}\" />");
+            Run($"<AMPDF ACTIVITY=\"get_signature\" SOURCE=\"{_pdf}\" RESULTDATASET=\"signs\" />");
+            string name = (string)Runtime.Datasets["signs"].Rows.Single()[1];
+            Run($"<AMPDF ACTIVITY=\"verify_signature\" SOURCE=\"{_pdf}\" SIGNATURENAME=\"{name}\" RESULTDATASET=\"check\" />");
+            Run($"<AMPDF ACTIVITY=\"verify_signature\" SOURCE=\"{_pdf}\" SIGNATURENAME=\"{name}\" RESULTDATASET=\"check\" />");
+            Assert.Equal("YES", Convert.ToString(Runtime.Datasets["check"].Rows.Single()[2]));
+        }
+
+        [Fact]
         public void WrongCertificatePasswordRaises()
         {
             string pfx = MakeCertificate();

@@ -73,6 +73,32 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void ChangedEncryptedFileStillNeedsItsPassword()
+        {
+            NewPdf("a.pdf", 1);
+            NewPdf("b.pdf", 1);
+            Run($"<AMPDF ACTIVITY=\"encrypt\" SOURCE=\"{P("a.pdf")}\" OPENPASSWORD=\"{Encrypted("open")}\" ENCRYPTIONLEVEL=\"AES_128\" />");
+            Run($"<AMPDF ACTIVITY=\"merge\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("open")}\" MERGE=\"{P("b.pdf")}\" />");
+            Assert.ThrowsAny<Exception>(() => Pages("a.pdf"));
+            Assert.Equal(2, Pages("a.pdf", "open"));
+        }
+
+        [Fact]
+        public void AttachmentAddedInASessionIsListedAndExtracted()
+        {
+            NewPdf("a.pdf", 1);
+            System.IO.File.WriteAllText(P("note.txt"), "attached");
+            Directory.CreateDirectory(P("out"));
+            Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />");
+            Run($"<AMPDF ACTIVITY=\"add_attachment\" SESSION=\"s\" FILE=\"{P("note.txt")}\" />");
+            Run("<AMPDF ACTIVITY=\"get_attachment_info\" SESSION=\"s\" RESULTDATASET=\"files\" />");
+            Assert.Equal("note.txt", Runtime.Datasets["files"].Rows.Single()[0]);
+            Run($"<AMPDF ACTIVITY=\"extract_attachment\" SESSION=\"s\" DESTINATIONFOLDER=\"{P("out")}\" />");
+            Assert.Equal("attached", System.IO.File.ReadAllText(P("out/note.txt")));
+            Run("<AMPDF ACTIVITY=\"end_session\" SESSION=\"s\" SAVETYPE=\"do_not_save\" />");
+        }
+
+        [Fact]
         public void AttachmentsAreAddedListedExtractedAndDeleted()
         {
             NewPdf("a.pdf", 1);

@@ -47,6 +47,7 @@ namespace Aspose.Pdf.Facades
         public bool EncryptFile(string userPassword, string ownerPassword, DocumentPrivilege privilege, KeySize keySize, Algorithm cipher)
         {
             _document.Security = new Settings { User = userPassword ?? "", Owner = ownerPassword, Privilege = privilege, KeySize = keySize, Algorithm = cipher };
+            _document.Touch();
             return true;
         }
         public void Save(string destFile) { _document.Save(destFile); }
@@ -58,6 +59,22 @@ namespace Aspose.Pdf.Facades
             public DocumentPrivilege Privilege;
             public KeySize KeySize;
             public Algorithm Algorithm;
+            /// <summary>The /P bits of a file's own encryption (null: the permissions come from Privilege).</summary>
+            public int? Permissions;
+
+            /// <summary>The encryption of an opened file (its /Encrypt dictionary), with the passwords known.</summary>
+            internal static Settings Of(PdfSharp.Pdf.PdfDocument doc, string user, string owner)
+            {
+                PdfDictionary.DictionaryElements e = doc.SecurityHandler.Elements;
+                int v = e.GetInteger("/V");
+                string cfm = e.GetDictionary("/CF")?.Elements.GetDictionary("/StdCF")?.Elements.GetName("/CFM");
+                return new Settings
+                {
+                    User = user ?? "", Owner = owner, Permissions = e.GetInteger("/P"),
+                    Algorithm = v == 5 || cfm == "/AESV2" ? Algorithm.AES : Algorithm.RC4,
+                    KeySize = v == 5 ? KeySize.x256 : v == 1 ? KeySize.x40 : KeySize.x128
+                };
+            }
 
             internal void Apply(PdfSharp.Pdf.PdfDocument doc)
             {
@@ -80,6 +97,16 @@ namespace Aspose.Pdf.Facades
                 s.PermitAnnotations = p.ChangeAllowLevel >= 3;
                 s.PermitModifyDocument = p.ChangeAllowLevel >= 4;
                 s.PermitExtractContent = p.CopyAllowLevel >= 2;
+                if (Permissions is int bits)
+                {
+                    s.PermitPrint = (bits & 4) != 0;
+                    s.PermitModifyDocument = (bits & 8) != 0;
+                    s.PermitExtractContent = (bits & 16) != 0;
+                    s.PermitAnnotations = (bits & 32) != 0;
+                    s.PermitFormsFill = (bits & 256) != 0;
+                    s.PermitAssembleDocument = (bits & 1024) != 0;
+                    s.PermitFullQualityPrint = (bits & 2048) != 0;
+                }
             }
         }
     }

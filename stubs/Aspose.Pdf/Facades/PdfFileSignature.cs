@@ -138,10 +138,10 @@ namespace Aspose.Pdf.Facades
         /// <summary>Removes the signature field and its widgets.</summary>
         public void RemoveSignature(string signName)
         {
-            PdfDocument pdf = document.PdfDoc;
             FieldNode node = Signatures().FirstOrDefault(f => f.FullName == signName);
             if (node == null)
                 return;
+            PdfDocument pdf = document.PdfDoc;
             foreach (PdfDictionary widget in node.Widgets)
             {
                 int index = FieldTree.PageIndexOf(pdf, widget);
@@ -168,7 +168,7 @@ namespace Aspose.Pdf.Facades
 
         private IEnumerable<FieldNode> Signatures()
         {
-            return FieldTree.Walk(document.PdfDoc).Where(f => FieldTree.Kind(f.Field) == "/Sig" && FieldTree.Inherited(f.Field, "/V") is PdfDictionary);
+            return FieldTree.Walk(document.Raw).Where(f => FieldTree.Kind(f.Field) == "/Sig" && FieldTree.Inherited(f.Field, "/V") is PdfDictionary);
         }
 
         private PdfDictionary Value(string signName)
@@ -180,7 +180,7 @@ namespace Aspose.Pdf.Facades
         /// <summary>The bytes the PDFsharp document was read from (signatures are checked against them): the stream that its lexer keeps.</summary>
         private byte[] SourceBytes()
         {
-            PdfDocument pdf = document.PdfDoc;
+            PdfDocument pdf = document.Raw;
             object lexer = typeof(PdfDocument).GetField("_lexer", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(pdf);
             if (lexer?.GetType().GetField("_pdfStream", BindingFlags.Instance | BindingFlags.NonPublic)?.GetValue(lexer) is MemoryStream stream)
                 return stream.ToArray();
@@ -202,7 +202,7 @@ namespace Aspose.Pdf.Facades
             return data.Take(length).ToArray();
         }
 
-        /// <summary>The visible signature: the image when one is given, else the signer, date, reason and location.
+        /// <summary>The visible signature, drawn in the widget's own box (rect gives its place on the page): the image when one is given, else the signer, date, reason and location.
         /// PDFsharp writes no /ContactInfo, so it is added here, where the signature dictionary exists and is not yet written.</summary>
         private sealed class Appearance : IAnnotationAppearanceHandler
         {
@@ -232,7 +232,7 @@ namespace Aspose.Pdf.Facades
                     using (PdfSharp.Drawing.XImage picture = PdfSharp.Drawing.XImage.FromFile(image))
                     {
                         double scale = Math.Min(rect.Width / picture.PointWidth, rect.Height / picture.PointHeight);
-                        gfx.DrawImage(picture, rect.X, rect.Y, picture.PointWidth * scale, picture.PointHeight * scale);
+                        gfx.DrawImage(picture, 0, 0, picture.PointWidth * scale, picture.PointHeight * scale);
                     }
                     return;
                 }
@@ -241,7 +241,7 @@ namespace Aspose.Pdf.Facades
                 double size = Math.Max(4, Math.Min(10, rect.Height / (lines.Length * 1.3)));
                 XFont font = new XFont("Helvetica", size);
                 for (int i = 0; i < lines.Length; i++)
-                    gfx.DrawString(lines[i], font, XBrushes.Black, new XPoint(rect.X + 2, rect.Y + size * 1.3 * (i + 1)));
+                    gfx.DrawString(lines[i], font, XBrushes.Black, new XPoint(2, size * 1.3 * (i + 1)));
             }
         }
     }
