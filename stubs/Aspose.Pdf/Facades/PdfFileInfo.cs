@@ -89,14 +89,6 @@ namespace Aspose.Pdf.Facades
                 }
                 else if (KeySize == KeySize.x40) doc.SecurityHandler.SetEncryptionToV1();
                 else doc.SecurityHandler.SetEncryptionToV2With128Bits();
-                DocumentPrivilege p = Privilege ?? new DocumentPrivilege();
-                s.PermitPrint = p.PrintAllowLevel >= 1;
-                s.PermitFullQualityPrint = p.PrintAllowLevel >= 2;
-                s.PermitAssembleDocument = p.ChangeAllowLevel == 1;
-                s.PermitFormsFill = p.ChangeAllowLevel >= 2;
-                s.PermitAnnotations = p.ChangeAllowLevel >= 3;
-                s.PermitModifyDocument = p.ChangeAllowLevel >= 4;
-                s.PermitExtractContent = p.CopyAllowLevel >= 2;
                 if (Permissions is int bits)
                 {
                     s.PermitPrint = (bits & 4) != 0;
@@ -106,7 +98,16 @@ namespace Aspose.Pdf.Facades
                     s.PermitFormsFill = (bits & 256) != 0;
                     s.PermitAssembleDocument = (bits & 1024) != 0;
                     s.PermitFullQualityPrint = (bits & 2048) != 0;
+                    return;
                 }
+                DocumentPrivilege p = Privilege ?? new DocumentPrivilege();
+                s.PermitPrint = p.PrintAllowLevel >= 1;
+                s.PermitFullQualityPrint = p.PrintAllowLevel >= 2;
+                s.PermitAssembleDocument = p.ChangeAllowLevel == 1;
+                s.PermitFormsFill = p.ChangeAllowLevel >= 2;
+                s.PermitAnnotations = p.ChangeAllowLevel >= 3;
+                s.PermitModifyDocument = p.ChangeAllowLevel >= 4;
+                s.PermitExtractContent = p.CopyAllowLevel >= 2;
             }
         }
     }
