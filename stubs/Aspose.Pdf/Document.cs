@@ -152,6 +152,7 @@ namespace Aspose.Pdf
 
         public void Save(string outputFileName)
         {
+            // Bytes() first: laying out pending paragraphs changes the document.
             byte[] bytes = Bytes();
             System.IO.File.WriteAllBytes(outputFileName, _changed || _source == null ? bytes : _source);
         }
