@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using BelveNex.Plugins;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Utility;
@@ -59,11 +61,27 @@ namespace BelveNex.Plugins.File.Tests
             Assert.Equal(2, Pages("part.pdf"));
         }
 
-        [Fact]
-        public void EncryptedFileNeedsItsPassword()
+        /// <summary>Rewrites the file's /P as the same 32 bits unsigned, as some writers put it, and moves the offsets after it.</summary>
+        private void UnsignedPermissions(string file)
+        {
+            string pdf = System.IO.File.ReadAllText(P(file), Encoding.Latin1);
+            Match p = Regex.Match(pdf, @"/P (-\d+)");
+            string bits = "/P " + unchecked((uint)int.Parse(p.Groups[1].Value));
+            pdf = pdf.Substring(0, p.Index) + bits + pdf.Substring(p.Index + p.Length);
+            pdf = Regex.Replace(pdf, @"\d{10}(?= 00000 n)|(?<=startxref\s+)\d+", m =>
+                long.Parse(m.Value) > p.Index ? (long.Parse(m.Value) + bits.Length - p.Length).ToString().PadLeft(m.Length, '0') : m.Value);
+            System.IO.File.WriteAllText(P(file), pdf, Encoding.Latin1);
+        }
+
+        [Theory]
+        [InlineData("AES_128", false)]
+        [InlineData("RC4_128", true)]
+        public void EncryptedFileNeedsItsPassword(string level, bool unsignedPermissions)
         {
             NewPdf("a.pdf", 1);
-            Run($"<AMPDF ACTIVITY=\"encrypt\" SOURCE=\"{P("a.pdf")}\" OPENPASSWORD=\"{Encrypted("open")}\" ENCRYPTIONLEVEL=\"AES_128\" />");
+            Run($"<AMPDF ACTIVITY=\"encrypt\" SOURCE=\"{P("a.pdf")}\" OPENPASSWORD=\"{Encrypted("open")}\" ENCRYPTIONLEVEL=\"{level}\" />");
+            if (unsignedPermissions)
+                UnsignedPermissions("a.pdf");
             ActivityException ex = Assert.Throws<ActivityException>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" />"));
             Assert.Equal(PDFError.SessionNotValid, ex.Code);
             Assert.Throws<Aspose.Pdf.InvalidPasswordException>(() => Run($"<AMPDF ACTIVITY=\"create_session\" SESSION=\"s\" PDFDOCUMENTFROM=\"existing_file\" SOURCE=\"{P("a.pdf")}\" PASSWORD=\"{Encrypted("wrong")}\" />"));

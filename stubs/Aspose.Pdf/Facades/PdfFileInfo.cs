@@ -68,9 +68,10 @@ namespace Aspose.Pdf.Facades
                 PdfDictionary.DictionaryElements e = doc.SecurityHandler.Elements;
                 int v = e.GetInteger("/V");
                 string cfm = e.GetDictionary("/CF")?.Elements.GetDictionary("/StdCF")?.Elements.GetName("/CFM");
+                // /P is written signed, or unsigned (a long integer): the same 32 bits.
                 return new Settings
                 {
-                    User = user ?? "", Owner = owner, Permissions = e.GetInteger("/P"),
+                    User = user ?? "", Owner = owner, Permissions = e["/P"] is PdfLongInteger p ? (int)p.Value : e.GetInteger("/P"),
                     Algorithm = v == 5 || cfm == "/AESV2" ? Algorithm.AES : Algorithm.RC4,
                     KeySize = v == 5 ? KeySize.x256 : v == 1 ? KeySize.x40 : KeySize.x128
                 };
