@@ -20,8 +20,8 @@ namespace RunTask
     {
         public static int Main(string[] args)
         {
-            string task = args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "sample.task");
-            Directory.SetCurrentDirectory(Path.GetDirectoryName(Path.GetFullPath(task)));
+            string task = Path.GetFullPath(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "sample.task"));
+            Directory.SetCurrentDirectory(Path.GetDirectoryName(task));
             MakeCertificate("out/sample.pfx", "sample");
             PluginHost host = new PluginHost(typeof(FilePlugin).Assembly);
             RuntimeContext runtime = new RuntimeContext();

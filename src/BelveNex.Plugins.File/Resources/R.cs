@@ -121,6 +121,7 @@ namespace BelveNex.Resources.Plugins.File
         public const string ActivitySDFileSystemCompareHash = " Compare by {0} hash.";
         public const string ActivitySDFileSystemCompareTo = " Compare by {0}.";
         public const string ActivitySDFileTouch = "Touch files {0}.";
+        public const string ActivitySDFileTouchDateAndTime = " Change the date and the time.";
         public const string ActivitySDFileTouchGetCreationTime = " Set the creation time to {0}.";
         public const string ActivitySDFileTouchGetLastAccessTime = " Set the last access time to {0}.";
         public const string ActivitySDFileTouchGetLastWriteTime = " Set the last write time to {0}.";

@@ -21,7 +21,7 @@ namespace BelveNex.Plugins.File.Activities.File
                 args.Builder.AppendFormat(R.ActivitySDFolderTouch, binder.Source);
 
             if (binder.TouchType == TouchFileTypes.Both)
-                args.Builder.Append(R.ActivitySDFileTouchOnlyDate);
+                args.Builder.Append(R.ActivitySDFileTouchDateAndTime);
             else if (binder.TouchType == TouchFileTypes.Date)
                 args.Builder.Append(R.ActivitySDFileTouchOnlyDate);
             else
