@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
+using System.Text;
 using BelveNex.Plugins;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Core;
@@ -112,6 +114,46 @@ namespace BelveNex.Plugins.File.Tests
             Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in")}\" ARCHIVEFILE=\"{P("tree.zip")}\" TYPE=\"zip\" SUBFOLDERS=\"YES\" KEEPFOLDERSTRUCT=\"YES\" />");
             Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P("tree.zip")}\" DESTINATION=\"{P("tree")}\" CREATEFOLDERS=\"NO\" />");
             Assert.Equal(new[] { "a.txt", "b.log", "c.txt" }, Files("tree"));
+        }
+
+        [Theory]
+        [InlineData("jar", "a.jar")]
+        [InlineData("tar", "a.tar")]
+        public void ExistingArchiveIsKeptWithoutOverwriteOrAppend(string type, string archive)
+        {
+            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in/a.txt")}\" ARCHIVEFILE=\"{P(archive)}\" TYPE=\"{type}\" />");
+            ActivityException ex = Assert.Throws<ActivityException>(() => Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in/b.log")}\" ARCHIVEFILE=\"{P(archive)}\" TYPE=\"{type}\" />"));
+            Assert.Equal(CompErrors.InvalidArchive, ex.Code);
+            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P(archive)}\" DESTINATION=\"{P("out")}\" TYPE=\"{type}\" />");
+            Assert.Equal("alpha", System.IO.File.ReadAllText(P("out/a.txt")));
+            Assert.False(System.IO.File.Exists(P("out/b.log")));
+        }
+
+        [Theory]
+        [InlineData("zip", "a.zip")]
+        [InlineData("cab", "a.cab")]
+        [InlineData("7zip", "a.7z")]
+        public void ExcludeMaskIsAWildcardOnUnpacking(string type, string archive)
+        {
+            Run($"<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"{P("in")}\" ARCHIVEFILE=\"{P(archive)}\" TYPE=\"{type}\" SUBFOLDERS=\"YES\" KEEPFOLDERSTRUCT=\"YES\" />");
+            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P(archive)}\" DESTINATION=\"{P("out")}\" TYPE=\"{type}\" EXCLUDE=\"*.log\" />");
+            Assert.Equal(new[] { "a.txt", "sub/c.txt" }, Files("out"));
+        }
+
+        [Fact]
+        public void GzipNameWithItsFoldersIsUnpackedIntoTheDestination()
+        {
+            // some programs keep the file's full path in the header
+            string stored = P("elsewhere/a.txt");
+            MemoryStream body = new MemoryStream();
+            using (GZipStream gz = new GZipStream(body, CompressionLevel.Optimal, true))
+                gz.Write(Encoding.ASCII.GetBytes("alpha"));
+            byte[] b = body.ToArray();
+            b[3] |= 8;
+            System.IO.File.WriteAllBytes(P("a.txt.gz"), b.Take(10).Concat(Encoding.ASCII.GetBytes(stored + "\0")).Concat(b.Skip(10)).ToArray());
+            Run($"<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"{P("a.txt.gz")}\" DESTINATION=\"{P("out")}\" TYPE=\"gzip\" />");
+            Assert.Equal("alpha", System.IO.File.ReadAllText(P("out/a.txt")));
+            Assert.False(System.IO.File.Exists(stored));
         }
 
         [Fact]

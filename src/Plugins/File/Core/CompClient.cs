@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.IO;
+using System.IO.Enumeration;
 using System.Reflection;
 using BelveNex.Plugins;
 using BelveNex.Plugins.File.Actions;
@@ -165,7 +166,7 @@ namespace BelveNex.Plugins.File.Core
         private void decomppathvalidate(TypeConfig arg, string fpath, IRuntimeContext context)
         {
             string direct = string.Empty;
-            direct = Path.GetDirectoryName(fpath);
+            direct = fpath;
             try
             {
                 if (!(Directory.Exists(direct) || direct == null))
@@ -423,7 +424,7 @@ namespace BelveNex.Plugins.File.Core
 
             try
             {
-                if (File.Exists(args.archivefile))
+                if (File.Exists(args.archivefile) && (args.boverwrite || args.bappend))
                 {
                     jar.Scan();
                     Dictionary<string, int> dir = new Dictionary<string, int>();
@@ -597,7 +598,7 @@ namespace BelveNex.Plugins.File.Core
 
             try
             {
-                if (File.Exists(args.archivefile))
+                if (File.Exists(args.archivefile) && (args.boverwrite || args.bappend))
                 {
                     tar.Scan();
                     Dictionary<string, int> dir = new Dictionary<string, int>();
@@ -829,8 +830,8 @@ namespace BelveNex.Plugins.File.Core
                         }
 
                     }
-                    CheckArchiveAttribute(args.archivefile, args.bArchiveAttributeOff);
                 }
+                CheckArchiveAttribute(args.archivefile, args.bArchiveAttributeOff);
                 
             }
             catch (IPWorksZipBzip2Exception ex)
@@ -1197,7 +1198,7 @@ namespace BelveNex.Plugins.File.Core
                     gzip.Scan();
                     if (!string.IsNullOrEmpty(gzip.FileCompressedName))
                     {
-                        gzip.FileDecompressedName = Path.Combine(args.destination, gzip.FileCompressedName);
+                        gzip.FileDecompressedName = Path.Combine(args.destination, Path.GetFileName(gzip.FileCompressedName));
                     }
                     else
                     {
@@ -1466,7 +1467,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for (int i = 0; i < finalName.Count; i++)
                         {
-                            if (!finalPath[i].Contains(args.mask))
+                            if (!args.mask.Split('|').Any(m => FileSystemName.MatchesSimpleExpression(m, finalPath[i]) || FileSystemName.MatchesSimpleExpression(m, finalPath[i].Substring(finalPath[i].LastIndexOf('\\') + 1))))
                             {
                                 filePath.Add(finalPath[i]);
                                 fileName.Add(finalName[i]);
@@ -1561,7 +1562,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for(int i = 0; i<finalFilesToUnzip.Count;i++)
                         {
-                            if(!finalFilesToUnzip[i].Contains(args.mask))
+                            if(!args.mask.Split('|').Any(m => FileSystemName.MatchesSimpleExpression(m, finalFilesToUnzip[i]) || FileSystemName.MatchesSimpleExpression(m, finalFilesToUnzip[i].Substring(finalFilesToUnzip[i].LastIndexOf('\\') + 1))))
                             {
                                 filesToUnzip.Add(finalFilesToUnzip[i]);
                             }
@@ -1575,6 +1576,8 @@ namespace BelveNex.Plugins.File.Core
                         }
                     }
                     sevenzip.ExtractFiles(args.destination, filesToUnzip.ToArray());
+                    sevenzip.Dispose();
+                    sevenzip = null;
                 }
             }
             catch
@@ -1698,6 +1701,8 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.NoFileDecompressed, R.ErrorNoFileDecompressed);
                 case 27083:
                     throw new ActivityException(CompErrors.FileAlreadyExists, R.ErrorFileAlreadyExist);//thrown for a file at the destination that may not be overwritten
+                default:
+                    throw new ActivityException(CompErrors.InvalidCompression, R.ErrorInvalidCompression);//thrown for any other error of the library
 
 
             }
