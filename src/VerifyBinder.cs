@@ -187,8 +187,10 @@ namespace BelveNex.Plugins.File.Binders.Compression
                 catch (EncryptionException)
                 {
                     // in theory this shouldn't happen
+                    throw;
                 }
             }
+            else p.Unset(VerifyBinder.PPassword);
 
         }
 

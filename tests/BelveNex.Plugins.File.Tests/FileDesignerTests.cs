@@ -94,6 +94,47 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void ClearedVerifyPasswordIsNotKept()
+        {
+            PluginHost.Step step = Host.Load("<AMCOMPRESSION ACTIVITY=\"verify_compression\" ARCHIVEFILE=\"a.zip\" RESULTVARIABLE=\"ok\" PASSWORD=\"secret\" />");
+            VerifyBinder verify = (VerifyBinder)step.Binder;
+            Assert.Equal("secret", verify.Password);
+            verify.Password = "";
+            verify.Save(step.Parameters, step.Context);
+            Assert.Null(((VerifyBinder)Host.Load(step.Parameters.ToString()).Binder).Password);
+        }
+
+        [Fact]
+        public void PasswordThatCannotBeEncryptedFailsTheSave()
+        {
+            GenericBinder compress = (GenericBinder)Host.Load("<AMCOMPRESSION ACTIVITY=\"compress\" SOURCE=\"in\" ARCHIVEFILE=\"a.zip\" PASSWORD=\"secret\" />").Binder;
+            GenericBinder decompress = (GenericBinder)Host.Load("<AMCOMPRESSION ACTIVITY=\"decompress\" ARCHIVEFILE=\"a.zip\" DESTINATION=\"out\" PASSWORD=\"secret\" />").Binder;
+            GenericBinder verify = (GenericBinder)Host.Load("<AMCOMPRESSION ACTIVITY=\"verify_compression\" ARCHIVEFILE=\"a.zip\" RESULTVARIABLE=\"ok\" PASSWORD=\"secret\" />").Binder;
+            Assert.Throws<EncryptionException>(() => compress.Save(new AmlParam("AMCOMPRESSION"), new NoKeyContext()));
+            Assert.Throws<EncryptionException>(() => decompress.Save(new AmlParam("AMCOMPRESSION"), new NoKeyContext()));
+            Assert.Throws<EncryptionException>(() => verify.Save(new AmlParam("AMCOMPRESSION"), new NoKeyContext()));
+        }
+
+        /// <summary>A host whose encryption fails.</summary>
+        private class NoKeyContext : IContext
+        {
+            public ContextInfo Info
+            {
+                get { return null; }
+            }
+
+            public string Encrypt(string text)
+            {
+                throw new EncryptionException("no key");
+            }
+
+            public string Decrypt(string text)
+            {
+                return text;
+            }
+        }
+
+        [Fact]
         public void BooleanValuesAreReadForWhatTheySay()
         {
             Assert.Equal(FileModifyType.Append, ((WriteToFileBinder)Host.Load("<AMFILESYSTEM ACTIVITY=\"write_file\" FILE=\"a\" DATA=\"d\" APPEND=\"YES\" />").Binder).FileModify);

@@ -192,7 +192,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
                 {
                     p.Set(ParamPassword, context.Encrypt(Password));
                 }
-                catch (EncryptionException) { }
+                catch (EncryptionException) { throw; }
             }
             p.Set(POverwriteIfExist, OverwriteIfExist);
             p.Set(PPreserveFolderStructure, PreserveFolderStructure, true);

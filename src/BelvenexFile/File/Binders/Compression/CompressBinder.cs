@@ -87,6 +87,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
 
             bcomplvl = _Config.bcomplvl;
             ipassword = _Config.ipassword;
+            Ticks.Clear();
           
             if (_Config.bcomplvl)
             {
@@ -97,7 +98,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
                     Compressionlvl = _Config.defaultlvl.ToString();
                     for (int i = _Config.minlvl; i <= _Config.maxlvl; i++)
                     {
-                        Ticks.Add(_Config.minlvl + i);
+                        Ticks.Add(i);
                     }
                 
                
@@ -548,7 +549,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
         public override void Load(AmlParam p, IContext context)
         {
             FormatInfo _FormatInfo = new FormatInfo();
-            TypeConfig _Config = _FormatInfo.dic[Type];
+            TypeConfig _Config = _FormatInfo.dic[p.GetEnum<CompressionTypes>(ParamCompressionType)];
 
             Source = p.GetString(ParamSource);
             ArchiveFile =p.GetString(ParamArchiveFile);
@@ -605,7 +606,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
                 {
                     p.Set(ParamPassword, context.Encrypt(Password));
                 }
-                catch (EncryptionException) { }
+                catch (EncryptionException) { throw; }
 
                 #endregion
             }
