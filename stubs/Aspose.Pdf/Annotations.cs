@@ -206,7 +206,7 @@ namespace Aspose.Pdf.Annotations
         internal System.Drawing.Color Color { get; }
     }
 
-    /// <summary>The page's /Annots array; enumerating takes a copy, so deleting while enumerating is fine.</summary>
+    /// <summary>The page's /Annots array; as in the library, adding or deleting while it is enumerated throws.</summary>
     public sealed class AnnotationCollection : IEnumerable<Annotation>
     {
         private readonly Aspose.Pdf.Page _page;
@@ -261,7 +261,16 @@ namespace Aspose.Pdf.Annotations
         public void Delete(int index) { Delete(Items()[index - 1]); }
         public void Delete() { Annots(false)?.Elements.Clear(); }
 
-        public IEnumerator<Annotation> GetEnumerator() => Items().GetEnumerator();
+        public IEnumerator<Annotation> GetEnumerator()
+        {
+            int count = Annots(false)?.Elements.Count ?? 0;
+            foreach (Annotation annotation in Items())
+            {
+                yield return annotation;
+                if ((Annots(false)?.Elements.Count ?? 0) != count)
+                    throw new InvalidOperationException("Collection was modified; enumeration operation may not execute.");
+            }
+        }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 }

@@ -704,7 +704,17 @@ namespace Aspose.Pdf
             Store(Entries().Where(e => e.Key != name && Spec(e.Value)?.UnicodeName != name && Spec(e.Value)?.Name != name).ToList());
         }
 
-        public IEnumerator<FileSpecification> GetEnumerator() => Entries().Select(e => Spec(e.Value)).Where(s => s != null).ToList().GetEnumerator();
+        /// <summary>As in the library, adding or deleting while the files are enumerated throws (each change writes a new tree).</summary>
+        public IEnumerator<FileSpecification> GetEnumerator()
+        {
+            PdfDictionary tree = _owner.Raw.Internals.Catalog.Elements.GetDictionary("/Names")?.Elements.GetDictionary("/EmbeddedFiles");
+            foreach (FileSpecification file in Entries().Select(e => Spec(e.Value)).Where(s => s != null).ToList())
+            {
+                yield return file;
+                if (_owner.Raw.Internals.Catalog.Elements.GetDictionary("/Names")?.Elements.GetDictionary("/EmbeddedFiles") != tree)
+                    throw new InvalidOperationException("Collection was modified; enumeration operation may not execute.");
+            }
+        }
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
     }
 

@@ -73,11 +73,18 @@ namespace Aspose.Pdf
                     all.Elements.RemoveAt(i);
         }
 
+        /// <summary>As in the library, deleting while the artifacts are enumerated throws.</summary>
         public IEnumerator<Artifact> GetEnumerator()
         {
             PdfArray all = page?.PdfPage.Elements.GetArray(StampPainter.Key);
             IEnumerable<PdfDictionary> entries = all == null ? Enumerable.Empty<PdfDictionary>() : all.Elements.Select(e => (e is PdfReference r ? r.Value : e) as PdfDictionary).Where(d => d != null);
-            return entries.Select(d => new Artifact { Entry = d }).ToList().GetEnumerator();
+            int count = all?.Elements.Count ?? 0;
+            foreach (Artifact artifact in entries.Select(d => new Artifact { Entry = d }).ToList())
+            {
+                yield return artifact;
+                if ((all?.Elements.Count ?? 0) != count)
+                    throw new InvalidOperationException("Collection was modified; enumeration operation may not execute.");
+            }
         }
 
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();

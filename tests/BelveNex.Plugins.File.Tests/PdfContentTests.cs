@@ -67,6 +67,10 @@ namespace BelveNex.Plugins.File.Tests
             string[] pages = PageTexts(_pdf);
             Assert.DoesNotContain("APPROVED", pages[0]);
             Assert.Contains("APPROVED", pages[1]);
+            Run($"<AMPDF ACTIVITY=\"stamp\" SOURCE=\"{_pdf}\" STAMP=\"text\" TEXT=\"PAID\" PAGE=\"2\" X=\"100\" Y=\"300\" ANGLE=\"0\" />");
+            Run($"<AMPDF ACTIVITY=\"delete_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"Watermark\" />");
+            Assert.DoesNotContain("APPROVED", PageTexts(_pdf)[1]);
+            Assert.DoesNotContain("PAID", PageTexts(_pdf)[1]);
         }
 
         [Fact]

@@ -6,6 +6,8 @@ using System.Text.RegularExpressions;
 using BelveNex.Plugins;
 using BelveNex.Plugins.File.Actions;
 using BelveNex.Plugins.File.Utility;
+using PdfSharp.Pdf;
+using PdfSharp.Pdf.IO;
 using UglyToad.PdfPig;
 using Xunit;
 
@@ -17,7 +19,7 @@ namespace BelveNex.Plugins.File.Tests
 
         private int Pages(string file, string password = null)
         {
-            using (PdfDocument pdf = PdfDocument.Open(P(file), new ParsingOptions { Password = password }))
+            using (UglyToad.PdfPig.PdfDocument pdf = UglyToad.PdfPig.PdfDocument.Open(P(file), new ParsingOptions { Password = password }))
                 return pdf.NumberOfPages;
         }
 
@@ -127,6 +129,44 @@ namespace BelveNex.Plugins.File.Tests
             Directory.CreateDirectory(P("out"));
             Run($"<AMPDF ACTIVITY=\"extract_attachment\" SOURCE=\"{P("a.pdf")}\" DESTINATIONFOLDER=\"{P("out")}\" />");
             Assert.Equal("attached", System.IO.File.ReadAllText(P("out/note.txt")));
+            Run($"<AMPDF ACTIVITY=\"delete_attachment\" SOURCE=\"{P("a.pdf")}\" />");
+            Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
+            Assert.Empty(Runtime.Datasets["files"].Rows);
+        }
+
+        /// <summary>Puts on the first page a file attachment annotation for each name.</summary>
+        private void AttachOnPage(string file, params string[] names)
+        {
+            PdfSharp.Pdf.PdfDocument doc = PdfReader.Open(P(file), PdfDocumentOpenMode.Modify);
+            PdfArray annots = new PdfArray(doc);
+            foreach (string name in names)
+            {
+                PdfDictionary spec = new PdfDictionary(doc);
+                spec.Elements["/Type"] = new PdfName("/Filespec");
+                spec.Elements["/F"] = new PdfString(name);
+                PdfDictionary annot = new PdfDictionary(doc);
+                annot.Elements["/Type"] = new PdfName("/Annot");
+                annot.Elements["/Subtype"] = new PdfName("/FileAttachment");
+                annot.Elements["/Rect"] = new PdfArray(doc, new PdfReal(50), new PdfReal(50), new PdfReal(70), new PdfReal(70));
+                annot.Elements["/FS"] = spec;
+                doc.Internals.AddObject(annot);
+                annots.Elements.Add(annot.Reference);
+            }
+            doc.Pages[0].Elements["/Annots"] = annots;
+            doc.Save(P(file));
+        }
+
+        [Fact]
+        public void AttachmentsAreDeletedByNameAndAll()
+        {
+            NewPdf("a.pdf", 1);
+            System.IO.File.WriteAllText(P("one.txt"), "1");
+            System.IO.File.WriteAllText(P("two.txt"), "2");
+            Run($"<AMPDF ACTIVITY=\"add_attachment\" SOURCE=\"{P("a.pdf")}\" FILE=\"{P("one.txt")},{P("two.txt")}\" />");
+            AttachOnPage("a.pdf", "three.txt", "four.txt");
+            Run($"<AMPDF ACTIVITY=\"delete_attachment\" SOURCE=\"{P("a.pdf")}\" FILE=\"one.txt,three.txt\" />");
+            Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
+            Assert.Equal(new[] { "two.txt", "four.txt" }, Runtime.Datasets["files"].Rows.Select(r => (string)r[0]));
             Run($"<AMPDF ACTIVITY=\"delete_attachment\" SOURCE=\"{P("a.pdf")}\" />");
             Run($"<AMPDF ACTIVITY=\"get_attachment_info\" SOURCE=\"{P("a.pdf")}\" RESULTDATASET=\"files\" />");
             Assert.Empty(Runtime.Datasets["files"].Rows);

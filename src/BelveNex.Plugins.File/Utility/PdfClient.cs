@@ -82,7 +82,7 @@ namespace BelveNex.Plugins.File.Utility
         PdfDocument.EmbeddedFiles.Delete();
         foreach (Page page in PdfDocument.Pages)
         {
-          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)).ToList<Aspose.Pdf.Annotations.Annotation>())
             page.Annotations.Delete(annotation);
         }
       }
@@ -91,7 +91,7 @@ namespace BelveNex.Plugins.File.Utility
         if (string.IsNullOrWhiteSpace(files))
           throw new ArgumentNullException("Attachments");
         List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
-        foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles)
+        foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles.ToList<FileSpecification>())
         {
           string fileName = Path.GetFileName(embeddedFile.UnicodeName);
           if (stringList.Contains(fileName))
@@ -99,7 +99,7 @@ namespace BelveNex.Plugins.File.Utility
         }
         foreach (Page page in PdfDocument.Pages)
         {
-          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)).ToList<Aspose.Pdf.Annotations.Annotation>())
           {
             FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
             if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
@@ -1170,7 +1170,7 @@ namespace BelveNex.Plugins.File.Utility
     {
       foreach (Page page in PdfDocument.Pages)
       {
-        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (c => ((BelveNex.Plugins.File.Actions.AnnotationType) c.AnnotationType).Equals((object) annotationType))))
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (c => ((BelveNex.Plugins.File.Actions.AnnotationType) c.AnnotationType).Equals((object) annotationType))).ToList<Aspose.Pdf.Annotations.Annotation>())
         {
           if (!annotByTitles.Any<string>())
           {
@@ -1228,7 +1228,7 @@ namespace BelveNex.Plugins.File.Utility
         }
         if (annotationType.Equals((object) BelveNex.Plugins.File.Actions.AnnotationType.Watermark))
         {
-          foreach (Artifact artifact in page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark)))
+          foreach (Artifact artifact in page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark)).ToList<Artifact>())
           {
             if (!annotByTitles.Any<string>())
             {
