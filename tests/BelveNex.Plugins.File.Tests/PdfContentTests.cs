@@ -55,8 +55,12 @@ namespace BelveNex.Plugins.File.Tests
         {
             Assert.Equal("REPLACE", Assert.Throws<MissingRequiredParameterException>(() => Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" />")).Parameter);
             Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" REPLACE=\"Carol\" />");
+            Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Invoice\" REPLACE=\"Bill\" PAGE=\"1\" OCCURRENCES=\"3\" />");
+            Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"total\" REPLACE=\"sum\" OCCURRENCES=\"3\" />");
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text\" RESULTVARIABLE=\"text\" />");
             Assert.Contains("Carol", Runtime.Variables["text"]);
+            Assert.Contains("Bill 42", Runtime.Variables["text"]);
+            Assert.Contains("page sum 17", Runtime.Variables["text"]);
             Assert.DoesNotContain("Alice", Runtime.Variables["text"]);
         }
 

@@ -108,6 +108,15 @@ namespace BelveNex.Plugins.File.Tests
         }
 
         [Fact]
+        public void EmptyFieldValueKeepsItsPlace()
+        {
+            PluginHost.Step step = Host.Load("<AMPDF ACTIVITY=\"set\" SESSION=\"s1\" FIELDNAMES=\"name,note,city\" FIELDVALUES=\"Ann,x,Oslo,, Norway\" />");
+            ((SetBinder)step.Binder).ListItems[1].FieldValues = "";
+            SetBinder loaded = (SetBinder)Host.Load(step.Save()).Binder;
+            Assert.Equal(new[] { "Ann", "", "Oslo, Norway" }, loaded.RFieldValues);
+        }
+
+        [Fact]
         public void PasswordsAreSavedEncryptedAndLoadedBack()
         {
             PluginHost.Step step = Host.Load("<AMPDF ACTIVITY=\"sign\" SOURCE=\"a.pdf\" CERTIFICATE=\"me.pfx\" />");

@@ -80,6 +80,8 @@ namespace BelveNex.Plugins.File.Tests
             System.IO.File.WriteAllText(P("page.html"), "<html><body><h1>Price list</h1><p>Tea &amp; coffee</p></body></html>");
             Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"html_file\" SOURCE=\"{P("page.html")}\" DESTINATION=\"{P("html.pdf")}\" />");
             Assert.Equal("Price list Tea & coffee", Text(P("html.pdf")));
+            Run($"<AMPDF ACTIVITY=\"create\" CONVERTFROM=\"text_file\" SOURCE=\"{P("page.html")}\" DESTINATION=\"{P("file.pdf")}\" />");
+            Assert.Equal("Price list Tea & coffee", Text(P("file.pdf")));
         }
 
         [Fact]

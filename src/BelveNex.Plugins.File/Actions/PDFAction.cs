@@ -49,7 +49,8 @@ namespace BelveNex.Plugins.File.Actions
                     stuffs.Add(tmp.Replace(",", ","+","));
                 }
 
-                result.Add(string.Concat(stuffs).Replace("\0","%%"));
+                // An empty item is written as "": two commas in a row stand for a comma inside an item.
+                result.Add(s.Length == 0 ? "\"\"" : string.Concat(stuffs).Replace("\0","%%"));
             }
 
             return string.Join(",", result.ToArray());
@@ -94,6 +95,7 @@ namespace BelveNex.Plugins.File.Actions
                 }
             }
 
+            for (int i = 0; i < result.Count; i++) if (result[i] == "\"\"") result[i] = "";
             return result.ToArray();
         }
 

@@ -27,7 +27,7 @@ namespace BelveNex.Plugins.File.Actions
         EncryptFileError = 45031,
         DecryptFileError = 45032,
         SignPDFError = 45033,
-        VerifyPDFError = 45033,
+        VerifyPDFError = 45043,
         ClearPDFError = 45034,
         InsertPDFError = 45035,
         AcroFormPDFError = 45036,

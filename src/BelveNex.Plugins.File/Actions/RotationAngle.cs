@@ -12,7 +12,7 @@ namespace BelveNex.Plugins.File.Actions
         Rotate90,
         [EnumMarkup( ResourceClass=typeof(R), LabelResource=R.EnumLableRotate180, Parameter="180")]
         Rotate180,
-        [EnumMarkup( ResourceClass=typeof(R), LabelResource=R.EnumLableRotate270, Parameter="290")]
+        [EnumMarkup( ResourceClass=typeof(R), LabelResource=R.EnumLableRotate270, Parameter="270")]
         Rotate270
     }
 }

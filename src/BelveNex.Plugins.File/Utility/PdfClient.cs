@@ -409,9 +409,8 @@ namespace BelveNex.Plugins.File.Utility
                 while (enumerator.MoveNext())
                 {
                   XImage image = PdfDocument.Pages[number].Resources.Images[num1];
-                  FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
-                  image.Save((Stream) outputStream, imageFormat);
-                  outputStream.Close();
+                  using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                    image.Save((Stream) outputStream, imageFormat);
                   ++num1;
                 }
               }
@@ -422,9 +421,8 @@ namespace BelveNex.Plugins.File.Utility
                   for (int index = 1; index <= form.Resources.Images.Count; ++index)
                   {
                     XImage ximage1 = form.Resources.Images[index];
-                    FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
-                    ximage1.Save((Stream) outputStream, imageFormat);
-                    outputStream.Close();
+                    using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                      ximage1.Save((Stream) outputStream, imageFormat);
                     ++num1;
                   }
                 }
@@ -441,9 +439,8 @@ namespace BelveNex.Plugins.File.Utility
                 while (enumerator.MoveNext())
                 {
                   XImage image = PdfDocument.Pages[num2].Resources.Images[num1];
-                  FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
-                  image.Save((Stream) outputStream, imageFormat);
-                  outputStream.Close();
+                  using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                    image.Save((Stream) outputStream, imageFormat);
                   ++num1;
                 }
               }
@@ -454,9 +451,8 @@ namespace BelveNex.Plugins.File.Utility
                   for (int index = 1; index <= form.Resources.Images.Count; ++index)
                   {
                     XImage ximage1 = form.Resources.Images[index];
-                    FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create);
-                    ximage1.Save((Stream) outputStream, imageFormat);
-                    outputStream.Close();
+                    using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                      ximage1.Save((Stream) outputStream, imageFormat);
                     ++num1;
                   }
                 }
@@ -634,7 +630,7 @@ namespace BelveNex.Plugins.File.Utility
             Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
             if (fragments.Count == 0)
               throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
-            for (int index = 1; index <= num1; ++index)
+            for (int index = 1; index <= num1 && index <= fragments.Count; ++index)
             {
               Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
               textFragment.Text = replaceTextConstruct.ReplaceText;
@@ -685,7 +681,7 @@ namespace BelveNex.Plugins.File.Utility
         if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
         {
           num1 = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
-          for (int index = 1; index <= num1; ++index)
+          for (int index = 1; index <= num1 && index <= fragments.Count; ++index)
           {
             Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
             textFragment.Text = replaceTextConstruct.ReplaceText;
@@ -768,6 +764,7 @@ namespace BelveNex.Plugins.File.Utility
           Aspose.Pdf.Document document = new Aspose.Pdf.Document();
           document.Pages.Add(page);
           document.Save(splitConstruct.Destination + str1 + "_Page " + num.ToString() + ".pdf");
+          document.Dispose();
           ++num;
         }
       }
@@ -894,6 +891,7 @@ namespace BelveNex.Plugins.File.Utility
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
                   image.Save((Stream) memoryStream, rawFormat);
+                  memoryStream.Position = 0L;
                   page1.SetPageSize((double) width, (double) height);
                   Aspose.Pdf.Rectangle imageRectangle = new Aspose.Pdf.Rectangle(0.0, 0.0, (double) width, (double) height);
                   page1.AddImage((Stream) memoryStream, imageRectangle);

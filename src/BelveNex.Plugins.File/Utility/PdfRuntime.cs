@@ -68,12 +68,12 @@ namespace BelveNex.Plugins.File.Utility
             SessionExistingFileBinder step = (SessionExistingFileBinder)binder;
             PdfClient client = step.UseSession ? (PdfClient)context.GetSession(step.SessionName) : new PdfClient();
             SessionBinder newFile = step as SessionBinder;
-            if (!step.UseSession && newFile != null && newFile.PDFSessionType == PDFSessionType.NewFile)
-                client.CreateSession(new PDFConfigContruct { PDFSessionType = PDFSessionType.NewFile, PDF = newFile.RNewPDF });
-            else if (!step.UseSession)
-                client.CreateSession(new PDFConfigContruct { PDFSessionType = PDFSessionType.ExistingFile, PDF = step.RExistingPDF, Password = step.Password });
             try
             {
+                if (!step.UseSession && newFile != null && newFile.PDFSessionType == PDFSessionType.NewFile)
+                    client.CreateSession(new PDFConfigContruct { PDFSessionType = PDFSessionType.NewFile, PDF = newFile.RNewPDF });
+                else if (!step.UseSession)
+                    client.CreateSession(new PDFConfigContruct { PDFSessionType = PDFSessionType.ExistingFile, PDF = step.RExistingPDF, Password = step.Password });
                 RunStep(step, client, context);
                 if (!step.UseSession && !(step is SessionReaderBinder))
                     client.Save(Closing(step.PDFEndSessionSaveMini, step.PDFDestination));

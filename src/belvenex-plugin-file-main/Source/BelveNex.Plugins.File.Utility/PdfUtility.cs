@@ -22,7 +22,7 @@ namespace BelveNex.Plugins.File.Utility
         /// <param name="cConstruct">Construct which contains option to convert to PDF</param>
         public void CreatePdfFrom(CreatePDFConstruct cConstruct)
         {
-            Document pdfDocument = new Document();
+            using Document pdfDocument = new Document();
 
             Aspose.Pdf.Page pageDoc = pdfDocument.Pages.Add();
             MarginInfo margin = new MarginInfo
@@ -58,9 +58,9 @@ namespace BelveNex.Plugins.File.Utility
 
                 case ConvertFrom.File:
                     string ext = Path.GetExtension(cConstruct.Source);
-                    if(string.Equals(ext, ".txt", StringComparison.InvariantCultureIgnoreCase) || !IsBinary(cConstruct.Source))
+                    if(string.Equals(ext, ".txt", StringComparison.InvariantCultureIgnoreCase) || (!string.Equals(ext, ".html", StringComparison.InvariantCultureIgnoreCase) && !IsBinary(cConstruct.Source)))
                     {
-                        TextReader txtReader = new StreamReader(cConstruct.Source);
+                        using TextReader txtReader = new StreamReader(cConstruct.Source);
                         do
                         {
                             Aspose.Pdf.Text.TextFragment txtFrag1 = new Aspose.Pdf.Text.TextFragment(txtReader.ReadLine());
@@ -100,9 +100,8 @@ namespace BelveNex.Plugins.File.Utility
                         loadOptions.PageInfo.Height = PageSize.A4.Width;
                     }
 
-                    var doc = new Document(Path.Combine(baseFolder, Path.GetFileName(cConstruct.Source)), loadOptions);
-
-                    doc.Save(cConstruct.Destination); // Save as PDF
+                    using (var doc = new Document(Path.Combine(baseFolder, Path.GetFileName(cConstruct.Source)), loadOptions))
+                        doc.Save(cConstruct.Destination); // Save as PDF
                     break;
             }
         }
@@ -128,7 +127,7 @@ namespace BelveNex.Plugins.File.Utility
         public List<string> ListAllAttachments(string fileName)
         {
             List<string> attachments = new List<string>();
-            Document pdfDocument = new Document(fileName);
+            using Document pdfDocument = new Document(fileName);
 
             // Add attachement from EmbeddedFileCollection
             foreach (var attachement in pdfDocument.EmbeddedFiles)
@@ -222,7 +221,7 @@ namespace BelveNex.Plugins.File.Utility
             catch (Exception e)
             {
                 Debug.WriteLine(e.Message + " --- " + e.StackTrace);
-                isBinaryFile = true;
+                throw;
             }
 
             return isBinaryFile;

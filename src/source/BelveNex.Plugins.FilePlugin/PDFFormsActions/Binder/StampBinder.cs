@@ -371,7 +371,7 @@ namespace BelveNex.Plugins.File.Binders.PDFFile
             {
                 StampType = StampType.Text;
                 StampText = p.GetString(PStampText);
-                Font = p.GetString(PFont, "Segoe UI");
+                Font = p.GetString(PFont, Font);
                 Size = p.GetString(PSize, "11");
                 this.ColorForground = p.GetString(PColorForground, "Black");
                 this.ColorBackground = p.GetString(PColorBackground, "White");
