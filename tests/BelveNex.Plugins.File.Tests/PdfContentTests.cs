@@ -55,8 +55,12 @@ namespace BelveNex.Plugins.File.Tests
         {
             Assert.Equal("REPLACE", Assert.Throws<MissingRequiredParameterException>(() => Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" />")).Parameter);
             Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Alice\" REPLACE=\"Carol\" />");
+            Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"Invoice\" REPLACE=\"Bill\" PAGE=\"1\" OCCURRENCES=\"3\" />");
+            Run($"<AMPDF ACTIVITY=\"replace\" SOURCE=\"{_pdf}\" TEXT=\"total\" REPLACE=\"sum\" OCCURRENCES=\"3\" />");
             Run($"<AMPDF ACTIVITY=\"extract\" SOURCE=\"{_pdf}\" EXTRACT=\"text\" RESULTVARIABLE=\"text\" />");
             Assert.Contains("Carol", Runtime.Variables["text"]);
+            Assert.Contains("Bill 42", Runtime.Variables["text"]);
+            Assert.Contains("page sum 17", Runtime.Variables["text"]);
             Assert.DoesNotContain("Alice", Runtime.Variables["text"]);
         }
 
@@ -67,6 +71,10 @@ namespace BelveNex.Plugins.File.Tests
             string[] pages = PageTexts(_pdf);
             Assert.DoesNotContain("APPROVED", pages[0]);
             Assert.Contains("APPROVED", pages[1]);
+            Run($"<AMPDF ACTIVITY=\"stamp\" SOURCE=\"{_pdf}\" STAMP=\"text\" TEXT=\"PAID\" PAGE=\"2\" X=\"100\" Y=\"300\" ANGLE=\"0\" />");
+            Run($"<AMPDF ACTIVITY=\"delete_annotation\" SOURCE=\"{_pdf}\" ANNOTATIONTYPE=\"Watermark\" />");
+            Assert.DoesNotContain("APPROVED", PageTexts(_pdf)[1]);
+            Assert.DoesNotContain("PAID", PageTexts(_pdf)[1]);
         }
 
         [Fact]
