@@ -127,7 +127,7 @@ namespace BelveNex.Plugins.File.Core
             {
                 fileList = new List<string>(File.Split(','));
 
-                foreach (FileSpecification fileSpecification in PdfDocument.EmbeddedFiles)
+                foreach (FileSpecification fileSpecification in PdfDocument.EmbeddedFiles.Cast<FileSpecification>().ToList())
                 {
                     string file = System.IO.Path.GetFileName(fileSpecification.Name);
 
@@ -194,7 +194,8 @@ namespace BelveNex.Plugins.File.Core
 
         public void DeltePages(List<int> PageNo)
         {
-
+            // delete from the last page, so the pages still to delete keep their numbers
+            PageNo = PageNo.Distinct().OrderByDescending(p => p).ToList();
             for (int i = 0; i < PageNo.Count; i++)
             {
                 PdfDocument.Pages.Delete(PageNo[i]);
@@ -208,6 +209,11 @@ namespace BelveNex.Plugins.File.Core
 
         public void Merge(string file, string password)
         {
+            if (MergeDocument != null)
+            {
+                MergeDocument.Dispose();
+            }
+
             if (!string.IsNullOrEmpty(password))
             {
                 MergeDocument = new Aspose.Pdf.Document(file, password);
@@ -447,30 +453,6 @@ namespace BelveNex.Plugins.File.Core
             //Extract Content From a PDF
             if (extractConstruct.ExtractPDF == ExtractPDF.Page)
             {
-                Aspose.Pdf.EmbeddedFileCollection embeddedFiles = PdfDocument.EmbeddedFiles;
-                Console.WriteLine("Total files : {0}", embeddedFiles.Count);
-                foreach (Aspose.Pdf.FileSpecification fileSpecification in embeddedFiles)
-                {
-                    Console.WriteLine("Name: {0}", fileSpecification.Name);
-                    Console.WriteLine("Description: {0}", fileSpecification.Description);
-                    Console.WriteLine("Mime Type: {0}", fileSpecification.MIMEType);
-
-                    if (fileSpecification.Params != null)
-                    {
-                        Console.WriteLine("CheckSum: {0}", fileSpecification.Params.CheckSum);
-                        Console.WriteLine("Creation Date: {0}", fileSpecification.Params.CreationDate);
-                        Console.WriteLine("Modification Date: {0}", fileSpecification.Params.ModDate);
-                        Console.WriteLine("Size: {0}", fileSpecification.Params.Size);
-                    }
-
-                    byte[] myBuffer = new byte[fileSpecification.Contents.Length];
-                    fileSpecification.Contents.Read(myBuffer, 0, myBuffer.Length);
-                    string attachmentName = System.IO.Path.GetFileName(fileSpecification.Name);
-                    System.IO.FileStream fileStream = new System.IO.FileStream(attachmentName, System.IO.FileMode.Create);
-                    fileStream.Write(myBuffer, 0, myBuffer.Length);
-                    fileStream.Close();
-                }
-
                 Document doc = new Document();
 
                 if (extractConstruct.PageType == PageType.All)
@@ -783,7 +765,7 @@ namespace BelveNex.Plugins.File.Core
                         {
                             throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
                         }
-                        for (int i = 1; i <= occure; i++)
+                        for (int i = 1; i <= occure && i <= text.Count; i++)
                         {
                             Aspose.Pdf.Text.TextFragment frag = text[i];
                             frag.Text = replaceTextConstruct.ReplaceText;
@@ -850,7 +832,7 @@ namespace BelveNex.Plugins.File.Core
                 if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
                 {
                     occure = Convert.ToInt32(replaceTextConstruct.Occurance);
-                    for (int i = 1; i <= occure; i++)
+                    for (int i = 1; i <= occure && i <= text.Count; i++)
                     {
                         Aspose.Pdf.Text.TextFragment frag = text[i];
                         frag.Text = replaceTextConstruct.ReplaceText;
@@ -991,6 +973,7 @@ namespace BelveNex.Plugins.File.Core
                     Document doc3 = new Aspose.Pdf.Document();
                     doc3.Pages.Add(page);
                     doc3.Save(splitConstruct.Destination + createpath + "_Page " + inno + ".pdf");
+                    doc3.Dispose();
                     inno++;
                 }
             }
@@ -1686,18 +1669,18 @@ namespace BelveNex.Plugins.File.Core
                 string destination = PDFClosingContruct.PDF;
                 string extension = System.IO.Path.GetExtension(destination);
 
-                if (extension == ".pdf")
+                if (extension.Equals(".pdf", StringComparison.InvariantCultureIgnoreCase))
                 {
                     PdfDocument.Save(PDFClosingContruct.PDF);
                 }
 
-                if (extension == ".doc")
+                if (extension.Equals(".doc", StringComparison.InvariantCultureIgnoreCase))
                 {
                     PdfDocument.Save(PDFClosingContruct.PDF, Aspose.Pdf.SaveFormat.Doc);
 
                 }
 
-                if (extension == ".html")
+                if (extension.Equals(".html", StringComparison.InvariantCultureIgnoreCase))
                 {
                     PdfDocument.Save(PDFClosingContruct.PDF, Aspose.Pdf.SaveFormat.Html);
                 }
