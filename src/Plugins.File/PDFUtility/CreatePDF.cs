@@ -97,7 +97,7 @@ namespace BelveNex.Plugins.File.PDFUtility
                 string extension = Path.GetExtension(source);
 
                 // it is text file  or doesn't have known extension
-                if (extension.Equals(".txt", StringComparison.InvariantCultureIgnoreCase) || (IsBinary(source) == false))
+                if (extension.Equals(".txt", StringComparison.InvariantCultureIgnoreCase) || (extension.Equals(".html", StringComparison.InvariantCultureIgnoreCase) == false && IsBinary(source) == false))
                 {
                     StreamReader reader = new StreamReader(source);
                     do
@@ -142,7 +142,7 @@ namespace BelveNex.Plugins.File.PDFUtility
                 loadOptions.PageInfo.Margin.Right = (float)cConstruct.Right;
 
                 Aspose.Pdf.Document document = new Aspose.Pdf.Document(System.IO.Path.Combine(folder, Path.GetFileName(cConstruct.Source)), loadOptions);
-                document.Save(System.IO.Path.Combine(folder, Path.GetFileName(cConstruct.Destination)));
+                document.Save(cConstruct.Destination);
             }
             #endregion
         }
@@ -158,7 +158,7 @@ namespace BelveNex.Plugins.File.PDFUtility
                     int i;
                     while ((i = reader.Read()) != -1)
                     {
-                        if (char.IsControl((char)i) == true)
+                        if (char.IsControl((char)i) == true && char.IsWhiteSpace((char)i) == false)
                         {
                             result = true;
                             break;
@@ -169,7 +169,7 @@ namespace BelveNex.Plugins.File.PDFUtility
             catch (Exception ex)
             {
                 Debug.WriteLine(ex.Message + " --- " + ex.StackTrace);
-                result = true;
+                throw;
             }
             return result;
         }

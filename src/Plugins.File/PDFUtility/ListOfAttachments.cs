@@ -17,14 +17,19 @@ namespace BelveNex.Plugins.File.PDFUtility
             List<string> currentListAttachments = new List<string>();
             Aspose.Pdf.Document document = new Aspose.Pdf.Document(fileName);
  
-            foreach (FileSpecification attachment in document.EmbeddedFiles)
+            try
             {
-                currentListAttachments.Add(attachment.Name);
+                foreach (FileSpecification attachment in document.EmbeddedFiles)
+                {
+                    currentListAttachments.Add(attachment.Name);
+                }
             }
-
-            if (document != null)
+            finally
             {
-                document.Dispose();
+                if (document != null)
+                {
+                    document.Dispose();
+                }
             }
 
             return currentListAttachments;

@@ -17,13 +17,19 @@ namespace BelveNex.Plugins.File.PDFUtility
             List<string> currentListOfFields = new List<string>();
             Aspose.Pdf.Facades.Form document = new Aspose.Pdf.Facades.Form(fileName);
 
-            string[] fields = document.FieldNames;
-            foreach (string field in fields)
+            try
             {
-                currentListOfFields.Add(field);
+                string[] fields = document.FieldNames;
+                foreach (string field in fields)
+                {
+                    currentListOfFields.Add(field);
+                }
+            }
+            finally
+            {
+                document.Close();
             }
 
-            document.Close();
             return currentListOfFields;
         }
     }
