@@ -209,11 +209,6 @@ namespace BelveNex.Plugins.File.Core
 
         public void Merge(string file, string password)
         {
-            if (MergeDocument != null)
-            {
-                MergeDocument.Dispose();
-            }
-
             if (!string.IsNullOrEmpty(password))
             {
                 MergeDocument = new Aspose.Pdf.Document(file, password);
@@ -453,6 +448,30 @@ namespace BelveNex.Plugins.File.Core
             //Extract Content From a PDF
             if (extractConstruct.ExtractPDF == ExtractPDF.Page)
             {
+                Aspose.Pdf.EmbeddedFileCollection embeddedFiles = PdfDocument.EmbeddedFiles;
+                Console.WriteLine("Total files : {0}", embeddedFiles.Count);
+                foreach (Aspose.Pdf.FileSpecification fileSpecification in embeddedFiles)
+                {
+                    Console.WriteLine("Name: {0}", fileSpecification.Name);
+                    Console.WriteLine("Description: {0}", fileSpecification.Description);
+                    Console.WriteLine("Mime Type: {0}", fileSpecification.MIMEType);
+
+                    if (fileSpecification.Params != null)
+                    {
+                        Console.WriteLine("CheckSum: {0}", fileSpecification.Params.CheckSum);
+                        Console.WriteLine("Creation Date: {0}", fileSpecification.Params.CreationDate);
+                        Console.WriteLine("Modification Date: {0}", fileSpecification.Params.ModDate);
+                        Console.WriteLine("Size: {0}", fileSpecification.Params.Size);
+                    }
+
+                    byte[] myBuffer = new byte[fileSpecification.Contents.Length];
+                    fileSpecification.Contents.Read(myBuffer, 0, myBuffer.Length);
+                    string attachmentName = System.IO.Path.GetFileName(fileSpecification.Name);
+                    System.IO.FileStream fileStream = new System.IO.FileStream(attachmentName, System.IO.FileMode.Create);
+                    fileStream.Write(myBuffer, 0, myBuffer.Length);
+                    fileStream.Close();
+                }
+
                 Document doc = new Document();
 
                 if (extractConstruct.PageType == PageType.All)
