@@ -1031,6 +1031,14 @@ namespace BelveNex.Plugins.File.Core
 
         #region Global Decompression
 
+        /// <summary>
+        /// Whether an entry matches one of the '|' separated wildcard masks, by its whole name or its file name
+        /// </summary>
+        private static bool IsExcluded(string mask, string entry)
+        {
+            return mask.Split('|').Any(m => FileSystemName.MatchesSimpleExpression(m, entry) || FileSystemName.MatchesSimpleExpression(m, entry.Substring(entry.LastIndexOf('\\') + 1)));
+        }
+
         private void UnZip(TypeConfig args, IRuntimeContext context)
         {
             try
@@ -1467,7 +1475,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for (int i = 0; i < finalName.Count; i++)
                         {
-                            if (!args.mask.Split('|').Any(m => FileSystemName.MatchesSimpleExpression(m, finalPath[i]) || FileSystemName.MatchesSimpleExpression(m, finalPath[i].Substring(finalPath[i].LastIndexOf('\\') + 1))))
+                            if (!IsExcluded(args.mask, finalPath[i]))
                             {
                                 filePath.Add(finalPath[i]);
                                 fileName.Add(finalName[i]);
@@ -1562,7 +1570,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         for(int i = 0; i<finalFilesToUnzip.Count;i++)
                         {
-                            if(!args.mask.Split('|').Any(m => FileSystemName.MatchesSimpleExpression(m, finalFilesToUnzip[i]) || FileSystemName.MatchesSimpleExpression(m, finalFilesToUnzip[i].Substring(finalFilesToUnzip[i].LastIndexOf('\\') + 1))))
+                            if(!IsExcluded(args.mask, finalFilesToUnzip[i]))
                             {
                                 filesToUnzip.Add(finalFilesToUnzip[i]);
                             }
