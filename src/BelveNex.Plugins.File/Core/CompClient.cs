@@ -39,7 +39,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 catch
                 {
-                    ThrowException(18999);               
+                    ThrowException((int)CompErrors.ActionNotSupported);               
                 }
             }
             else
@@ -52,7 +52,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 catch
                 {
-                    ThrowException(18999);
+                    ThrowException((int)CompErrors.ActionNotSupported);
                 }
             }
            
@@ -185,7 +185,7 @@ namespace BelveNex.Plugins.File.Core
         {
             if (args.fileList.Count == 0)
             {
-                ThrowException(27073);
+                ThrowException((int)CompErrors.ArchiveNotExist);
             }
         }
 
@@ -193,7 +193,7 @@ namespace BelveNex.Plugins.File.Core
         {
             if (args.fileList.Count == 0)
             {
-                ThrowException(27072);
+                ThrowException((int)CompErrors.FileNotFound);
             }
 
         }
@@ -527,7 +527,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 else if (File.Exists(args.archivefile) && !args.boverwrite && !args.bappend)
                 {
-                    ThrowException(27076);
+                    ThrowException((int)CompErrors.InvalidArchive);
                 }
                 else
                 {
@@ -701,7 +701,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 else if (File.Exists(args.archivefile) && !args.boverwrite)
                 {
-                    ThrowException(27076);
+                    ThrowException((int)CompErrors.InvalidArchive);
                 }
                 else
                 {
@@ -937,7 +937,7 @@ namespace BelveNex.Plugins.File.Core
             }
             catch
             {
-                ThrowException(27077);
+                ThrowException((int)CompErrors.InvalidCompression);
             }
         }
 
@@ -1004,7 +1004,7 @@ namespace BelveNex.Plugins.File.Core
             }
             catch
             {
-                ThrowException(27077); 
+                ThrowException((int)CompErrors.InvalidCompression); 
             }
             
         }
@@ -1404,7 +1404,7 @@ namespace BelveNex.Plugins.File.Core
                     CabInfo ci = new CabInfo(filez);
                     if (!File.Exists(filez))
                     {
-                        ThrowException(27076);
+                        ThrowException((int)CompErrors.InvalidArchive);
                         return;
                     }
                     
@@ -1514,7 +1514,7 @@ namespace BelveNex.Plugins.File.Core
                     
                     if (!File.Exists(f))
                     {
-                        ThrowException(27076);
+                        ThrowException((int)CompErrors.InvalidArchive);
                         return;
                     }
                     
@@ -1678,7 +1678,7 @@ namespace BelveNex.Plugins.File.Core
         {
             switch (err)
             {
-                case 18999:
+                case (int)CompErrors.ActionNotSupported:
                     throw new ActivityException(CompErrors.ActionNotSupported, R.ErrorActionNotSupported);
                 
                 case 111:
@@ -1687,11 +1687,11 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.AccessDenied, R.ErrorAccessDenied);
                 case 120:
                     throw new ActivityException(CompErrors.ArchiveIsBusy, R.ErrorArchiveIsBusy);
-                case 27072:
+                case (int)CompErrors.FileNotFound:
                     throw new ActivityException(CompErrors.FileNotFound, R.ErrorFileNotFound);//thrown for not setting file(s) to compress
-                case 27073:
+                case (int)CompErrors.ArchiveNotExist:
                     throw new ActivityException(CompErrors.ArchiveNotExist, R.ErrorArchiveNotExist);//thrown for having the file(s) set to decompress do not exist
-                case 27076:
+                case (int)CompErrors.InvalidArchive:
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
                 case 103:
                     throw new ActivityException(CompErrors.CouldNotReadArchive, R.ErrorCouldNotReadArchive);
@@ -1701,13 +1701,13 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
                 case 101:
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
-                case 27077:
+                case (int)CompErrors.InvalidCompression:
                     throw new ActivityException(CompErrors.InvalidCompression, R.ErrorInvalidCompression);
                 case 105:
                     throw new ActivityException(CompErrors.InvalidPassword, R.ErrorInvalidPassword);
-                case 27081:
+                case (int)CompErrors.NoFileDecompressed:
                     throw new ActivityException(CompErrors.NoFileDecompressed, R.ErrorNoFileDecompressed);
-                case 27083:
+                case (int)CompErrors.FileAlreadyExists:
                     throw new ActivityException(CompErrors.FileAlreadyExists, R.ErrorFileAlreadyExist);//thrown for a file at the destination that may not be overwritten
                 default:
                     throw new ActivityException(CompErrors.InvalidCompression, R.ErrorInvalidCompression);//thrown for any other error of the library
