@@ -244,12 +244,12 @@ namespace BelveNex.Plugins.File.Core
             List<string> filesToCompress1 = new List<string>();
             List<string> filesToCompress2 = new List<string>();
 
-            bool arrivalfile = File.Exists(args.archivefile);
+            bool archiveExists = File.Exists(args.archivefile);
 
 
             try
             {
-                if (arrivalfile)
+                if (archiveExists)
                 {
                     
                     zip.Scan();
@@ -540,8 +540,8 @@ namespace BelveNex.Plugins.File.Core
                 }
                 
 
-                bool passArgumentChecks = File.Exists(args.archivefile);
-                if ((passArgumentChecks && args.bappend) || (passArgumentChecks && args.boverwrite))
+                bool archiveExists = File.Exists(args.archivefile);
+                if ((archiveExists && args.bappend) || (archiveExists && args.boverwrite))
                 {
                     jar.AppendFiles();
                 }
@@ -1398,17 +1398,17 @@ namespace BelveNex.Plugins.File.Core
         {
             try
             {
-                foreach (string filez in args.fileList)
+                foreach (string archive in args.fileList)
                 {
                     
-                    CabInfo ci = new CabInfo(filez);
-                    if (!File.Exists(filez))
+                    CabInfo ci = new CabInfo(archive);
+                    if (!File.Exists(archive))
                     {
                         ThrowException((int)CompErrors.InvalidArchive);
                         return;
                     }
                     
-                    IList<CabFileInfo> pnum = ci.GetFiles();
+                    IList<CabFileInfo> cabFiles = ci.GetFiles();
                     List<string> filePath = new List<string>();
                     List<string> fileName = new List<string>();
                     List<string> finalPath = new List<string>();
@@ -1416,9 +1416,9 @@ namespace BelveNex.Plugins.File.Core
 
                     if (!args.brecsubdir)
                     {
-                        for (int i = 0; i < pnum.Count; i++)
+                        for (int i = 0; i < cabFiles.Count; i++)
                         {
-                            string[] temp = pnum[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
+                            string[] temp = cabFiles[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
                             int x = temp.GetUpperBound(0);
                             if (!(temp[x].Contains("\\")))
                             {
@@ -1429,18 +1429,18 @@ namespace BelveNex.Plugins.File.Core
                     }
                     else
                     {
-                        for (int i = 0; i < pnum.Count; i++)
+                        for (int i = 0; i < cabFiles.Count; i++)
                         {
-                            string[] temp = pnum[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
+                            string[] temp = cabFiles[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
                             filePath.Add(temp[temp.GetUpperBound(0)]);
                             fileName.Add(temp[temp.GetUpperBound(0)]);
                         }
 
                         if (!args.bfolderstruct)
                         {
-                            for (int i = 0; i < pnum.Count; i++)
+                            for (int i = 0; i < cabFiles.Count; i++)
                             {
-                                fileName[i] = pnum[i].Name;
+                                fileName[i] = cabFiles[i].Name;
                             }
                         }
                     }
