@@ -112,7 +112,7 @@ namespace BelveNex.Plugins.File.Core
                 if (!Directory.Exists(direct) && !string.IsNullOrEmpty(direct))
                 {
 
-                    DirectoryInfo info = Directory.CreateDirectory(direct);
+                    Directory.CreateDirectory(direct);
 
                 }
             }
@@ -172,7 +172,7 @@ namespace BelveNex.Plugins.File.Core
                 if (!(Directory.Exists(direct) || direct == null))
                 {
 
-                    DirectoryInfo info = Directory.CreateDirectory(direct);
+                    Directory.CreateDirectory(direct);
                 }
             }
             catch
@@ -742,7 +742,6 @@ namespace BelveNex.Plugins.File.Core
                 gzip.CompressionLevel = args.complvl;
 
 
-                List<string> direList = new List<string>();
                 List<string> stripeddirectoryNames = new List<string>();
 
 
@@ -850,7 +849,6 @@ namespace BelveNex.Plugins.File.Core
                 targzip.OverwriteFiles = args.boverwrite;
                 targzip.UseGzipCompression = true;
 
-                List<string> direList = new List<string>();
                 List<string> stripeddirectoryNames = new List<string>();
 
                 if (!string.IsNullOrEmpty(args.mask))
@@ -918,11 +916,6 @@ namespace BelveNex.Plugins.File.Core
 
                 }
 
-                List<string> pass1 = new List<string>();
-                List<string> pass2 = new List<string>();
-                pass1 = args.fileList;
-                pass2 = stripeddirectoryNames;
-
                 if (args.complvl > 3)
                 {
                     args.complvl = 3;
@@ -932,7 +925,7 @@ namespace BelveNex.Plugins.File.Core
                     args.complvl = 0;
                 }
 
-                cab.PackFiles(null, pass1, pass2, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
+                cab.PackFiles(null, args.fileList, stripeddirectoryNames, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
                 CheckArchiveAttribute(args.archivefile, args.bArchiveAttributeOff);
             }
             catch
@@ -950,7 +943,7 @@ namespace BelveNex.Plugins.File.Core
 
                 SevenZipCompressor sevenzip = new SevenZipCompressor();
 
-                Dictionary<int, string> direList = new Dictionary<int, string>();
+                Dictionary<int, string> stripeddirectoryNames = new Dictionary<int, string>();
                 
                 
 
@@ -960,7 +953,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         string cur = args.fileList[i];
                         cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
-                        direList.Add(i,cur);
+                        stripeddirectoryNames.Add(i,cur);
                     }
                 }
                 else
@@ -969,15 +962,9 @@ namespace BelveNex.Plugins.File.Core
                     {
                         string cur = args.fileList[i];
                         string[] subdir = cur.Split(new char[] { '\\', '/' });
-                        direList.Add(i, subdir[subdir.GetUpperBound(0)]);
+                        stripeddirectoryNames.Add(i, subdir[subdir.GetUpperBound(0)]);
                     }
                 }
-
-                Dictionary<int, string> stripeddirectoryNames = new Dictionary<int, string>();
-                List<string> filelist = new List<string>();
-
-                filelist = args.fileList;
-                stripeddirectoryNames = direList;
 
                 if (args.complvl > 5)
                 {
@@ -992,7 +979,7 @@ namespace BelveNex.Plugins.File.Core
                 //create new archive
                 using (FileStream fs = File.Create(args.archivefile))
                 {
-                    sevenzip.CompressFiles(fs, filelist.ToArray());
+                    sevenzip.CompressFiles(fs, args.fileList.ToArray());
                 }
 
                 if (args.bfolderstruct == false)
