@@ -585,7 +585,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
             if (p.Has(PIfOlderThan))
                 HasIfOlderThan = true;
             IfOlderThan.DateTimeExpression = p.GetString(PIfOlderThan);
-            AttributesBinder.AttributeFilter = p.GetString(Binders.Compression.CompressBinder.PAttributeFilter);
+            AttributesBinder.AttributeFilter = p.GetString(PAttributeFilter);
         }
         
 
@@ -637,7 +637,7 @@ namespace BelveNex.Plugins.File.Binders.Compression
                 p.Set(PIfOlderThan, IfOlderThan.DateTimeExpression);
             }
             if (!string.IsNullOrWhiteSpace(AttributesBinder.AttributeFilter))
-                p.Set(Binders.Compression.CompressBinder.PAttributeFilter, AttributesBinder.AttributeFilter);
+                p.Set(PAttributeFilter, AttributesBinder.AttributeFilter);
 
             
 
