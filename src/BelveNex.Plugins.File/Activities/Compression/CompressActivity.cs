@@ -65,9 +65,7 @@ namespace BelveNex.Plugins.File.Activities.Compression
                 else
                 {
                     const string sentence = " Use level {0} compression.";
-                    StringBuilder str = new StringBuilder();
-                    str.AppendFormat(sentence, b.Compressionlvl);
-                    sb.Append(str);
+                    sb.AppendFormat(sentence, b.Compressionlvl);
                 }
             }
             sb.Append(GetFileOptionsVisualDescription(b));
