@@ -39,7 +39,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 catch
                 {
-                    ThrowException(18999);               
+                    ThrowException((int)CompErrors.ActionNotSupported);               
                 }
             }
             else
@@ -52,7 +52,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 catch
                 {
-                    ThrowException(18999);
+                    ThrowException((int)CompErrors.ActionNotSupported);
                 }
             }
            
@@ -112,7 +112,7 @@ namespace BelveNex.Plugins.File.Core
                 if (!Directory.Exists(direct) && !string.IsNullOrEmpty(direct))
                 {
 
-                    DirectoryInfo info = Directory.CreateDirectory(direct);
+                    Directory.CreateDirectory(direct);
 
                 }
             }
@@ -172,7 +172,7 @@ namespace BelveNex.Plugins.File.Core
                 if (!(Directory.Exists(direct) || direct == null))
                 {
 
-                    DirectoryInfo info = Directory.CreateDirectory(direct);
+                    Directory.CreateDirectory(direct);
                 }
             }
             catch
@@ -185,7 +185,7 @@ namespace BelveNex.Plugins.File.Core
         {
             if (args.fileList.Count == 0)
             {
-                ThrowException(27073);
+                ThrowException((int)CompErrors.ArchiveNotExist);
             }
         }
 
@@ -193,7 +193,7 @@ namespace BelveNex.Plugins.File.Core
         {
             if (args.fileList.Count == 0)
             {
-                ThrowException(27072);
+                ThrowException((int)CompErrors.FileNotFound);
             }
 
         }
@@ -244,12 +244,12 @@ namespace BelveNex.Plugins.File.Core
             List<string> filesToCompress1 = new List<string>();
             List<string> filesToCompress2 = new List<string>();
 
-            bool arrivalfile = File.Exists(args.archivefile);
+            bool archiveExists = File.Exists(args.archivefile);
 
 
             try
             {
-                if (arrivalfile)
+                if (archiveExists)
                 {
                     
                     zip.Scan();
@@ -527,7 +527,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 else if (File.Exists(args.archivefile) && !args.boverwrite && !args.bappend)
                 {
-                    ThrowException(27076);
+                    ThrowException((int)CompErrors.InvalidArchive);
                 }
                 else
                 {
@@ -540,8 +540,8 @@ namespace BelveNex.Plugins.File.Core
                 }
                 
 
-                bool passArgumentChecks = File.Exists(args.archivefile);
-                if ((passArgumentChecks && args.bappend) || (passArgumentChecks && args.boverwrite))
+                bool archiveExists = File.Exists(args.archivefile);
+                if ((archiveExists && args.bappend) || (archiveExists && args.boverwrite))
                 {
                     jar.AppendFiles();
                 }
@@ -701,7 +701,7 @@ namespace BelveNex.Plugins.File.Core
                 }
                 else if (File.Exists(args.archivefile) && !args.boverwrite)
                 {
-                    ThrowException(27076);
+                    ThrowException((int)CompErrors.InvalidArchive);
                 }
                 else
                 {
@@ -742,7 +742,6 @@ namespace BelveNex.Plugins.File.Core
                 gzip.CompressionLevel = args.complvl;
 
 
-                List<string> direList = new List<string>();
                 List<string> stripeddirectoryNames = new List<string>();
 
 
@@ -850,7 +849,6 @@ namespace BelveNex.Plugins.File.Core
                 targzip.OverwriteFiles = args.boverwrite;
                 targzip.UseGzipCompression = true;
 
-                List<string> direList = new List<string>();
                 List<string> stripeddirectoryNames = new List<string>();
 
                 if (!string.IsNullOrEmpty(args.mask))
@@ -918,11 +916,6 @@ namespace BelveNex.Plugins.File.Core
 
                 }
 
-                List<string> pass1 = new List<string>();
-                List<string> pass2 = new List<string>();
-                pass1 = args.fileList;
-                pass2 = stripeddirectoryNames;
-
                 if (args.complvl > 3)
                 {
                     args.complvl = 3;
@@ -932,12 +925,12 @@ namespace BelveNex.Plugins.File.Core
                     args.complvl = 0;
                 }
 
-                cab.PackFiles(null, pass1, pass2, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
+                cab.PackFiles(null, args.fileList, stripeddirectoryNames, (Microsoft.Deployment.Compression.CompressionLevel)args.complvl, null);
                 CheckArchiveAttribute(args.archivefile, args.bArchiveAttributeOff);
             }
             catch
             {
-                ThrowException(27077);
+                ThrowException((int)CompErrors.InvalidCompression);
             }
         }
 
@@ -950,7 +943,7 @@ namespace BelveNex.Plugins.File.Core
 
                 SevenZipCompressor sevenzip = new SevenZipCompressor();
 
-                Dictionary<int, string> direList = new Dictionary<int, string>();
+                Dictionary<int, string> stripeddirectoryNames = new Dictionary<int, string>();
                 
                 
 
@@ -960,7 +953,7 @@ namespace BelveNex.Plugins.File.Core
                     {
                         string cur = args.fileList[i];
                         cur = cur.Replace(args.relativePath, null).Replace('/', '\\');
-                        direList.Add(i,cur);
+                        stripeddirectoryNames.Add(i,cur);
                     }
                 }
                 else
@@ -969,15 +962,9 @@ namespace BelveNex.Plugins.File.Core
                     {
                         string cur = args.fileList[i];
                         string[] subdir = cur.Split(new char[] { '\\', '/' });
-                        direList.Add(i, subdir[subdir.GetUpperBound(0)]);
+                        stripeddirectoryNames.Add(i, subdir[subdir.GetUpperBound(0)]);
                     }
                 }
-
-                Dictionary<int, string> stripeddirectoryNames = new Dictionary<int, string>();
-                List<string> filelist = new List<string>();
-
-                filelist = args.fileList;
-                stripeddirectoryNames = direList;
 
                 if (args.complvl > 5)
                 {
@@ -992,7 +979,7 @@ namespace BelveNex.Plugins.File.Core
                 //create new archive
                 using (FileStream fs = File.Create(args.archivefile))
                 {
-                    sevenzip.CompressFiles(fs, filelist.ToArray());
+                    sevenzip.CompressFiles(fs, args.fileList.ToArray());
                 }
 
                 if (args.bfolderstruct == false)
@@ -1004,7 +991,7 @@ namespace BelveNex.Plugins.File.Core
             }
             catch
             {
-                ThrowException(27077); 
+                ThrowException((int)CompErrors.InvalidCompression); 
             }
             
         }
@@ -1398,17 +1385,17 @@ namespace BelveNex.Plugins.File.Core
         {
             try
             {
-                foreach (string filez in args.fileList)
+                foreach (string archive in args.fileList)
                 {
                     
-                    CabInfo ci = new CabInfo(filez);
-                    if (!File.Exists(filez))
+                    CabInfo ci = new CabInfo(archive);
+                    if (!File.Exists(archive))
                     {
-                        ThrowException(27076);
+                        ThrowException((int)CompErrors.InvalidArchive);
                         return;
                     }
                     
-                    IList<CabFileInfo> pnum = ci.GetFiles();
+                    IList<CabFileInfo> cabFiles = ci.GetFiles();
                     List<string> filePath = new List<string>();
                     List<string> fileName = new List<string>();
                     List<string> finalPath = new List<string>();
@@ -1416,9 +1403,9 @@ namespace BelveNex.Plugins.File.Core
 
                     if (!args.brecsubdir)
                     {
-                        for (int i = 0; i < pnum.Count; i++)
+                        for (int i = 0; i < cabFiles.Count; i++)
                         {
-                            string[] temp = pnum[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
+                            string[] temp = cabFiles[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
                             int x = temp.GetUpperBound(0);
                             if (!(temp[x].Contains("\\")))
                             {
@@ -1429,18 +1416,18 @@ namespace BelveNex.Plugins.File.Core
                     }
                     else
                     {
-                        for (int i = 0; i < pnum.Count; i++)
+                        for (int i = 0; i < cabFiles.Count; i++)
                         {
-                            string[] temp = pnum[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
+                            string[] temp = cabFiles[i].FullName.Split(new string[] { ".cab\\" }, StringSplitOptions.None);
                             filePath.Add(temp[temp.GetUpperBound(0)]);
                             fileName.Add(temp[temp.GetUpperBound(0)]);
                         }
 
                         if (!args.bfolderstruct)
                         {
-                            for (int i = 0; i < pnum.Count; i++)
+                            for (int i = 0; i < cabFiles.Count; i++)
                             {
-                                fileName[i] = pnum[i].Name;
+                                fileName[i] = cabFiles[i].Name;
                             }
                         }
                     }
@@ -1514,7 +1501,7 @@ namespace BelveNex.Plugins.File.Core
                     
                     if (!File.Exists(f))
                     {
-                        ThrowException(27076);
+                        ThrowException((int)CompErrors.InvalidArchive);
                         return;
                     }
                     
@@ -1678,7 +1665,7 @@ namespace BelveNex.Plugins.File.Core
         {
             switch (err)
             {
-                case 18999:
+                case (int)CompErrors.ActionNotSupported:
                     throw new ActivityException(CompErrors.ActionNotSupported, R.ErrorActionNotSupported);
                 
                 case 111:
@@ -1687,11 +1674,11 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.AccessDenied, R.ErrorAccessDenied);
                 case 120:
                     throw new ActivityException(CompErrors.ArchiveIsBusy, R.ErrorArchiveIsBusy);
-                case 27072:
+                case (int)CompErrors.FileNotFound:
                     throw new ActivityException(CompErrors.FileNotFound, R.ErrorFileNotFound);//thrown for not setting file(s) to compress
-                case 27073:
+                case (int)CompErrors.ArchiveNotExist:
                     throw new ActivityException(CompErrors.ArchiveNotExist, R.ErrorArchiveNotExist);//thrown for having the file(s) set to decompress do not exist
-                case 27076:
+                case (int)CompErrors.InvalidArchive:
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
                 case 103:
                     throw new ActivityException(CompErrors.CouldNotReadArchive, R.ErrorCouldNotReadArchive);
@@ -1701,13 +1688,13 @@ namespace BelveNex.Plugins.File.Core
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
                 case 101:
                     throw new ActivityException(CompErrors.InvalidArchive, R.ErrorInvalidArchive);
-                case 27077:
+                case (int)CompErrors.InvalidCompression:
                     throw new ActivityException(CompErrors.InvalidCompression, R.ErrorInvalidCompression);
                 case 105:
                     throw new ActivityException(CompErrors.InvalidPassword, R.ErrorInvalidPassword);
-                case 27081:
+                case (int)CompErrors.NoFileDecompressed:
                     throw new ActivityException(CompErrors.NoFileDecompressed, R.ErrorNoFileDecompressed);
-                case 27083:
+                case (int)CompErrors.FileAlreadyExists:
                     throw new ActivityException(CompErrors.FileAlreadyExists, R.ErrorFileAlreadyExist);//thrown for a file at the destination that may not be overwritten
                 default:
                     throw new ActivityException(CompErrors.InvalidCompression, R.ErrorInvalidCompression);//thrown for any other error of the library
