@@ -82,7 +82,7 @@ namespace BelveNex.Plugins.File.Utility
         PdfDocument.EmbeddedFiles.Delete();
         foreach (Page page in PdfDocument.Pages)
         {
-          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)).ToList<Aspose.Pdf.Annotations.Annotation>())
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment).ToList<Aspose.Pdf.Annotations.Annotation>())
             page.Annotations.Delete(annotation);
         }
       }
@@ -90,7 +90,7 @@ namespace BelveNex.Plugins.File.Utility
       {
         if (string.IsNullOrWhiteSpace(files))
           throw new ArgumentNullException("Attachments");
-        List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+        List<string> stringList = new List<string>(files.Split(','));
         foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles.ToList<FileSpecification>())
         {
           string fileName = Path.GetFileName(embeddedFile.UnicodeName);
@@ -99,7 +99,7 @@ namespace BelveNex.Plugins.File.Utility
         }
         foreach (Page page in PdfDocument.Pages)
         {
-          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)).ToList<Aspose.Pdf.Annotations.Annotation>())
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment).ToList<Aspose.Pdf.Annotations.Annotation>())
           {
             FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
             if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
@@ -125,14 +125,14 @@ namespace BelveNex.Plugins.File.Utility
           }
           else
           {
-            List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+            List<string> stringList = new List<string>(files.Split(','));
             if (stringList.Contains(Path.GetFileName(embeddedFile.UnicodeName ?? embeddedFile.Name)))
               WriteFileSpecToFolder(embeddedFile, folder, saveMode);
           }
         }
         foreach (Page page in PdfDocument.Pages)
         {
-          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+          foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment))
           {
             FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
             if (attachmentType == AttachmentType.All)
@@ -141,7 +141,7 @@ namespace BelveNex.Plugins.File.Utility
             }
             else
             {
-              List<string> stringList = new List<string>((IEnumerable<string>) files.Split(','));
+              List<string> stringList = new List<string>(files.Split(','));
               if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
                 WriteFileSpecToFolder(attachmentAnnotation.File, folder, saveMode);
             }
@@ -191,26 +191,19 @@ namespace BelveNex.Plugins.File.Utility
       Aspose.Pdf.Facades.Stamp stamp = new Aspose.Pdf.Facades.Stamp();
       if (stampConstruct.StampType == StampType.Text)
       {
-        string stampText = stampConstruct.StampText;
         System.Drawing.Color foreground = System.Drawing.Color.FromName(stampConstruct.ColorForground);
         System.Drawing.Color background = System.Drawing.Color.FromName(stampConstruct.ColorBackground);
-        double size = (double) stampConstruct.Size;
-        stamp.BindLogo(new FormattedText(stampText, foreground, background, stampConstruct.Font, Aspose.Pdf.Facades.EncodingType.Identity_H, true, (float) size));
+        stamp.BindLogo(new FormattedText(stampConstruct.StampText, foreground, background, stampConstruct.Font, Aspose.Pdf.Facades.EncodingType.Identity_H, true, stampConstruct.Size));
       }
       if (stampConstruct.StampType == StampType.ImageStamp)
       {
-        float width = (float) stampConstruct.Width;
-        float height = (float) stampConstruct.Height;
         stamp.BindImage(stampConstruct.ImageFile);
-        stamp.SetImageSize(width, height);
+        stamp.SetImageSize(stampConstruct.Width, stampConstruct.Height);
       }
       if (stampConstruct.StampType == StampType.TemplatePDF)
         stamp.BindPdf(stampConstruct.PDFFile, stampConstruct.PageIndex);
-      float num1 = (float) stampConstruct.Left;
-      float num2 = (float) stampConstruct.Top;
-      float rotate = (float) stampConstruct.Rotate;
-      stamp.SetOrigin(num1, num2);
-      stamp.Rotation = rotate;
+      stamp.SetOrigin(stampConstruct.Left, stampConstruct.Top);
+      stamp.Rotation = stampConstruct.Rotate;
       stamp.IsBackground = stampConstruct.Background;
       if (stampConstruct.PageType == PageType.Custom)
       {
@@ -231,11 +224,11 @@ namespace BelveNex.Plugins.File.Utility
           switch (hfConstruct.HeaderFooter)
           {
             case BelveNex.Plugins.File.Actions.HeaderFooter.Header:
-              textStamp.TopMargin = (double) hfConstruct.CenterMargin;
+              textStamp.TopMargin = hfConstruct.CenterMargin;
               textStamp.VerticalAlignment = VerticalAlignment.Top;
               break;
             case BelveNex.Plugins.File.Actions.HeaderFooter.Footer:
-              textStamp.BottomMargin = (double) hfConstruct.BottomMargin;
+              textStamp.BottomMargin = hfConstruct.BottomMargin;
               textStamp.VerticalAlignment = VerticalAlignment.Bottom;
               break;
           }
@@ -252,26 +245,26 @@ namespace BelveNex.Plugins.File.Utility
               break;
           }
           textStamp.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(hfConstruct.Font);
-          textStamp.TextState.FontSize = (float) hfConstruct.Size;
+          textStamp.TextState.FontSize = hfConstruct.Size;
           System.Drawing.Color color1 = System.Drawing.Color.FromName(hfConstruct.ColorForground);
           System.Drawing.Color color2 = System.Drawing.Color.FromName(hfConstruct.ColorBackground);
           textStamp.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
           textStamp.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
           foreach (Page page in PdfDocument.Pages)
-            page.AddStamp((Aspose.Pdf.Stamp) textStamp);
+            page.AddStamp(textStamp);
           break;
         case HeaderFooterType.Image:
           ImageStamp imageStamp = new ImageStamp(hfConstruct.ImageFile);
-          imageStamp.Width = (double) hfConstruct.Width;
-          imageStamp.Height = (double) hfConstruct.Height;
+          imageStamp.Width = hfConstruct.Width;
+          imageStamp.Height = hfConstruct.Height;
           switch (hfConstruct.HeaderFooter)
           {
             case BelveNex.Plugins.File.Actions.HeaderFooter.Header:
-              imageStamp.TopMargin = (double) hfConstruct.CenterMargin;
+              imageStamp.TopMargin = hfConstruct.CenterMargin;
               imageStamp.VerticalAlignment = VerticalAlignment.Top;
               break;
             case BelveNex.Plugins.File.Actions.HeaderFooter.Footer:
-              imageStamp.BottomMargin = (double) hfConstruct.BottomMargin;
+              imageStamp.BottomMargin = hfConstruct.BottomMargin;
               imageStamp.VerticalAlignment = VerticalAlignment.Bottom;
               break;
           }
@@ -288,7 +281,7 @@ namespace BelveNex.Plugins.File.Utility
               break;
           }
           foreach (Page page in PdfDocument.Pages)
-            page.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+            page.AddStamp(imageStamp);
           break;
       }
     }
@@ -330,18 +323,18 @@ namespace BelveNex.Plugins.File.Utility
       else if (extractConstruct.ExtractPDF == ExtractPDF.Page)
       {
         EmbeddedFileCollection embeddedFiles = PdfDocument.EmbeddedFiles;
-        Console.WriteLine("Total files : {0}", (object) embeddedFiles.Count);
+        Console.WriteLine("Total files : {0}", embeddedFiles.Count);
         foreach (FileSpecification fileSpecification in embeddedFiles)
         {
-          Console.WriteLine("Name: {0}", (object) fileSpecification.Name);
-          Console.WriteLine("Description: {0}", (object) fileSpecification.Description);
-          Console.WriteLine("Mime Type: {0}", (object) fileSpecification.MIMEType);
+          Console.WriteLine("Name: {0}", fileSpecification.Name);
+          Console.WriteLine("Description: {0}", fileSpecification.Description);
+          Console.WriteLine("Mime Type: {0}", fileSpecification.MIMEType);
           if (fileSpecification.Params != null)
           {
-            Console.WriteLine("CheckSum: {0}", (object) fileSpecification.Params.CheckSum);
-            Console.WriteLine("Creation Date: {0}", (object) fileSpecification.Params.CreationDate);
-            Console.WriteLine("Modification Date: {0}", (object) fileSpecification.Params.ModDate);
-            Console.WriteLine("Size: {0}", (object) fileSpecification.Params.Size);
+            Console.WriteLine("CheckSum: {0}", fileSpecification.Params.CheckSum);
+            Console.WriteLine("Creation Date: {0}", fileSpecification.Params.CreationDate);
+            Console.WriteLine("Modification Date: {0}", fileSpecification.Params.ModDate);
+            Console.WriteLine("Size: {0}", fileSpecification.Params.Size);
           }
           byte[] buffer = new byte[fileSpecification.Contents.Length];
           fileSpecification.Contents.Read(buffer, 0, buffer.Length);
@@ -410,11 +403,11 @@ namespace BelveNex.Plugins.File.Utility
                 {
                   XImage image = PdfDocument.Pages[number].Resources.Images[num1];
                   using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                    image.Save((Stream) outputStream, imageFormat);
+                    image.Save(outputStream, imageFormat);
                   ++num1;
                 }
               }
-              if (((IEnumerable<XForm>) PdfDocument.Pages[number].Resources.Forms).Any<XForm>((Func<XForm, bool>) (x => x.Resources.Images.Count > 0)))
+              if (PdfDocument.Pages[number].Resources.Forms.Any<XForm>(x => x.Resources.Images.Count > 0))
               {
                 foreach (XForm form in PdfDocument.Pages[number].Resources.Forms)
                 {
@@ -422,7 +415,7 @@ namespace BelveNex.Plugins.File.Utility
                   {
                     XImage ximage1 = form.Resources.Images[index];
                     using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                      ximage1.Save((Stream) outputStream, imageFormat);
+                      ximage1.Save(outputStream, imageFormat);
                     ++num1;
                   }
                 }
@@ -440,11 +433,11 @@ namespace BelveNex.Plugins.File.Utility
                 {
                   XImage image = PdfDocument.Pages[num2].Resources.Images[num1];
                   using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                    image.Save((Stream) outputStream, imageFormat);
+                    image.Save(outputStream, imageFormat);
                   ++num1;
                 }
               }
-              if (((IEnumerable<XForm>) PdfDocument.Pages[num2].Resources.Forms).Any<XForm>((Func<XForm, bool>) (x => x.Resources.Images.Count > 0)))
+              if (PdfDocument.Pages[num2].Resources.Forms.Any<XForm>(x => x.Resources.Images.Count > 0))
               {
                 foreach (XForm form in PdfDocument.Pages[num2].Resources.Forms)
                 {
@@ -452,7 +445,7 @@ namespace BelveNex.Plugins.File.Utility
                   {
                     XImage ximage1 = form.Resources.Images[index];
                     using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                      ximage1.Save((Stream) outputStream, imageFormat);
+                      ximage1.Save(outputStream, imageFormat);
                     ++num1;
                   }
                 }
@@ -477,14 +470,14 @@ namespace BelveNex.Plugins.File.Utility
               tiffSettings.Compression = CompressionType.None;
               tiffSettings.Depth = ColorDepth.Default;
               tiffSettings.SkipBlankPages = false;
-              new TiffDevice(resolution, tiffSettings).Process(PdfDocument, (Stream) fileStream1);
+              new TiffDevice(resolution, tiffSettings).Process(PdfDocument, fileStream1);
               break;
             case PageType.Custom:
               // libgdiplus adds no frames to a TIFF: the chosen pages go through the TIFF device, as all pages do.
               Aspose.Pdf.Document chosen = new Aspose.Pdf.Document();
               foreach (int num in extractConstruct.pageInt)
                 chosen.Pages.Add(PdfDocument.Pages[num]);
-              new TiffDevice(resolution, new TiffSettings()).Process(chosen, (Stream) fileStream1);
+              new TiffDevice(resolution, new TiffSettings()).Process(chosen, fileStream1);
               chosen.Dispose();
               break;
           }
@@ -563,7 +556,7 @@ namespace BelveNex.Plugins.File.Utility
             Aspose.Pdf.Text.TextSearchOptions textSearchOptions = new Aspose.Pdf.Text.TextSearchOptions(true);
             absorber.TextSearchOptions = textSearchOptions;
           }
-          ((TextAbsorber) absorber).Visit(PdfDocument.Pages[number]);
+          absorber.Visit(PdfDocument.Pages[number]);
           Aspose.Pdf.Text.TextFragmentCollection fragmentCollection = absorber.TextFragments;
           foreach (Aspose.Pdf.Text.TextFragment textFragment in fragmentCollection)
           {
@@ -571,12 +564,12 @@ namespace BelveNex.Plugins.File.Utility
             string str2 = number.ToString();
             string str3 = textFragment.Position.XIndent.ToString("n2");
             string str4 = textFragment.Position.YIndent.ToString("n2");
-            string str5 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.FontName.ToString();
-            string str6 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsAccessible.ToString();
-            string str7 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsEmbedded.ToString();
-            string str8 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsSubset.ToString();
-            string str9 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize.ToString();
-            System.Drawing.Color rgb = ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor.ToRgb();
+            string str5 = textFragment.TextState.Font.FontName.ToString();
+            string str6 = textFragment.TextState.Font.IsAccessible.ToString();
+            string str7 = textFragment.TextState.Font.IsEmbedded.ToString();
+            string str8 = textFragment.TextState.Font.IsSubset.ToString();
+            string str9 = textFragment.TextState.FontSize.ToString();
+            System.Drawing.Color rgb = textFragment.TextState.ForegroundColor.ToRgb();
             string str10 = rgb.Name.ToString();
             dataSet.Rows.Add(dataSet.CreateRow(new object[] { str1, str2, str3, str4, str5, str6, str7, str8, str9, str10 }));
           }
@@ -599,12 +592,12 @@ namespace BelveNex.Plugins.File.Utility
             string text = textFragment.Text;
             string str1 = textFragment.Position.XIndent.ToString("n2");
             string str2 = textFragment.Position.YIndent.ToString("n2");
-            string fontName = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.FontName;
-            string str3 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsAccessible.ToString();
-            string str4 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsEmbedded.ToString();
-            string str5 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font.IsSubset.ToString();
-            string str6 = ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize.ToString();
-            System.Drawing.Color rgb = ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor.ToRgb();
+            string fontName = textFragment.TextState.Font.FontName;
+            string str3 = textFragment.TextState.Font.IsAccessible.ToString();
+            string str4 = textFragment.TextState.Font.IsEmbedded.ToString();
+            string str5 = textFragment.TextState.Font.IsSubset.ToString();
+            string str6 = textFragment.TextState.FontSize.ToString();
+            System.Drawing.Color rgb = textFragment.TextState.ForegroundColor.ToRgb();
             string str7 = rgb.Name.ToString();
             dataSet.Rows.Add(dataSet.CreateRow(new object[] { text, pageNum.ToString(), str1, str2, fontName, str3, str4, str5, str6, str7 }));
           }
@@ -636,12 +629,12 @@ namespace BelveNex.Plugins.File.Utility
               textFragment.Text = replaceTextConstruct.ReplaceText;
               if (replaceTextConstruct.IsSetFont)
               {
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+                textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+                textFragment.TextState.FontSize = replaceTextConstruct.Size;
                 System.Drawing.Color color1 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
                 System.Drawing.Color color2 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
+                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
+                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
               }
             }
           }
@@ -659,12 +652,12 @@ namespace BelveNex.Plugins.File.Utility
               textFragment.Text = replaceTextConstruct.ReplaceText;
               if (replaceTextConstruct.IsSetFont)
               {
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+                textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+                textFragment.TextState.FontSize = replaceTextConstruct.Size;
                 System.Drawing.Color color3 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
                 System.Drawing.Color color4 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color3);
-                ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color4);
+                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color3);
+                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color4);
               }
             }
           }
@@ -687,12 +680,12 @@ namespace BelveNex.Plugins.File.Utility
             textFragment.Text = replaceTextConstruct.ReplaceText;
             if (replaceTextConstruct.IsSetFont)
             {
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+              textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+              textFragment.TextState.FontSize = replaceTextConstruct.Size;
               System.Drawing.Color color5 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
               System.Drawing.Color color6 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color5);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color6);
+              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color5);
+              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color6);
             }
           }
         }
@@ -703,12 +696,12 @@ namespace BelveNex.Plugins.File.Utility
             textFragment.Text = replaceTextConstruct.ReplaceText;
             if (replaceTextConstruct.IsSetFont)
             {
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).FontSize = (float) replaceTextConstruct.Size;
+              textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
+              textFragment.TextState.FontSize = replaceTextConstruct.Size;
               System.Drawing.Color color7 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
               System.Drawing.Color color8 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).ForegroundColor = Aspose.Pdf.Color.FromRgb(color7);
-              ((Aspose.Pdf.Text.TextState) textFragment.TextState).BackgroundColor = Aspose.Pdf.Color.FromRgb(color8);
+              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color7);
+              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color8);
             }
           }
         }
@@ -844,9 +837,9 @@ namespace BelveNex.Plugins.File.Utility
               {
                 if (width > page1.PageInfo.Width || height > page1.PageInfo.Height)
                 {
-                  float val1_1 = (float) width / num1;
-                  float val1_2 = (float) height / num2;
-                  float num3 = (double) val1_1 > (double) val1_2 ? val1_1 : val1_2;
+                  float val1_1 = width / num1;
+                  float val1_2 = height / num2;
+                  float num3 = val1_1 > val1_2 ? val1_1 : val1_2;
                   int num4 = (int) ((double) width / (double) num3);
                   int num5 = (int) ((double) height / (double) num3);
                   using (Bitmap bitmap1 = new Bitmap(width, height))
@@ -857,15 +850,15 @@ namespace BelveNex.Plugins.File.Utility
                       graphics.DrawImage(bitmap, destRect, 0, 0, width, height, GraphicsUnit.Pixel);
                       using (MemoryStream memoryStream = new MemoryStream())
                       {
-                        image.Save((Stream) memoryStream, rawFormat);
-                        ImageStamp imageStamp = new ImageStamp((Stream) memoryStream)
+                        image.Save(memoryStream, rawFormat);
+                        ImageStamp imageStamp = new ImageStamp(memoryStream)
                         {
-                          Width = (double) num4,
-                          Height = (double) num5
+                          Width = num4,
+                          Height = num5
                         };
                         imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
                         imageStamp.VerticalAlignment = VerticalAlignment.Center;
-                        page1.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+                        page1.AddStamp(imageStamp);
                       }
                     }
                   }
@@ -874,15 +867,15 @@ namespace BelveNex.Plugins.File.Utility
                 {
                   using (MemoryStream memoryStream = new MemoryStream())
                   {
-                    image.Save((Stream) memoryStream, rawFormat);
-                    ImageStamp imageStamp = new ImageStamp((Stream) memoryStream)
+                    image.Save(memoryStream, rawFormat);
+                    ImageStamp imageStamp = new ImageStamp(memoryStream)
                     {
-                      Width = (double) width,
-                      Height = (double) height
+                      Width = width,
+                      Height = height
                     };
                     imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
                     imageStamp.VerticalAlignment = VerticalAlignment.Center;
-                    page1.AddStamp((Aspose.Pdf.Stamp) imageStamp);
+                    page1.AddStamp(imageStamp);
                   }
                 }
               }
@@ -890,11 +883,11 @@ namespace BelveNex.Plugins.File.Utility
               {
                 using (MemoryStream memoryStream = new MemoryStream())
                 {
-                  image.Save((Stream) memoryStream, rawFormat);
+                  image.Save(memoryStream, rawFormat);
                   memoryStream.Position = 0L;
-                  page1.SetPageSize((double) width, (double) height);
-                  Aspose.Pdf.Rectangle imageRectangle = new Aspose.Pdf.Rectangle(0.0, 0.0, (double) width, (double) height);
-                  page1.AddImage((Stream) memoryStream, imageRectangle);
+                  page1.SetPageSize(width, height);
+                  Aspose.Pdf.Rectangle imageRectangle = new Aspose.Pdf.Rectangle(0.0, 0.0, width, height);
+                  page1.AddImage(memoryStream, imageRectangle);
                 }
               }
             }
@@ -1006,7 +999,7 @@ namespace BelveNex.Plugins.File.Utility
         PdfSign = new PdfFileSignature(PdfDocument);
         if (signConstruct.ISSignImage)
           PdfSign.SignatureAppearance = signConstruct.SignImage;
-        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, signature);
       }
       else if (signConstruct.SignatureType == SignatureType.PKCS7)
       {
@@ -1016,7 +1009,7 @@ namespace BelveNex.Plugins.File.Utility
         PdfSign = new PdfFileSignature(PdfDocument);
         if (signConstruct.ISSignImage)
           PdfSign.SignatureAppearance = signConstruct.SignImage;
-        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, signature);
       }
       else
       {
@@ -1028,7 +1021,7 @@ namespace BelveNex.Plugins.File.Utility
         PdfSign = new PdfFileSignature(PdfDocument);
         if (signConstruct.ISSignImage)
           PdfSign.SignatureAppearance = signConstruct.SignImage;
-        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, (Aspose.Pdf.Forms.Signature) signature);
+        PdfSign.Sign(signConstruct.Page, signConstruct.SignReason, signConstruct.SignContact, signConstruct.SignLocation, visible, rect, signature);
       }
     }
 
@@ -1106,7 +1099,7 @@ namespace BelveNex.Plugins.File.Utility
       }
       foreach (Page page in PdfDocument.Pages)
       {
-        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment)))
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment))
         {
           FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
           dataSet.Rows.Add(dataSet.CreateRow(new object[] { attachmentAnnotation.File.UnicodeName, attachmentAnnotation.File.Description }));
@@ -1126,7 +1119,7 @@ namespace BelveNex.Plugins.File.Utility
       });
       IEnumerable<Page> pages = PdfDocument.Pages.AsEnumerable<Page>();
       if (annotConstruct.PageType == PageType.Custom)
-        pages = PdfDocument.Pages.Where<Page>((Func<Page, bool>) (p => annotConstruct.PageNumbers.Contains(p.Number)));
+        pages = PdfDocument.Pages.Where<Page>(p => annotConstruct.PageNumbers.Contains(p.Number));
       Aspose.Pdf.Annotations.AnnotationType[] annotationTypes = new Aspose.Pdf.Annotations.AnnotationType[3]
       {
         Aspose.Pdf.Annotations.AnnotationType.Text,
@@ -1135,7 +1128,7 @@ namespace BelveNex.Plugins.File.Utility
       };
       foreach (Page page in pages)
       {
-        IEnumerable<Aspose.Pdf.Annotations.Annotation> annotations = page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (a => ((IEnumerable<Aspose.Pdf.Annotations.AnnotationType>) annotationTypes).Contains<Aspose.Pdf.Annotations.AnnotationType>(a.AnnotationType)));
+        IEnumerable<Aspose.Pdf.Annotations.Annotation> annotations = page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => annotationTypes.Contains<Aspose.Pdf.Annotations.AnnotationType>(a.AnnotationType));
         foreach (Aspose.Pdf.Annotations.Annotation annotation in annotations)
         {
           switch (annotation.AnnotationType)
@@ -1154,7 +1147,7 @@ namespace BelveNex.Plugins.File.Utility
               continue;
           }
         }
-        IEnumerable<Artifact> artifacts = page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark && a.Image == null));
+        IEnumerable<Artifact> artifacts = page.Artifacts.Where<Artifact>(a => a.Subtype == Artifact.ArtifactSubtype.Watermark && a.Image == null);
         foreach (Artifact artifact in artifacts)
           dataSet.AddRow(new object[] { string.Empty, artifact.Text, artifact.Subtype, page.Number });
       }
@@ -1168,7 +1161,7 @@ namespace BelveNex.Plugins.File.Utility
     {
       foreach (Page page in PdfDocument.Pages)
       {
-        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>((Func<Aspose.Pdf.Annotations.Annotation, bool>) (c => ((BelveNex.Plugins.File.Actions.AnnotationType) c.AnnotationType).Equals((object) annotationType))).ToList<Aspose.Pdf.Annotations.Annotation>())
+        foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(c => ((BelveNex.Plugins.File.Actions.AnnotationType) c.AnnotationType).Equals(annotationType)).ToList<Aspose.Pdf.Annotations.Annotation>())
         {
           if (!annotByTitles.Any<string>())
           {
@@ -1224,9 +1217,9 @@ namespace BelveNex.Plugins.File.Utility
             }
           }
         }
-        if (annotationType.Equals((object) BelveNex.Plugins.File.Actions.AnnotationType.Watermark))
+        if (annotationType.Equals(BelveNex.Plugins.File.Actions.AnnotationType.Watermark))
         {
-          foreach (Artifact artifact in page.Artifacts.Where<Artifact>((Func<Artifact, bool>) (a => a.Subtype == Artifact.ArtifactSubtype.Watermark)).ToList<Artifact>())
+          foreach (Artifact artifact in page.Artifacts.Where<Artifact>(a => a.Subtype == Artifact.ArtifactSubtype.Watermark).ToList<Artifact>())
           {
             if (!annotByTitles.Any<string>())
             {
@@ -1252,48 +1245,48 @@ namespace BelveNex.Plugins.File.Utility
       Page page = PdfDocument.Pages[construct.PageNo];
       if (construct.AnnotationType == BelveNex.Plugins.File.Actions.AnnotationType.Text)
       {
-        TextAnnotation textAnnotation = new TextAnnotation(page, new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) construct.Left, (double) construct.Bottom));
-        ((MarkupAnnotation) textAnnotation).Title = construct.Title;
-        ((Aspose.Pdf.Annotations.Annotation) textAnnotation).Contents = construct.Content;
+        TextAnnotation textAnnotation = new TextAnnotation(page, new Aspose.Pdf.Rectangle(construct.Left, construct.Bottom, construct.Left, construct.Bottom));
+        textAnnotation.Title = construct.Title;
+        textAnnotation.Contents = construct.Content;
         textAnnotation.Open = false;
         textAnnotation.Icon = TextIcon.Comment;
-        ((Aspose.Pdf.Annotations.Annotation) textAnnotation).Color = Aspose.Pdf.Color.Yellow;
-        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) textAnnotation);
+        textAnnotation.Color = Aspose.Pdf.Color.Yellow;
+        page.Annotations.Add(textAnnotation);
       }
       else if (construct.AnnotationType == BelveNex.Plugins.File.Actions.AnnotationType.FreeText)
       {
-        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) (construct.Left + construct.Width), (double) (construct.Bottom + construct.Height));
-        DefaultAppearance appearance = new DefaultAppearance(construct.Font, (double) construct.Size, System.Drawing.Color.FromName(construct.ForegroundColor));
+        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle(construct.Left, construct.Bottom, construct.Left + construct.Width, construct.Bottom + construct.Height);
+        DefaultAppearance appearance = new DefaultAppearance(construct.Font, construct.Size, System.Drawing.Color.FromName(construct.ForegroundColor));
         FreeTextAnnotation freeTextAnnotation = new FreeTextAnnotation(page, rect, appearance);
-        ((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation).Name = construct.Title;
-        ((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation).Contents = construct.Content;
-        ((MarkupAnnotation) freeTextAnnotation).Opacity = (double) construct.Opacity;
-        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) freeTextAnnotation);
+        freeTextAnnotation.Name = construct.Title;
+        freeTextAnnotation.Contents = construct.Content;
+        freeTextAnnotation.Opacity = construct.Opacity;
+        page.Annotations.Add(freeTextAnnotation);
       }
       else
       {
         if (construct.AnnotationType != BelveNex.Plugins.File.Actions.AnnotationType.Watermark)
           return;
-        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle((double) construct.Left, (double) construct.Bottom, (double) (construct.Left + construct.Width), (double) (construct.Bottom + construct.Height));
+        Aspose.Pdf.Rectangle rect = new Aspose.Pdf.Rectangle(construct.Left, construct.Bottom, construct.Left + construct.Width, construct.Bottom + construct.Height);
         WatermarkAnnotation watermarkAnnotation = new WatermarkAnnotation(page, rect);
-        watermarkAnnotation.Opacity = (double) construct.Opacity;
+        watermarkAnnotation.Opacity = construct.Opacity;
         try
         {
-          ((Aspose.Pdf.Annotations.Annotation) watermarkAnnotation).Contents = construct.Content;
+          watermarkAnnotation.Contents = construct.Content;
         }
         catch
         {
         }
         Aspose.Pdf.Text.TextState textState = new Aspose.Pdf.Text.TextState(construct.Font)
         {
-          FontSize = (float) construct.Size,
+          FontSize = construct.Size,
           ForegroundColor = Aspose.Pdf.Color.FromRgb(System.Drawing.Color.FromName(construct.ForegroundColor))
         };
         watermarkAnnotation.SetTextAndState(construct.Content.Split(new string[1]
         {
           Environment.NewLine
         }, StringSplitOptions.RemoveEmptyEntries), textState);
-        page.Annotations.Add((Aspose.Pdf.Annotations.Annotation) watermarkAnnotation);
+        page.Annotations.Add(watermarkAnnotation);
       }
     }
 
@@ -1356,7 +1349,7 @@ namespace BelveNex.Plugins.File.Utility
         string str5 = date.Substring(12, 2);
         string str6 = date.Substring(14, 2);
         string str7 = Convert.ToInt32(str4) < 12 ? "AM" : "PM";
-        dateFormatted = string.Format("{0}/{1}/{2} {3}:{4}:{5} {6}", (object) str2, (object) str3, (object) str1, (object) str4, (object) str5, (object) str6, (object) str7);
+        dateFormatted = string.Format("{0}/{1}/{2} {3}:{4}:{5} {6}", str2, str3, str1, str4, str5, str6, str7);
       }
       catch (Exception)
       {

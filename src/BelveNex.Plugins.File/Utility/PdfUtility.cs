@@ -42,7 +42,7 @@ namespace BelveNex.Plugins.File.Utility
                     if (cConstruct.IsSetFont)
                     {
                         txtFrag.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(cConstruct.Font);
-                        txtFrag.TextState.FontSize = (float)cConstruct.Size;
+                        txtFrag.TextState.FontSize = cConstruct.Size;
                         txtFrag.TextState.ForegroundColor = Aspose.Pdf.Color.Parse(cConstruct.ColorForgroundFont);
                         txtFrag.TextState.BackgroundColor = Aspose.Pdf.Color.Parse(cConstruct.ColorBackgroundFont);
                     }
@@ -67,7 +67,7 @@ namespace BelveNex.Plugins.File.Utility
                             if (cConstruct.IsSetFont)
                             {
                                 txtFrag1.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(cConstruct.Font);
-                                txtFrag1.TextState.FontSize = (float)cConstruct.Size;
+                                txtFrag1.TextState.FontSize = cConstruct.Size;
                                 txtFrag1.TextState.ForegroundColor = Aspose.Pdf.Color.Parse(cConstruct.ColorForgroundFont);
                                 txtFrag1.TextState.BackgroundColor = Aspose.Pdf.Color.Parse(cConstruct.ColorBackgroundFont);
                             }
