@@ -90,11 +90,11 @@ namespace BelveNex.Plugins.File.Utility
       {
         if (string.IsNullOrWhiteSpace(files))
           throw new ArgumentNullException("Attachments");
-        List<string> stringList = new List<string>(files.Split(','));
+        List<string> fileNames = new List<string>(files.Split(','));
         foreach (FileSpecification embeddedFile in PdfDocument.EmbeddedFiles.ToList<FileSpecification>())
         {
           string fileName = Path.GetFileName(embeddedFile.UnicodeName);
-          if (stringList.Contains(fileName))
+          if (fileNames.Contains(fileName))
             PdfDocument.EmbeddedFiles.Delete(embeddedFile.UnicodeName);
         }
         foreach (Page page in PdfDocument.Pages)
@@ -102,7 +102,7 @@ namespace BelveNex.Plugins.File.Utility
           foreach (Aspose.Pdf.Annotations.Annotation annotation in page.Annotations.Where<Aspose.Pdf.Annotations.Annotation>(a => a.AnnotationType == Aspose.Pdf.Annotations.AnnotationType.FileAttachment).ToList<Aspose.Pdf.Annotations.Annotation>())
           {
             FileAttachmentAnnotation attachmentAnnotation = (FileAttachmentAnnotation) annotation;
-            if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
+            if (fileNames.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
               page.Annotations.Delete(annotation);
           }
         }
@@ -125,8 +125,8 @@ namespace BelveNex.Plugins.File.Utility
           }
           else
           {
-            List<string> stringList = new List<string>(files.Split(','));
-            if (stringList.Contains(Path.GetFileName(embeddedFile.UnicodeName ?? embeddedFile.Name)))
+            List<string> fileNames = new List<string>(files.Split(','));
+            if (fileNames.Contains(Path.GetFileName(embeddedFile.UnicodeName ?? embeddedFile.Name)))
               WriteFileSpecToFolder(embeddedFile, folder, saveMode);
           }
         }
@@ -141,8 +141,8 @@ namespace BelveNex.Plugins.File.Utility
             }
             else
             {
-              List<string> stringList = new List<string>(files.Split(','));
-              if (stringList.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
+              List<string> fileNames = new List<string>(files.Split(','));
+              if (fileNames.Contains(Path.GetFileName(attachmentAnnotation.File.UnicodeName)))
                 WriteFileSpecToFolder(attachmentAnnotation.File, folder, saveMode);
             }
           }
@@ -165,12 +165,12 @@ namespace BelveNex.Plugins.File.Utility
         return;
       byte[] buffer = new byte[fileSpecification.Contents.Length];
       fileSpecification.Contents.Read(buffer, 0, buffer.Length);
-      string str = Path.Combine(folder, Path.GetFileName(fileSpecification.UnicodeName ?? fileSpecification.Name));
-      if (saveMode == SaveMode.DoNotSave && System.IO.File.Exists(str))
+      string filePath = Path.Combine(folder, Path.GetFileName(fileSpecification.UnicodeName ?? fileSpecification.Name));
+      if (saveMode == SaveMode.DoNotSave && System.IO.File.Exists(filePath))
         return;
       if (saveMode == SaveMode.Unique)
-        str = FileHelper.GetUniqueFileName(str);
-      using (FileStream fileStream = new FileStream(str, FileMode.Create))
+        filePath = FileHelper.GetUniqueFileName(filePath);
+      using (FileStream fileStream = new FileStream(filePath, FileMode.Create))
         fileStream.Write(buffer, 0, buffer.Length);
     }
 
@@ -207,10 +207,10 @@ namespace BelveNex.Plugins.File.Utility
       stamp.IsBackground = stampConstruct.Background;
       if (stampConstruct.PageType == PageType.Custom)
       {
-        int[] numArray = new int[stampConstruct.pageInt.Count];
+        int[] pageNumbers = new int[stampConstruct.pageInt.Count];
         for (int index = 0; index < stampConstruct.pageInt.Count; ++index)
-          numArray[index] = stampConstruct.pageInt[index];
-        stamp.Pages = numArray;
+          pageNumbers[index] = stampConstruct.pageInt[index];
+        stamp.Pages = pageNumbers;
       }
       fileStamp.AddStamp(stamp);
     }
@@ -246,10 +246,10 @@ namespace BelveNex.Plugins.File.Utility
           }
           textStamp.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(hfConstruct.Font);
           textStamp.TextState.FontSize = hfConstruct.Size;
-          System.Drawing.Color color1 = System.Drawing.Color.FromName(hfConstruct.ColorForground);
-          System.Drawing.Color color2 = System.Drawing.Color.FromName(hfConstruct.ColorBackground);
-          textStamp.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
-          textStamp.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
+          System.Drawing.Color foreground = System.Drawing.Color.FromName(hfConstruct.ColorForground);
+          System.Drawing.Color background = System.Drawing.Color.FromName(hfConstruct.ColorBackground);
+          textStamp.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(foreground);
+          textStamp.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(background);
           foreach (Page page in PdfDocument.Pages)
             page.AddStamp(textStamp);
           break;
@@ -291,34 +291,34 @@ namespace BelveNex.Plugins.File.Utility
       if (extractConstruct.ExtractPDF == ExtractPDF.TextFile)
       {
         string destinationExtract = extractConstruct.PDFDestinationExtract;
-        string empty = string.Empty;
+        string text = string.Empty;
         switch (extractConstruct.PageType)
         {
           case PageType.All:
             TextAbsorber textAbsorber1 = new TextAbsorber();
             textAbsorber1.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
             PdfDocument.Pages.Accept(textAbsorber1);
-            empty = textAbsorber1.Text;
+            text = textAbsorber1.Text;
             break;
           case PageType.Custom:
             TextAbsorber textAbsorber2 = new TextAbsorber();
             textAbsorber2.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
-            foreach (int num in extractConstruct.pageInt)
+            foreach (int pageNumber in extractConstruct.pageInt)
             {
               try
               {
-                PdfDocument.Pages[num].Accept(textAbsorber2);
+                PdfDocument.Pages[pageNumber].Accept(textAbsorber2);
               }
               catch (Exception)
               {
                 Thread.Sleep(200);
-                PdfDocument.Pages[num].Accept(textAbsorber2);
+                PdfDocument.Pages[pageNumber].Accept(textAbsorber2);
               }
             }
-            empty = textAbsorber2.Text;
+            text = textAbsorber2.Text;
             break;
         }
-        System.IO.File.WriteAllText(destinationExtract, empty);
+        System.IO.File.WriteAllText(destinationExtract, text);
       }
       else if (extractConstruct.ExtractPDF == ExtractPDF.Page)
       {
@@ -350,9 +350,9 @@ namespace BelveNex.Plugins.File.Utility
               document.Pages.Add(page);
             break;
           case PageType.Custom:
-            foreach (int num in extractConstruct.pageInt)
+            foreach (int pageNumber in extractConstruct.pageInt)
             {
-              Page page = PdfDocument.Pages[num];
+              Page page = PdfDocument.Pages[pageNumber];
               document.Pages.Add(page);
             }
             break;
@@ -362,35 +362,35 @@ namespace BelveNex.Plugins.File.Utility
       }
       else if (extractConstruct.ExtractPDF == ExtractPDF.Image)
       {
-        int num1 = 1;
-        string str1 = ".jpg";
+        int imageNumber = 1;
+        string extension = ".jpg";
         ImageFormat imageFormat = ImageFormat.Jpeg;
         string path = extractConstruct.PDFDestinationExtract;
         switch (extractConstruct.ImageFormate)
         {
           case ImageFormate.JPEG:
-            str1 = ".jpg";
+            extension = ".jpg";
             imageFormat = ImageFormat.Jpeg;
             break;
           case ImageFormate.BMP:
-            str1 = ".bmp";
+            extension = ".bmp";
             imageFormat = ImageFormat.Bmp;
             break;
           case ImageFormate.GIF:
-            str1 = ".gif";
+            extension = ".gif";
             imageFormat = ImageFormat.Gif;
             break;
           case ImageFormate.TIFF:
-            str1 = ".tiff";
+            extension = ".tiff";
             imageFormat = ImageFormat.Tiff;
             break;
           case ImageFormate.PNG:
-            str1 = ".png";
+            extension = ".png";
             imageFormat = ImageFormat.Png;
             break;
         }
-        string[] strArray = new FileInfo(filePath).Name.Split('.');
-        string str2 = Path.DirectorySeparatorChar + strArray[0];
+        string[] nameParts = new FileInfo(filePath).Name.Split('.');
+        string baseName = Path.DirectorySeparatorChar + nameParts[0];
         switch (extractConstruct.PageType)
         {
           case PageType.All:
@@ -401,10 +401,10 @@ namespace BelveNex.Plugins.File.Utility
               {
                 while (enumerator.MoveNext())
                 {
-                  XImage image = PdfDocument.Pages[number].Resources.Images[num1];
-                  using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                  XImage image = PdfDocument.Pages[number].Resources.Images[imageNumber];
+                  using (FileStream outputStream = new FileStream(path + baseName + "_Page " + number.ToString() + "_Image " + imageNumber.ToString() + extension, FileMode.Create))
                     image.Save(outputStream, imageFormat);
-                  ++num1;
+                  ++imageNumber;
                 }
               }
               if (PdfDocument.Pages[number].Resources.Forms.Any<XForm>(x => x.Resources.Images.Count > 0))
@@ -413,44 +413,44 @@ namespace BelveNex.Plugins.File.Utility
                 {
                   for (int index = 1; index <= form.Resources.Images.Count; ++index)
                   {
-                    XImage ximage1 = form.Resources.Images[index];
-                    using (FileStream outputStream = new FileStream(path + str2 + "_Page " + number.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                      ximage1.Save(outputStream, imageFormat);
-                    ++num1;
+                    XImage formImage = form.Resources.Images[index];
+                    using (FileStream outputStream = new FileStream(path + baseName + "_Page " + number.ToString() + "_Image " + imageNumber.ToString() + extension, FileMode.Create))
+                      formImage.Save(outputStream, imageFormat);
+                    ++imageNumber;
                   }
                 }
               }
-              num1 = 1;
+              imageNumber = 1;
             }
             break;
           case PageType.Custom:
-            foreach (int num2 in extractConstruct.pageInt)
+            foreach (int pageNumber in extractConstruct.pageInt)
             {
-              XImageCollection images = PdfDocument.Pages[num2].Resources.Images;
+              XImageCollection images = PdfDocument.Pages[pageNumber].Resources.Images;
               using (IEnumerator<XImage> enumerator = images.GetEnumerator())
               {
                 while (enumerator.MoveNext())
                 {
-                  XImage image = PdfDocument.Pages[num2].Resources.Images[num1];
-                  using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
+                  XImage image = PdfDocument.Pages[pageNumber].Resources.Images[imageNumber];
+                  using (FileStream outputStream = new FileStream(path + baseName + "_Page " + pageNumber.ToString() + "_Image " + imageNumber.ToString() + extension, FileMode.Create))
                     image.Save(outputStream, imageFormat);
-                  ++num1;
+                  ++imageNumber;
                 }
               }
-              if (PdfDocument.Pages[num2].Resources.Forms.Any<XForm>(x => x.Resources.Images.Count > 0))
+              if (PdfDocument.Pages[pageNumber].Resources.Forms.Any<XForm>(x => x.Resources.Images.Count > 0))
               {
-                foreach (XForm form in PdfDocument.Pages[num2].Resources.Forms)
+                foreach (XForm form in PdfDocument.Pages[pageNumber].Resources.Forms)
                 {
                   for (int index = 1; index <= form.Resources.Images.Count; ++index)
                   {
-                    XImage ximage1 = form.Resources.Images[index];
-                    using (FileStream outputStream = new FileStream(path + str2 + "_Page " + num2.ToString() + "_Image " + num1.ToString() + str1, FileMode.Create))
-                      ximage1.Save(outputStream, imageFormat);
-                    ++num1;
+                    XImage formImage = form.Resources.Images[index];
+                    using (FileStream outputStream = new FileStream(path + baseName + "_Page " + pageNumber.ToString() + "_Image " + imageNumber.ToString() + extension, FileMode.Create))
+                      formImage.Save(outputStream, imageFormat);
+                    ++imageNumber;
                   }
                 }
               }
-              num1 = 1;
+              imageNumber = 1;
             }
             break;
         }
@@ -461,7 +461,7 @@ namespace BelveNex.Plugins.File.Utility
           return;
         string destinationExtract = extractConstruct.PDFDestinationExtract;
         Resolution resolution = new Resolution(300);
-        using (FileStream fileStream1 = new FileStream(destinationExtract, FileMode.Create))
+        using (FileStream tiffStream = new FileStream(destinationExtract, FileMode.Create))
         {
           switch (extractConstruct.PageType)
           {
@@ -470,14 +470,14 @@ namespace BelveNex.Plugins.File.Utility
               tiffSettings.Compression = CompressionType.None;
               tiffSettings.Depth = ColorDepth.Default;
               tiffSettings.SkipBlankPages = false;
-              new TiffDevice(resolution, tiffSettings).Process(PdfDocument, fileStream1);
+              new TiffDevice(resolution, tiffSettings).Process(PdfDocument, tiffStream);
               break;
             case PageType.Custom:
               // libgdiplus adds no frames to a TIFF: the chosen pages go through the TIFF device, as all pages do.
               Aspose.Pdf.Document chosen = new Aspose.Pdf.Document();
-              foreach (int num in extractConstruct.pageInt)
-                chosen.Pages.Add(PdfDocument.Pages[num]);
-              new TiffDevice(resolution, new TiffSettings()).Process(chosen, fileStream1);
+              foreach (int pageNumber in extractConstruct.pageInt)
+                chosen.Pages.Add(PdfDocument.Pages[pageNumber]);
+              new TiffDevice(resolution, new TiffSettings()).Process(chosen, tiffStream);
               chosen.Dispose();
               break;
           }
@@ -493,33 +493,33 @@ namespace BelveNex.Plugins.File.Utility
 
     public string ExtractString(ExtractConstruct extractConstruct)
     {
-      string empty = string.Empty;
+      string text = string.Empty;
       if (extractConstruct.PageType == PageType.All)
       {
         TextAbsorber textAbsorber1 = new TextAbsorber();
         textAbsorber1.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
         PdfDocument.Pages.Accept(textAbsorber1);
-        empty = textAbsorber1.Text;
+        text = textAbsorber1.Text;
       }
       if (extractConstruct.PageType == PageType.Custom)
       {
         TextAbsorber textAbsorber2 = new TextAbsorber();
         textAbsorber2.ExtractionOptions = new Aspose.Pdf.Text.TextExtractionOptions(Aspose.Pdf.Text.TextExtractionOptions.TextFormattingMode.Pure);
-        foreach (int num in extractConstruct.pageInt)
+        foreach (int pageNumber in extractConstruct.pageInt)
         {
           try
           {
-            PdfDocument.Pages[num].Accept(textAbsorber2);
+            PdfDocument.Pages[pageNumber].Accept(textAbsorber2);
           }
           catch (Exception)
           {
             Thread.Sleep(200);
-            PdfDocument.Pages[num].Accept(textAbsorber2);
+            PdfDocument.Pages[pageNumber].Accept(textAbsorber2);
           }
         }
-        empty = textAbsorber2.Text;
+        text = textAbsorber2.Text;
       }
-      return empty;
+      return text;
     }
 
     public string GetFieldValue(string fieldName)
@@ -560,18 +560,18 @@ namespace BelveNex.Plugins.File.Utility
           Aspose.Pdf.Text.TextFragmentCollection fragmentCollection = absorber.TextFragments;
           foreach (Aspose.Pdf.Text.TextFragment textFragment in fragmentCollection)
           {
-            string str1 = textFragment.Text.ToString();
-            string str2 = number.ToString();
-            string str3 = textFragment.Position.XIndent.ToString("n2");
-            string str4 = textFragment.Position.YIndent.ToString("n2");
-            string str5 = textFragment.TextState.Font.FontName.ToString();
-            string str6 = textFragment.TextState.Font.IsAccessible.ToString();
-            string str7 = textFragment.TextState.Font.IsEmbedded.ToString();
-            string str8 = textFragment.TextState.Font.IsSubset.ToString();
-            string str9 = textFragment.TextState.FontSize.ToString();
+            string text = textFragment.Text.ToString();
+            string pageNumber = number.ToString();
+            string xIndent = textFragment.Position.XIndent.ToString("n2");
+            string yIndent = textFragment.Position.YIndent.ToString("n2");
+            string fontName = textFragment.TextState.Font.FontName.ToString();
+            string fontIsAccessible = textFragment.TextState.Font.IsAccessible.ToString();
+            string fontIsEmbedded = textFragment.TextState.Font.IsEmbedded.ToString();
+            string fontIsSubset = textFragment.TextState.Font.IsSubset.ToString();
+            string fontSize = textFragment.TextState.FontSize.ToString();
             System.Drawing.Color rgb = textFragment.TextState.ForegroundColor.ToRgb();
-            string str10 = rgb.Name.ToString();
-            dataSet.Rows.Add(dataSet.CreateRow(new object[] { str1, str2, str3, str4, str5, str6, str7, str8, str9, str10 }));
+            string foregroundColor = rgb.Name.ToString();
+            dataSet.Rows.Add(dataSet.CreateRow(new object[] { text, pageNumber, xIndent, yIndent, fontName, fontIsAccessible, fontIsEmbedded, fontIsSubset, fontSize, foregroundColor }));
           }
         }
       }
@@ -590,16 +590,16 @@ namespace BelveNex.Plugins.File.Utility
           foreach (Aspose.Pdf.Text.TextFragment textFragment in fragmentCollection)
           {
             string text = textFragment.Text;
-            string str1 = textFragment.Position.XIndent.ToString("n2");
-            string str2 = textFragment.Position.YIndent.ToString("n2");
+            string xIndent = textFragment.Position.XIndent.ToString("n2");
+            string yIndent = textFragment.Position.YIndent.ToString("n2");
             string fontName = textFragment.TextState.Font.FontName;
-            string str3 = textFragment.TextState.Font.IsAccessible.ToString();
-            string str4 = textFragment.TextState.Font.IsEmbedded.ToString();
-            string str5 = textFragment.TextState.Font.IsSubset.ToString();
-            string str6 = textFragment.TextState.FontSize.ToString();
+            string fontIsAccessible = textFragment.TextState.Font.IsAccessible.ToString();
+            string fontIsEmbedded = textFragment.TextState.Font.IsEmbedded.ToString();
+            string fontIsSubset = textFragment.TextState.Font.IsSubset.ToString();
+            string fontSize = textFragment.TextState.FontSize.ToString();
             System.Drawing.Color rgb = textFragment.TextState.ForegroundColor.ToRgb();
-            string str7 = rgb.Name.ToString();
-            dataSet.Rows.Add(dataSet.CreateRow(new object[] { text, pageNum.ToString(), str1, str2, fontName, str3, str4, str5, str6, str7 }));
+            string foregroundColor = rgb.Name.ToString();
+            dataSet.Rows.Add(dataSet.CreateRow(new object[] { text, pageNum.ToString(), xIndent, yIndent, fontName, fontIsAccessible, fontIsEmbedded, fontIsSubset, fontSize, foregroundColor }));
           }
         }
       }
@@ -608,7 +608,7 @@ namespace BelveNex.Plugins.File.Utility
 
     public void ReplaceText(ReplaceTextConstruct replaceTextConstruct)
     {
-      int num1 = 0;
+      int occurrences = 0;
       bool regex = replaceTextConstruct.Regex;
       Aspose.Pdf.Text.TextSearchOptions textSearchOptions = new Aspose.Pdf.Text.TextSearchOptions(regex);
       Aspose.Pdf.Text.TextFragmentAbsorber fragmentAbsorber = new Aspose.Pdf.Text.TextFragmentAbsorber(replaceTextConstruct.SearchText, textSearchOptions);
@@ -616,14 +616,14 @@ namespace BelveNex.Plugins.File.Utility
       {
         if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
         {
-          num1 = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
-          foreach (int num3 in replaceTextConstruct.pageInt)
+          occurrences = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
+          foreach (int pageNumber in replaceTextConstruct.pageInt)
           {
-            PdfDocument.Pages[num3].Accept(fragmentAbsorber);
+            PdfDocument.Pages[pageNumber].Accept(fragmentAbsorber);
             Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
             if (fragments.Count == 0)
               throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
-            for (int index = 1; index <= num1 && index <= fragments.Count; ++index)
+            for (int index = 1; index <= occurrences && index <= fragments.Count; ++index)
             {
               Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
               textFragment.Text = replaceTextConstruct.ReplaceText;
@@ -631,19 +631,19 @@ namespace BelveNex.Plugins.File.Utility
               {
                 textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
                 textFragment.TextState.FontSize = replaceTextConstruct.Size;
-                System.Drawing.Color color1 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
-                System.Drawing.Color color2 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color1);
-                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color2);
+                System.Drawing.Color foreground = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+                System.Drawing.Color background = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(foreground);
+                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(background);
               }
             }
           }
         }
         else
         {
-          foreach (int num4 in replaceTextConstruct.pageInt)
+          foreach (int pageNumber in replaceTextConstruct.pageInt)
           {
-            PdfDocument.Pages[num4].Accept(fragmentAbsorber);
+            PdfDocument.Pages[pageNumber].Accept(fragmentAbsorber);
             Aspose.Pdf.Text.TextFragmentCollection fragments = fragmentAbsorber.TextFragments;
             if (fragments.Count == 0)
               throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
@@ -654,10 +654,10 @@ namespace BelveNex.Plugins.File.Utility
               {
                 textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
                 textFragment.TextState.FontSize = replaceTextConstruct.Size;
-                System.Drawing.Color color3 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
-                System.Drawing.Color color4 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color3);
-                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color4);
+                System.Drawing.Color foreground = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+                System.Drawing.Color background = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+                textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(foreground);
+                textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(background);
               }
             }
           }
@@ -673,8 +673,8 @@ namespace BelveNex.Plugins.File.Utility
           throw new ActivityException(PDFError.ExtractTextError, R.ResplaceFail, replaceTextConstruct.SearchText);
         if (!string.IsNullOrEmpty(replaceTextConstruct.Occurance))
         {
-          num1 = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
-          for (int index = 1; index <= num1 && index <= fragments.Count; ++index)
+          occurrences = PageNumber.GetInt("OCCURRENCES", replaceTextConstruct.Occurance);
+          for (int index = 1; index <= occurrences && index <= fragments.Count; ++index)
           {
             Aspose.Pdf.Text.TextFragment textFragment = fragments[index];
             textFragment.Text = replaceTextConstruct.ReplaceText;
@@ -682,10 +682,10 @@ namespace BelveNex.Plugins.File.Utility
             {
               textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
               textFragment.TextState.FontSize = replaceTextConstruct.Size;
-              System.Drawing.Color color5 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
-              System.Drawing.Color color6 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color5);
-              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color6);
+              System.Drawing.Color foreground = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+              System.Drawing.Color background = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(foreground);
+              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(background);
             }
           }
         }
@@ -698,10 +698,10 @@ namespace BelveNex.Plugins.File.Utility
             {
               textFragment.TextState.Font = Aspose.Pdf.Text.FontRepository.FindFont(replaceTextConstruct.Font);
               textFragment.TextState.FontSize = replaceTextConstruct.Size;
-              System.Drawing.Color color7 = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
-              System.Drawing.Color color8 = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
-              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(color7);
-              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(color8);
+              System.Drawing.Color foreground = System.Drawing.Color.FromName(replaceTextConstruct.ColorForground);
+              System.Drawing.Color background = System.Drawing.Color.FromName(replaceTextConstruct.ColorBackground);
+              textFragment.TextState.ForegroundColor = Aspose.Pdf.Color.FromRgb(foreground);
+              textFragment.TextState.BackgroundColor = Aspose.Pdf.Color.FromRgb(background);
             }
           }
         }
@@ -710,75 +710,75 @@ namespace BelveNex.Plugins.File.Utility
 
     public void Split(SplitContruct splitConstruct)
     {
-      string[] strArray = new FileInfo(Construct.PDF).Name.Split('.');
-      string str1 = Path.DirectorySeparatorChar + strArray[0];
+      string[] nameParts = new FileInfo(Construct.PDF).Name.Split('.');
+      string baseName = Path.DirectorySeparatorChar + nameParts[0];
       if (splitConstruct.SplitType == SplitType.Half)
       {
         if (PdfDocument.Pages.Count < 2)
           throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
-        int num = PdfDocument.Pages.Count / 2;
-        Aspose.Pdf.Document document1 = new Aspose.Pdf.Document();
-        for (int index = 1; index <= num; ++index)
-          document1.Pages.Add(PdfDocument.Pages[index]);
-        string str2 = " (1-" + num.ToString() + ").pdf";
-        document1.Save(splitConstruct.Destination + str1 + str2);
-        document1.Dispose();
-        int num1 = num + 1;
-        Aspose.Pdf.Document document2 = new Aspose.Pdf.Document();
-        for (int index = num1; index <= PdfDocument.Pages.Count; ++index)
-          document2.Pages.Add(PdfDocument.Pages[index]);
-        string str3 = " (" + num1.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
-        document2.Save(splitConstruct.Destination + str1 + str3);
-        document2.Dispose();
+        int half = PdfDocument.Pages.Count / 2;
+        Aspose.Pdf.Document firstHalf = new Aspose.Pdf.Document();
+        for (int index = 1; index <= half; ++index)
+          firstHalf.Pages.Add(PdfDocument.Pages[index]);
+        string firstSuffix = " (1-" + half.ToString() + ").pdf";
+        firstHalf.Save(splitConstruct.Destination + baseName + firstSuffix);
+        firstHalf.Dispose();
+        int secondStart = half + 1;
+        Aspose.Pdf.Document secondHalf = new Aspose.Pdf.Document();
+        for (int index = secondStart; index <= PdfDocument.Pages.Count; ++index)
+          secondHalf.Pages.Add(PdfDocument.Pages[index]);
+        string secondSuffix = " (" + secondStart.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
+        secondHalf.Save(splitConstruct.Destination + baseName + secondSuffix);
+        secondHalf.Dispose();
       }
       if (splitConstruct.SplitType == SplitType.EvenOdd)
       {
         if (PdfDocument.Pages.Count < 2)
           throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
-        Aspose.Pdf.Document document3 = new Aspose.Pdf.Document();
-        Aspose.Pdf.Document document4 = new Aspose.Pdf.Document();
+        Aspose.Pdf.Document evenPages = new Aspose.Pdf.Document();
+        Aspose.Pdf.Document oddPages = new Aspose.Pdf.Document();
         for (int index = 1; index <= PdfDocument.Pages.Count; ++index)
         {
           if (index % 2 == 0)
-            document3.Pages.Add(PdfDocument.Pages[index]);
+            evenPages.Pages.Add(PdfDocument.Pages[index]);
           else
-            document4.Pages.Add(PdfDocument.Pages[index]);
+            oddPages.Pages.Add(PdfDocument.Pages[index]);
         }
-        document3.Save(splitConstruct.Destination + str1 + "_Even_Pages.pdf");
-        document3.Dispose();
-        document4.Save(splitConstruct.Destination + str1 + "_Odd_Pages.pdf");
-        document4.Dispose();
+        evenPages.Save(splitConstruct.Destination + baseName + "_Even_Pages.pdf");
+        evenPages.Dispose();
+        oddPages.Save(splitConstruct.Destination + baseName + "_Odd_Pages.pdf");
+        oddPages.Dispose();
       }
       if (splitConstruct.SplitType == SplitType.Individual)
       {
-        int num = 1;
+        int pageNumber = 1;
         foreach (Page page in PdfDocument.Pages)
         {
           Aspose.Pdf.Document document = new Aspose.Pdf.Document();
           document.Pages.Add(page);
-          document.Save(splitConstruct.Destination + str1 + "_Page " + num.ToString() + ".pdf");
+          document.Save(splitConstruct.Destination + baseName + "_Page " + pageNumber.ToString() + ".pdf");
           document.Dispose();
-          ++num;
+          ++pageNumber;
         }
       }
       if (splitConstruct.SplitType != SplitType.Custom)
         return;
       if (PdfDocument.Pages.Count < 2)
         throw new ActivityException(PDFError.SplitLessFileError, R.ErrorSplitLessFile_f);
-      int page1 = splitConstruct.Page;
-      Aspose.Pdf.Document document5 = new Aspose.Pdf.Document();
-      for (int index = 1; index <= page1; ++index)
-        document5.Pages.Add(PdfDocument.Pages[index]);
-      string str4 = " (1-" + page1.ToString() + ").pdf";
-      document5.Save(splitConstruct.Destination + str1 + str4);
-      document5.Dispose();
-      int num2 = page1 + 1;
-      Aspose.Pdf.Document document6 = new Aspose.Pdf.Document();
-      for (int index = num2; index <= PdfDocument.Pages.Count; ++index)
-        document6.Pages.Add(PdfDocument.Pages[index]);
-      string str5 = " (" + num2.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
-      document6.Save(splitConstruct.Destination + str1 + str5);
-      document6.Dispose();
+      int splitPage = splitConstruct.Page;
+      Aspose.Pdf.Document firstPart = new Aspose.Pdf.Document();
+      for (int index = 1; index <= splitPage; ++index)
+        firstPart.Pages.Add(PdfDocument.Pages[index]);
+      string firstPartSuffix = " (1-" + splitPage.ToString() + ").pdf";
+      firstPart.Save(splitConstruct.Destination + baseName + firstPartSuffix);
+      firstPart.Dispose();
+      int secondPartStart = splitPage + 1;
+      Aspose.Pdf.Document secondPart = new Aspose.Pdf.Document();
+      for (int index = secondPartStart; index <= PdfDocument.Pages.Count; ++index)
+        secondPart.Pages.Add(PdfDocument.Pages[index]);
+      string secondPartSuffix = " (" + secondPartStart.ToString() + "-" + PdfDocument.Pages.Count.ToString() + ").pdf";
+      secondPart.Save(splitConstruct.Destination + baseName + secondPartSuffix);
+      secondPart.Dispose();
     }
 
     public void Insert(InsertConstruct insertConstruct)
@@ -814,17 +814,17 @@ namespace BelveNex.Plugins.File.Utility
           }
           break;
         case SourceType.Image:
-          Page page1;
+          Page page;
           try
           {
-            page1 = PdfDocument.Pages.Insert(insertConstruct.Page);
+            page = PdfDocument.Pages.Insert(insertConstruct.Page);
           }
           catch (Exception)
           {
             throw new ActivityException(PDFError.InsertPDFError, R.ErrorInsertPDFPage);
           }
-          float num1 = (float) page1.PageInfo.Width;
-          float num2 = (float) page1.PageInfo.Height;
+          float pageWidth = (float) page.PageInfo.Width;
+          float pageHeight = (float) page.PageInfo.Height;
           using (System.Drawing.Image image = System.Drawing.Image.FromFile(insertConstruct.ImageFile))
           {
             ImageFormat rawFormat = image.RawFormat;
@@ -835,30 +835,30 @@ namespace BelveNex.Plugins.File.Utility
               int height = bitmap.Height;
               if (insertConstruct.IsFitIntoPage)
               {
-                if (width > page1.PageInfo.Width || height > page1.PageInfo.Height)
+                if (width > page.PageInfo.Width || height > page.PageInfo.Height)
                 {
-                  float val1_1 = width / num1;
-                  float val1_2 = height / num2;
-                  float num3 = val1_1 > val1_2 ? val1_1 : val1_2;
-                  int num4 = (int) ((double) width / (double) num3);
-                  int num5 = (int) ((double) height / (double) num3);
-                  using (Bitmap bitmap1 = new Bitmap(width, height))
+                  float widthRatio = width / pageWidth;
+                  float heightRatio = height / pageHeight;
+                  float ratio = widthRatio > heightRatio ? widthRatio : heightRatio;
+                  int scaledWidth = (int) ((double) width / (double) ratio);
+                  int scaledHeight = (int) ((double) height / (double) ratio);
+                  using (Bitmap scaledBitmap = new Bitmap(width, height))
                   {
-                    using (Graphics graphics = Graphics.FromImage(bitmap1))
+                    using (Graphics graphics = Graphics.FromImage(scaledBitmap))
                     {
-                      System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(0, 0, num4, num5);
+                      System.Drawing.Rectangle destRect = new System.Drawing.Rectangle(0, 0, scaledWidth, scaledHeight);
                       graphics.DrawImage(bitmap, destRect, 0, 0, width, height, GraphicsUnit.Pixel);
                       using (MemoryStream memoryStream = new MemoryStream())
                       {
                         image.Save(memoryStream, rawFormat);
                         ImageStamp imageStamp = new ImageStamp(memoryStream)
                         {
-                          Width = num4,
-                          Height = num5
+                          Width = scaledWidth,
+                          Height = scaledHeight
                         };
                         imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
                         imageStamp.VerticalAlignment = VerticalAlignment.Center;
-                        page1.AddStamp(imageStamp);
+                        page.AddStamp(imageStamp);
                       }
                     }
                   }
@@ -875,7 +875,7 @@ namespace BelveNex.Plugins.File.Utility
                     };
                     imageStamp.HorizontalAlignment = Aspose.Pdf.HorizontalAlignment.Center;
                     imageStamp.VerticalAlignment = VerticalAlignment.Center;
-                    page1.AddStamp(imageStamp);
+                    page.AddStamp(imageStamp);
                   }
                 }
               }
@@ -885,9 +885,9 @@ namespace BelveNex.Plugins.File.Utility
                 {
                   image.Save(memoryStream, rawFormat);
                   memoryStream.Position = 0L;
-                  page1.SetPageSize(width, height);
+                  page.SetPageSize(width, height);
                   Aspose.Pdf.Rectangle imageRectangle = new Aspose.Pdf.Rectangle(0.0, 0.0, width, height);
-                  page1.AddImage(memoryStream, imageRectangle);
+                  page.AddImage(memoryStream, imageRectangle);
                 }
               }
             }
@@ -919,8 +919,8 @@ namespace BelveNex.Plugins.File.Utility
       {
         if (acroConstruct.FieldName.Contains(","))
         {
-          string[] strArray = acroConstruct.FieldName.Split(',');
-          foreach (string fieldName in strArray)
+          string[] fieldNames = acroConstruct.FieldName.Split(',');
+          foreach (string fieldName in fieldNames)
             FillFieldInfoDataset(fieldName, form, acroConstruct, resultDataset);
         }
         else
@@ -936,23 +936,23 @@ namespace BelveNex.Plugins.File.Utility
       DataSet resultDataset)
     {
       FormFieldFacade fieldFacade = form.GetFieldFacade(fieldName);
-      string field = form.GetField(fieldName);
-      string str1 = form.GetFieldType(fieldName).ToString();
-      string str2 = fieldFacade.Box.X.ToString();
-      string str3 = fieldFacade.Box.Y.ToString();
-      string str4 = fieldFacade.Box.Width.ToString();
-      string str5 = fieldFacade.Box.Height.ToString();
-      string str6 = fieldFacade.PageNumber.ToString();
+      string fieldValue = form.GetField(fieldName);
+      string fieldType = form.GetFieldType(fieldName).ToString();
+      string x = fieldFacade.Box.X.ToString();
+      string y = fieldFacade.Box.Y.ToString();
+      string width = fieldFacade.Box.Width.ToString();
+      string height = fieldFacade.Box.Height.ToString();
+      string pageNumber = fieldFacade.PageNumber.ToString();
       if (acroConstruct.PageType == PageType.All)
-        resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, field, str1, str2, str3, str4, str5, str6 }));
+        resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, fieldValue, fieldType, x, y, width, height, pageNumber }));
       else
       {
         if (acroConstruct.PageType != PageType.Custom)
           return;
-        foreach (int num in acroConstruct.PageNo)
+        foreach (int page in acroConstruct.PageNo)
         {
-          if (fieldFacade.PageNumber == num)
-            resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, field, str1, str2, str3, str4, str5, str6 }));
+          if (fieldFacade.PageNumber == page)
+            resultDataset.Rows.Add(resultDataset.CreateRow(new object[] { fieldName, fieldValue, fieldType, x, y, width, height, pageNumber }));
         }
       }
     }
@@ -980,8 +980,8 @@ namespace BelveNex.Plugins.File.Utility
           return;
         if (acroConstruct.FieldName.Contains(","))
         {
-          string[] strArray = acroConstruct.FieldName.Split(',');
-          foreach (string fieldName in strArray)
+          string[] fieldNames = acroConstruct.FieldName.Split(',');
+          foreach (string fieldName in fieldNames)
             PdfForm.FlattenField(fieldName);
         }
         else
@@ -1041,16 +1041,15 @@ namespace BelveNex.Plugins.File.Utility
         "Revision"
       });
       PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
-      string str1 = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
-      string str2 = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
+      string verified = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
+      string coversWholeDocument = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
       string reason = pdfFileSignature.GetReason(signatureName);
       string location = pdfFileSignature.GetLocation(signatureName);
       DateTime dateTime = pdfFileSignature.GetDateTime(signatureName);
       string signerName = pdfFileSignature.GetSignerName(signatureName);
       string contactInfo = pdfFileSignature.GetContactInfo(signatureName);
       int revision = pdfFileSignature.GetRevision(signatureName);
-      string str3 = revision.ToString();
-      dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, str1, reason, location, dateTime.ToString(), signerName, contactInfo, str2, str3 }));
+      dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, verified, reason, location, dateTime.ToString(), signerName, contactInfo, coversWholeDocument, revision.ToString() }));
       return dataSet;
     }
 
@@ -1072,15 +1071,15 @@ namespace BelveNex.Plugins.File.Utility
       PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
       foreach (string signatureName in pdfFileSignature.GetSignNames())
       {
-        string str1 = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
-        string str2 = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
+        string verified = pdfFileSignature.VerifySignature(signatureName) ? "YES" : "No";
+        string coversWholeDocument = pdfFileSignature.CoversWholeDocument(signatureName) ? "YES" : "No";
         string reason = pdfFileSignature.GetReason(signatureName);
         string location = pdfFileSignature.GetLocation(signatureName);
         DateTime dateTime = pdfFileSignature.GetDateTime(signatureName);
         string signerName = pdfFileSignature.GetSignerName(signatureName);
         string contactInfo = pdfFileSignature.GetContactInfo(signatureName);
         int revision = pdfFileSignature.GetRevision(signatureName);
-        dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, str1, reason, location, dateTime.ToString(), signerName, contactInfo, str2, revision.ToString() }));
+        dataSet.Rows.Add(dataSet.CreateRow(new object[] { Construct.PDF, signatureName, verified, reason, location, dateTime.ToString(), signerName, contactInfo, coversWholeDocument, revision.ToString() }));
       }
       return dataSet;
     }
@@ -1301,15 +1300,15 @@ namespace BelveNex.Plugins.File.Utility
       string creationDate = pdfFileInfo.CreationDate;
       string modDate = pdfFileInfo.ModDate;
       string creator = pdfFileInfo.Creator;
-      string str1 = pdfFileInfo.NumberOfPages.ToString();
+      string numberOfPages = pdfFileInfo.NumberOfPages.ToString();
       string producer = pdfFileInfo.Producer;
-      string str2 = pdfFileInfo.GetPdfVersion();
-      string pdfFile = pdfFileInfo.IsPdfFile ? "YES" : "No";
-      string str3 = pdfFileInfo.IsEncrypted ? "YES" : "No";
-      string dateFormatted1 = GetDateFormatted(creationDate);
-      string dateFormatted2 = GetDateFormatted(modDate);
+      string pdfVersion = pdfFileInfo.GetPdfVersion();
+      string isPdfFile = pdfFileInfo.IsPdfFile ? "YES" : "No";
+      string isEncrypted = pdfFileInfo.IsEncrypted ? "YES" : "No";
+      string creationDateFormatted = GetDateFormatted(creationDate);
+      string modDateFormatted = GetDateFormatted(modDate);
       PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
-      string str4 = pdfFileSignature.GetSignNames().Count > 0 ? "YES" : "No";
+      string isSigned = pdfFileSignature.GetSignNames().Count > 0 ? "YES" : "No";
       DataSet dataSet = new DataSet(new string[14]
       {
         "File",
@@ -1327,7 +1326,7 @@ namespace BelveNex.Plugins.File.Utility
         "IsEncrypted",
         "IsSign"
       });
-      dataSet.Rows.Add(dataSet.CreateRow(new object[] { pdf, title, author, subject, keywords, dateFormatted1, dateFormatted2, creator, str1, producer, str2, pdfFile, str3, str4 }));
+      dataSet.Rows.Add(dataSet.CreateRow(new object[] { pdf, title, author, subject, keywords, creationDateFormatted, modDateFormatted, creator, numberOfPages, producer, pdfVersion, isPdfFile, isEncrypted, isSigned }));
       return dataSet;
     }
 
@@ -1342,14 +1341,14 @@ namespace BelveNex.Plugins.File.Utility
       string dateFormatted = string.Empty;
       try
       {
-        string str1 = date.Substring(2, 4);
-        string str2 = date.Substring(6, 2);
-        string str3 = date.Substring(8, 2);
-        string str4 = date.Substring(10, 2);
-        string str5 = date.Substring(12, 2);
-        string str6 = date.Substring(14, 2);
-        string str7 = Convert.ToInt32(str4) < 12 ? "AM" : "PM";
-        dateFormatted = string.Format("{0}/{1}/{2} {3}:{4}:{5} {6}", str2, str3, str1, str4, str5, str6, str7);
+        string year = date.Substring(2, 4);
+        string month = date.Substring(6, 2);
+        string day = date.Substring(8, 2);
+        string hour = date.Substring(10, 2);
+        string minute = date.Substring(12, 2);
+        string second = date.Substring(14, 2);
+        string amPm = Convert.ToInt32(hour) < 12 ? "AM" : "PM";
+        dateFormatted = string.Format("{0}/{1}/{2} {3}:{4}:{5} {6}", month, day, year, hour, minute, second, amPm);
       }
       catch (Exception)
       {
@@ -1362,8 +1361,8 @@ namespace BelveNex.Plugins.File.Utility
       PdfFileSignature pdfFileSignature = new PdfFileSignature(PdfDocument);
       if (string.IsNullOrEmpty(signatureName))
       {
-        foreach (string signatureName1 in pdfFileSignature.GetSignNames())
-          pdfFileSignature.RemoveSignature(signatureName1);
+        foreach (string name in pdfFileSignature.GetSignNames())
+          pdfFileSignature.RemoveSignature(name);
       }
       else
         pdfFileSignature.RemoveSignature(signatureName);
