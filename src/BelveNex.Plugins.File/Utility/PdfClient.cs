@@ -193,7 +193,7 @@ namespace BelveNex.Plugins.File.Utility
       {
         System.Drawing.Color foreground = System.Drawing.Color.FromName(stampConstruct.ColorForground);
         System.Drawing.Color background = System.Drawing.Color.FromName(stampConstruct.ColorBackground);
-        stamp.BindLogo(new FormattedText(stampConstruct.StampText, foreground, background, stampConstruct.Font, Aspose.Pdf.Facades.EncodingType.Identity_H, true, stampConstruct.Size));
+        stamp.BindLogo(new FormattedText(stampConstruct.StampText, foreground, background, stampConstruct.Font, Aspose.Pdf.Facades.EncodingType.Identity_h, true, stampConstruct.Size));
       }
       if (stampConstruct.StampType == StampType.ImageStamp)
       {

@@ -8,8 +8,7 @@ using PdfImage = PdfSharp.Drawing.XImage;
 namespace Aspose.Pdf.Facades
 {
     public enum FontStyle { Courier, Helvetica, TimesRoman, Symbol, ZapfDingbats }
-    public enum EncodingType { Identity_h, Identity_v, Cp1250, Cp1252, Cp1257, Winansi, Macroman,
-                               Identity_H /* spelling used by PdfClient.cs:198; current Aspose has Identity_h */ }
+    public enum EncodingType { Identity_h, Identity_v, Cp1250, Cp1252, Cp1257, Winansi, Macroman }
 
     public sealed class FormattedText
     {
