@@ -29,17 +29,17 @@ namespace BelveNex.Plugins.File.Activities.File
         /// <param name="args"></param>
         public override void DescribeStep(DescribeStepArgs args)
         {
-            CopyBinder description = (CopyBinder)args.Binder;
-            if (description.FileMode == FileModeOperation.File)
-                args.Builder.AppendFormat(R.ActivitySDFileCopy, description.Source, description.Destination);
+            CopyBinder binder = (CopyBinder)args.Binder;
+            if (binder.FileMode == FileModeOperation.File)
+                args.Builder.AppendFormat(R.ActivitySDFileCopy, binder.Source, binder.Destination);
             else
-                args.Builder.AppendFormat(R.ActivitySDFolderCopy, description.Source, description.Destination);
+                args.Builder.AppendFormat(R.ActivitySDFolderCopy, binder.Source, binder.Destination);
 
-            if (!string.IsNullOrWhiteSpace(description.ResultDataset))
-                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, description.ResultDataset, description.FileMode);
+            if (!string.IsNullOrWhiteSpace(binder.ResultDataset))
+                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, binder.ResultDataset, binder.FileMode);
 
-            args.Builder.Append(GetFileOptionsVisualDescription(description));
-            args.Builder.Append(description.AttributesBinder.GetVisualDescription());
+            args.Builder.Append(GetFileOptionsVisualDescription(binder));
+            args.Builder.Append(binder.AttributesBinder.GetVisualDescription());
         }
         /// <summary>
         /// Method to General the Descriptions of the activities Performed
@@ -116,17 +116,17 @@ namespace BelveNex.Plugins.File.Activities.File
         /// <param name="args"></param>
         public override void DescribeStep(DescribeStepArgs args)
         {
-            MoveBinder description = (MoveBinder)args.Binder;
-            if (description.FileMode == FileModeOperation.File)
-                args.Builder.AppendFormat(R.ActivitySDFileMove, description.Source, description.Destination);
+            MoveBinder binder = (MoveBinder)args.Binder;
+            if (binder.FileMode == FileModeOperation.File)
+                args.Builder.AppendFormat(R.ActivitySDFileMove, binder.Source, binder.Destination);
             else
-                args.Builder.AppendFormat(R.ActivitySDFolderMove, description.Source, description.Destination);
+                args.Builder.AppendFormat(R.ActivitySDFolderMove, binder.Source, binder.Destination);
 
-            if (!string.IsNullOrWhiteSpace(description.ResultDataset))
-                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, description.ResultDataset, description.FileMode);
+            if (!string.IsNullOrWhiteSpace(binder.ResultDataset))
+                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, binder.ResultDataset, binder.FileMode);
 
-            args.Builder.Append(GetFileOptionsVisualDescription(description));
-            args.Builder.Append(description.AttributesBinder.GetVisualDescription());
+            args.Builder.Append(GetFileOptionsVisualDescription(binder));
+            args.Builder.Append(binder.AttributesBinder.GetVisualDescription());
         }
 
         /// <summary>
@@ -205,22 +205,22 @@ namespace BelveNex.Plugins.File.Activities.File
         /// <param name="args"></param>
         public override void DescribeStep(DescribeStepArgs args)
         {
-            DeleteBinder description = (DeleteBinder)args.Binder;
-            if (description.FileMode == FileModeOperation.File)
-                args.Builder.AppendFormat(R.ActivitySDFileDelete, description.Source);
+            DeleteBinder binder = (DeleteBinder)args.Binder;
+            if (binder.FileMode == FileModeOperation.File)
+                args.Builder.AppendFormat(R.ActivitySDFileDelete, binder.Source);
             else
-                args.Builder.AppendFormat(R.ActivitySDFolderDelete, description.Source);
+                args.Builder.AppendFormat(R.ActivitySDFolderDelete, binder.Source);
 
-            if (description.Recycle)
+            if (binder.Recycle)
             {
                 args.Builder.Append(R.ActivitySDDeleteWithRecycleBin);
             }
 
-            if (!string.IsNullOrWhiteSpace(description.ResultDataset))
-                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, description.ResultDataset, description.FileMode);
+            if (!string.IsNullOrWhiteSpace(binder.ResultDataset))
+                args.Builder.AppendFormat(R.ActivitySDFileCreateDataset, binder.ResultDataset, binder.FileMode);
 
-            args.Builder.Append(GetFileOptionsVisualDescription(description));
-            args.Builder.Append(description.AttributesBinder.GetVisualDescription());
+            args.Builder.Append(GetFileOptionsVisualDescription(binder));
+            args.Builder.Append(binder.AttributesBinder.GetVisualDescription());
         }
 
         /// <summary>
