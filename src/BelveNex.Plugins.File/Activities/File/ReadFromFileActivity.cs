@@ -44,8 +44,7 @@ namespace BelveNex.Plugins.File.Activities.File
 				builder.Append(string.Format(R.ActivitySDReadFromFile, buffer.File, buffer.ResultVariable));
 			}
 			
-			FileEncodingType value = buffer.EncodingType;
-			builder.Append(string.Format(R.ActivitySDReadFromFileEncoding,value));
+			builder.Append(string.Format(R.ActivitySDReadFromFileEncoding, buffer.EncodingType));
 
 			if(!string.IsNullOrEmpty(buffer.BytesVariable))
 				builder.Append(string.Format(R.ActivitySDReadFromFilePopulateNumOfBytes, buffer.BytesVariable));

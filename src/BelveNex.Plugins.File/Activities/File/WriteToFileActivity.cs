@@ -26,14 +26,13 @@ namespace BelveNex.Plugins.File.Activities.File
 			WriteToFileBinder buffer  = args.Binder as WriteToFileBinder;
 
         	System.Text.StringBuilder builder = args.Builder;
-			FileEncodingType value = buffer.EncodingType;
 
 			builder.Append(string.Format(R.ActivitySDWriteToFile, buffer.DataToWrite, buffer.File));
 
 			if(buffer.FileModify == FileModifyType.Overwrite)
 				builder.Append(R.ActivitySDWriteToFileOverwritten);
 
-			builder.Append(string.Format(R.ActivitySDWriteToFileEncoding,value));
+			builder.Append(string.Format(R.ActivitySDWriteToFileEncoding, buffer.EncodingType));
 
 			if(!string.IsNullOrEmpty(buffer.ResultVariable))
 				builder.Append(string.Format(R.ActivitySDWriteToFileResultVariable, buffer.ResultVariable));
