@@ -92,12 +92,12 @@ namespace BelveNex.Plugins.File.Binders.File
             Dataset = p.GetString(PDataset);
             IsRowHeader = p.GetBoolean(PIsRowHeader, true);
             Delimiter = p.GetEnum<CSVDelimiters>(PDelimiter, CSVDelimiters.Comma, false);
-            String dtmp = p.GetString(PDelimiter);
+            String customDelimiter = p.GetString(PDelimiter);
 
-            if ((Delimiter == CSVDelimiters.Comma || Delimiter == CSVDelimiters.Custom) && !String.IsNullOrEmpty(dtmp))
+            if ((Delimiter == CSVDelimiters.Comma || Delimiter == CSVDelimiters.Custom) && !String.IsNullOrEmpty(customDelimiter))
             {
                 Delimiter = CSVDelimiters.Custom;
-                CustomDelimiter = dtmp;
+                CustomDelimiter = customDelimiter;
             }
         }
         public override void Save(AmlParam p, IContext context)
