@@ -10,39 +10,39 @@ namespace BelveNex.Plugins.File.Utility
             var pageList = new List<int>();
             if (page.Contains(",") && !page.Contains("-"))
             {
-                var str = page.Split(',');
-                foreach (var str1 in str)
+                var parts = page.Split(',');
+                foreach (var part in parts)
                 {
-                    var i = GetInt("Page", str1);
+                    var i = GetInt("Page", part);
                     pageList.Add(i);
                 }
             }
             else if (!page.Contains(",") && page.Contains("-"))
             {
-                var str = page.Split('-');
-                var k = GetInt("Page", str[0]);
-                var j = GetInt("Page", str[1]);
+                var parts = page.Split('-');
+                var k = GetInt("Page", parts[0]);
+                var j = GetInt("Page", parts[1]);
                 if (j >= k)
                     for (var i = k; i <= j; i++)
                         pageList.Add(i);
             }
             else if (page.Contains(",") && page.Contains("-"))
             {
-                var str = page.Split(',');
-                foreach (var str1 in str)
+                var parts = page.Split(',');
+                foreach (var part in parts)
                 {
-                    if (str1.Contains("-"))
+                    if (part.Contains("-"))
                     {
-                        var str2 = str1.Split('-');
-                        var k = GetInt("Page", str2[0]);
-                        var j = GetInt("Page", str2[1]);
+                        var range = part.Split('-');
+                        var k = GetInt("Page", range[0]);
+                        var j = GetInt("Page", range[1]);
                         if (j >= k)
                             for (var i = k; i <= j; i++)
                                 pageList.Add(i);
                     }
                     else
                     {
-                        var i = GetInt("Page", str1);
+                        var i = GetInt("Page", part);
                         pageList.Add(i);
                     }
                 }
