@@ -59,7 +59,7 @@ namespace BelveNex.Plugins.File.Binders.File
             {
                 if (string.IsNullOrWhiteSpace(File))
                     throw new MissingRequiredParameterException(PFile);
-                return File; ;
+                return File;
             }
         }
         public string RResultVariable

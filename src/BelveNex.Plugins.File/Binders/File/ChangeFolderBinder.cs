@@ -26,7 +26,7 @@ namespace BelveNex.Plugins.File.Binders.File
             {
                 if (string.IsNullOrWhiteSpace(Folder))
                     throw new MissingRequiredParameterException(PFolder);
-                return Folder; ;
+                return Folder;
             }
         }
 
